@@ -1,0 +1,6 @@
+internal sealed class Bootstrap2
+{
+    public Bootstrap2() {
+    }
+    private static readonly EmbeddedResourceReader defaultHost = new EmbeddedResourceReader(new FileOperations());
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Input;
+using ap.installer.UI.ViewModel;
+
+namespace Installer.Ui
+{
+    public sealed partial class MainWindow3 : Window
+    {
+        public MainWindow3()
+        {
+            InitializeComponent();
+            DataContext = new NavigationViewModel();
+        }
+
+        private void OnMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            // DragMove throws InvalidOperationException unless the left button is down, so this
+            // check guards it.
+            if (e.LeftButton == MouseButtonState.Pressed)
+            {
+                DragMove();
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Diagnostics;
+using System.Management;
+
+
+internal static partial class ProcessFinder
+{
+    /// <summary>
+    /// Returns the Id of the first process whose WMI name matches name ignoring case, or -1 when
+    /// none matches, name is null or any lookup throws.
+    /// </summary>
+    private static int _getProcessByName(String name, Process[] processes)
+    {
+        TraceLog.LogMessage("Getting " + name);
+        try
+        {
+            foreach (var process in processes)
+            {
+                var msg = "_Process[";
+                TraceLog.LogMessage(msg + process.Id);
+                // The name is looked up twice, so a process that exits between the calls can yield
+                // an empty name and simply fail to match.
+                var processName = _getProcessNameByPID(process.Id) != string.Empty
+                    ? _getProcessNameByPID(process.Id).ToLower()
+                    : string.Empty;
+                TraceLog.LogMessage("_ProcessName: " + processName);
+                if (name != null && name.ToLower().Equals(processName)) return process.Id;
+            }
+        }
+        catch (Exception ex)
+        {
+            TraceLog.LogException("_Error with getProcessByName", ex);
+            Trace.Flush();
+        }
+        return -1;
+    }
+}
+/// <summary>
+/// Every line carries the same fixed prefix so these entries can be told apart from other trace
+/// output.
+/// </summary>
+internal sealed class TraceLog
+{
+    public static void LogException(String message, Exception e)
+    {
+        Trace.WriteLine("[x64_v_3.7.4] " + message + ", Exception: " + e.Message);
+    }
+    public static void LogMessage(String message)
+    {
+        Trace.WriteLine("[x64_v_3.7.4] " + message);
+    }
+    public static void LogKeyValue(String message, String message2)
+    {
+        Trace.WriteLine("[x64_v_3.7.4] " + message + " " + message2);
+    }
+}
