@@ -22,7 +22,7 @@ internal sealed partial class CleanupStep : IInstallStep
         if (AppConfig.Instance().isRepair() || AppConfig.Instance().isMalImpersonation())
         {
             StatusReporter.Report(Step, "on repair", false, null);
-            installHandlers[kind].Invoke(Tracker.Current());
+            installHandlers[kind].Invoke(Tracker.Instance());
             if (kind.Equals(CleanupStep.StepKind.Update))
             {
                 StatusReporter.Report(Step, "repair on update over", true, null);
@@ -44,7 +44,7 @@ internal sealed partial class CleanupStep : IInstallStep
             if (AppConfig.Instance().isProtect())
             {
                 StatusReporter.Report(Step, "on protect", false, null);
-                updateHandlers[kind].Invoke(Tracker.Current());
+                updateHandlers[kind].Invoke(Tracker.Instance());
                 if (kind.Equals(CleanupStep.StepKind.Update))
                 {
                     StatusReporter.Report(Step, "protect on update stop", true, null);

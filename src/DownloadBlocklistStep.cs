@@ -27,12 +27,12 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 		try
 		{
 			// The session URL is used when it is set. Otherwise ServiceUri01 is used.
-			string url = string.IsNullOrEmpty(InstallerSession.bew().sd()) ? AppConstants.ServiceUri01.ToString() : InstallerSession.bew().sd();
+			string url = string.IsNullOrEmpty(InstallerSession.Current().sd()) ? AppConstants.ServiceUri01.ToString() : InstallerSession.Current().sd();
 			string json = string.Empty;
 			// When the lh() check is false, the list is read from a local file instead. If that
 			// file is missing, json stays empty and the list is null, so Join throws and the error
 			// is only reported.
-			if (RuntimeChecks.lh())
+			if (RuntimeChecks.IsRadical())
 			{
 				using (HttpClient httpClient = new HttpClient())
 				{
@@ -43,7 +43,7 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 			}
 			else
 			{
-				string path = Path.Combine(AppPaths.qu(), StringTable.mi(1948844160));
+				string path = Path.Combine(AppPaths.GetTempWorkPath(), StringTable.mi(1948844160));
 				if (File.Exists(path))
 				{
 					json = File.ReadAllText(path);
@@ -54,7 +54,7 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 			select item);
 			// Without sm() or sp(), the list is written only into an existing registered install
 			// folder and is otherwise skipped. The other modes create the data folder when needed.
-			if (!AppConfig.sl().sm() && !AppConfig.sl().sp())
+			if (!AppConfig.Instance().IsDebugApp() && !AppConfig.Instance().IsDevelopment())
 			{
 				string installPath = InstallRegistry.ReadInstallPath(StringTable.mi(1948860140) + AppConstants.productName + StringTable.mi(1948859441) + AppConstants.productCode);
 				if (!string.IsNullOrEmpty(installPath) && Directory.Exists(installPath))
@@ -64,11 +64,11 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 			}
 			else
 			{
-				string dataDirectory = AppPaths.qn();
+				string dataDirectory = AppPaths.GetRoamingProductFolder();
 				if (!Directory.Exists(dataDirectory))
 				{
 					Directory.CreateDirectory(dataDirectory);
-					AppPaths.qa(dataDirectory);
+					AppPaths.GrantEveryoneFullControl(dataDirectory);
 				}
 				File.WriteAllText(Path.Combine(dataDirectory, StringTable.mi(1948844160)), content);
 			}

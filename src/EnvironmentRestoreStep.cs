@@ -10,7 +10,7 @@ internal sealed class EnvironmentRestoreStep : IInstallStep
 	{
 		get
 		{
-			if (AppConfig.sl().sm())
+			if (AppConfig.Instance().IsDebugApp())
 			{
 				return StringTable.mi(1948847210);
 			}
@@ -26,10 +26,10 @@ internal sealed class EnvironmentRestoreStep : IInstallStep
 	{
 		try
 		{
-			if (AppConfig.sl().sm())
+			if (AppConfig.Instance().IsDebugApp())
 			{
 				StatusReporter.Report(this.Step, StringTable.mi(1948847528), true, null);
-				EnvironmentChecks.bfp(AppPaths.qa());
+				EnvironmentChecks.bfp(AppPaths.GetEnvAppPath());
 				StatusReporter.Report(this.Step, StringTable.mi(1948847588), true, null);
 			}
 			else

@@ -342,34 +342,34 @@ public static class InstallRegistry
                     }
 
                     // Obtain file version information.
-                    FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(AppPaths.qp(), StringTable.mi(1948857966)));
+                    FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(AppPaths.GetEnvProductSubPath(), StringTable.mi(1948857966)));
 
                     // Set various registry values.
                     productKey.SetValue(StringTable.mi(1948858775), (object)AppConstants.productCode);
                     productKey.SetValue(StringTable.mi(1948859425), (object)versionInfo.ProductVersion);
                     productKey.SetValue(StringTable.mi(1948859480), (object)AppConstants.productName);
-                    productKey.SetValue(StringTable.mi(1948859464), (object)AppPaths.qg());
+                    productKey.SetValue(StringTable.mi(1948859464), (object)AppPaths.GetEnvAssetsPath());
                     productKey.SetValue(StringTable.mi(1948859514), (object)versionInfo.ProductVersion);
                     productKey.SetValue(StringTable.mi(1948859793), (object)StringTable.mi(1948859778));
                     productKey.SetValue(StringTable.mi(1948859808), (object)StringTable.mi(1948859862));
                     // When installLocation is null, the value comes from the installer session, so
                     // callers may pass null to defer to it.
-                    productKey.SetValue(StringTable.mi(1948858983), (object)(installLocation ?? InstallerSession.bfb().adv().kb()));
+                    productKey.SetValue(StringTable.mi(1948858983), (object)(installLocation ?? InstallerSession.Current().Record().kb()));
 
                     // Build the uninstall command.
-                    string uninstallCommand = AppPaths.qe() + StringTable.mi(1948859848);
+                    string uninstallCommand = AppPaths.GetEnvScriptsPath() + StringTable.mi(1948859848);
 
                     // Determine which options to append.
-                    bool appendOption = AppConfig.sl().tc();
+                    bool appendOption = AppConfig.Instance().HasLocale();
 
-                    bool appendFlag = AppConfig.sl().ss();
+                    bool appendFlag = AppConfig.Instance().IsStaging();
 
                     // The option and the flag are appended independently. When both apply, the
                     // option and its value always come before the flag in the command string.
                     if (appendOption)
                     {
                         // Append the option together with its value.
-                        string optionValue = AppConfig.sl().bdo();
+                        string optionValue = AppConfig.Instance().GetLocaleValue();
                         uninstallCommand += StringTable.mi(1948859877) + optionValue;
                     }
 
@@ -442,30 +442,30 @@ public static class InstallRegistry
         try
         {
             // Retrieve product version information
-            FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(AppPaths.qh(), StringTable.mi(1948857966)));
+            FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(AppPaths.GetRoamingProductSubPath(), StringTable.mi(1948857966)));
             // Write various registry values
             key.SetValue(StringTable.mi(1948858775), (object)AppConstants.productCode);
             key.SetValue(StringTable.mi(1948859425), (object)versionInfo.ProductVersion);
             key.SetValue(StringTable.mi(1948859480), (object)AppConstants.productName);
-            key.SetValue(StringTable.mi(1948859464), (object)AppPaths.qd());
+            key.SetValue(StringTable.mi(1948859464), (object)AppPaths.GetRoamingAssetsPath());
             key.SetValue(StringTable.mi(1948859514), (object)versionInfo.ProductVersion);
             key.SetValue(StringTable.mi(1948859793), (object)StringTable.mi(1948859778));
             key.SetValue(StringTable.mi(1948859808), (object)StringTable.mi(1948859862));
             // Write the stored location
-            key.SetValue(StringTable.mi(1948858983), (object)(installLocation ?? InstallerSession.bfb().adv().kb()));
+            key.SetValue(StringTable.mi(1948858983), (object)(installLocation ?? InstallerSession.Current().Record().kb()));
 
             // Construct uninstall command with optional flags
-            string uninstallCommand = AppPaths.qf() + StringTable.mi(1948860126);
+            string uninstallCommand = AppPaths.GetRoamingScriptsPath() + StringTable.mi(1948860126);
 
             // Determine which options to append.
-            bool appendOption = AppConfig.sl().tc();
+            bool appendOption = AppConfig.Instance().HasLocale();
 
-            bool appendFlag = AppConfig.sl().ss();
+            bool appendFlag = AppConfig.Instance().IsStaging();
 
             if (appendOption)
             {
                 // Append the option together with its value.
-                string optionValue = AppConfig.sl().bdo();
+                string optionValue = AppConfig.Instance().GetLocaleValue();
                 uninstallCommand = uninstallCommand + StringTable.mi(1948859877) + optionValue;
             }
 
@@ -889,11 +889,11 @@ public static class InstallRegistry
             { StringTable.mi(1948860384), StringTable.mi(1948860179) },
             { StringTable.mi(1948860212), StringTable.mi(1948860198) },
             { StringTable.mi(1948860245), StringTable.mi(1948860225) },
-            { StringTable.mi(1948844183), Path.Combine(AppPaths.qn(), StringTable.mi(1948844160)) },
-            { StringTable.mi(1948844211), Path.Combine(AppPaths.qn(), StringTable.mi(1948844207)) },
-            { StringTable.mi(1948844254), Path.Combine(AppPaths.qn(), StringTable.mi(1948844285)) },
-            { StringTable.mi(1948844268), Path.Combine(AppPaths.qn(), StringTable.mi(1948844063)) },
-            { StringTable.mi(1948844041), Path.Combine(AppPaths.qn(), StringTable.mi(1948844095)) },
+            { StringTable.mi(1948844183), Path.Combine(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948844160)) },
+            { StringTable.mi(1948844211), Path.Combine(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948844207)) },
+            { StringTable.mi(1948844254), Path.Combine(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948844285)) },
+            { StringTable.mi(1948844268), Path.Combine(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948844063)) },
+            { StringTable.mi(1948844041), Path.Combine(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948844095)) },
             { StringTable.mi(1948844078), fileName }
         };
     }
@@ -911,7 +911,7 @@ public static class InstallRegistry
         }
 
         // rootPath is passed in but not read by BuildConfigTable; only fileName reaches the table.
-        Dictionary<string, string> entries = BuildConfigTable(AppPaths.rl(), fileName);
+        Dictionary<string, string> entries = BuildConfigTable(AppPaths.GetRoamingItemPath(), fileName);
 
         // Default values written as DWORD entries.
         Dictionary<string, string> dwordEntries = DwordDefaults;
@@ -1117,7 +1117,7 @@ public static class InstallRegistry
         string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
 
         // Check the configured mode.
-        if (AppConfig.sl().sq())
+        if (AppConfig.Instance().IsUserMode())
         {
             // Open the registry key for the current user.
             using (RegistryKey userKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath, true))
@@ -1179,7 +1179,7 @@ public static class InstallRegistry
         {
             RegistryKey root = Microsoft.Win32.Registry.LocalMachine;
             // The same mode switch as ClearRegistrations picks the hive the value is read from.
-            if (AppConfig.sl().sq())
+            if (AppConfig.Instance().IsUserMode())
             {
                 root = Microsoft.Win32.Registry.CurrentUser;
             }

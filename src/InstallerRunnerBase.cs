@@ -12,7 +12,7 @@ internal abstract partial class InstallerRunnerBase
     {
         string exceptionMsg;
         // Built before the try block, so an exception from GetSteps is not caught here.
-        List<IInstallStep> steps = GetSteps(args_0);
+        List<IInstallStep> steps = CreateSteps(args_0);
         string errMsg;
         try
         {
@@ -21,7 +21,7 @@ internal abstract partial class InstallerRunnerBase
                 step.Perform();
             }
 
-            AttemptCounter.SetInstOrUninstStatus(0);
+            AttemptCounter.SetCount(0);
         }
         catch (InstallStepException pexe)
         {
@@ -31,7 +31,7 @@ internal abstract partial class InstallerRunnerBase
 
             // On failure only the data folder and the initial cleaning folder are cleaned up.
             new CleanupStep(CleanupStep.StepKind.CleanUpDataFolderOnlyInitialCleaningFolder).Perform();
-            AttemptCounter.SetInstOrUninstStatus(1);
+            AttemptCounter.SetCount(1);
         }
         catch (Exception ex)
         {
@@ -40,9 +40,9 @@ internal abstract partial class InstallerRunnerBase
 
             new CleanupStep(CleanupStep.StepKind.CleanUpDataFolderOnlyInitialCleaningFolder).Perform();
             Trace.TraceError(ex.Message, ex);
-            AttemptCounter.SetInstOrUninstStatus(1);
+            AttemptCounter.SetCount(1);
         }
 
-        return AttemptCounter.GetInstOrUninstStatus();
+        return AttemptCounter.GetCount();
     }
 }

@@ -71,14 +71,14 @@ internal sealed partial class Logger
 		CampaignInfo campaignInfo = Logger.LoadSettingsFile();
 		if (campaignInfo != null)
 		{
-			result = campaignInfo.bbm;
+			result = campaignInfo.Campaign;
 		}
 		return result;
 	}
 
 	/// <summary>
 	/// Falls back to AppConstants.companyName when there is no settings file, the file can't be
-	/// parsed, or bbn is null or empty.
+	/// parsed, or Partner is null or empty.
 	/// </summary>
 	public static string ReadStoredSettingOrDefault()
 	{
@@ -86,7 +86,7 @@ internal sealed partial class Logger
 		CampaignInfo campaignInfo = Logger.LoadSettingsFile();
 		if (campaignInfo != null)
 		{
-			result = campaignInfo.bbn;
+			result = campaignInfo.Partner;
 		}
 		if (string.IsNullOrEmpty(result))
 		{
@@ -101,11 +101,11 @@ internal sealed partial class Logger
 	/// </summary>
 	public static CampaignInfo LoadSettingsFile()
 	{
-		if (File.Exists(AppPaths.rk()))
+		if (File.Exists(AppPaths.GetSettingsFilePath()))
 		{
 			try
 			{
-				return JsonConvert.DeserializeObject<CampaignInfo>(File.ReadAllText(AppPaths.rk()));
+				return JsonConvert.DeserializeObject<CampaignInfo>(File.ReadAllText(AppPaths.GetSettingsFilePath()));
 			}
 			catch (Exception ex)
 			{
@@ -121,24 +121,24 @@ internal sealed partial class Logger
 	/// </summary>
 	internal static string GetOrCreateInstallId(string installId, string installDate)
 	{
-		string path = Path.Combine(AppPaths.qo(), StringTable.mi(1948856166));
+		string path = Path.Combine(AppPaths.GetRoamingSettingsPath(), StringTable.mi(1948856166));
 		if (File.Exists(path))
 		{
-			InstallRecord2 record = JsonConvert.DeserializeObject<InstallRecord2>(File.ReadAllText(path));
-			// A record with an empty bbs is rewritten with the current install date, but it still
+			InstallRecord record = JsonConvert.DeserializeObject<InstallRecord>(File.ReadAllText(path));
+			// A record with an empty install_date is rewritten with the current install date, but it still
 			// keeps its old id.
-			if (string.IsNullOrEmpty(record.bbs))
+			if (string.IsNullOrEmpty(record.install_date))
 			{
 				string contents = JsonConvert.SerializeObject(new InstallRecord
 				{
 					install_date = installDate,
-					install_id = record.bbr
+					install_id = record.install_id
 				});
 				File.WriteAllText(path, contents);
 			}
-			// Returns the id from the file even when bbs was already set, so the id stays stable
+			// Returns the id from the file even when install_date was already set, so the id stays stable
 			// across runs.
-			return record.bbr;
+			return record.install_id;
 		}
 		if (string.IsNullOrEmpty(installId))
 		{
@@ -146,7 +146,7 @@ internal sealed partial class Logger
 		}
 		// The directory is created before AppPaths.qa is given its path.
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
-		AppPaths.qa(Path.GetDirectoryName(path));
+		AppPaths.GrantEveryoneFullControl(Path.GetDirectoryName(path));
 		string contents2 = JsonConvert.SerializeObject(new InstallRecord
 		{
 			install_date = installDate,
@@ -157,28 +157,28 @@ internal sealed partial class Logger
 	}
 
 	/// <summary>
-	/// Same logic as GetOrCreateInstallId, but rooted at AppPaths.re(). Any failure is logged and
+	/// Same logic as GetOrCreateInstallId, but rooted at AppPaths.GetCommonSettingsPath(). Any failure is logged and
 	/// turned into an empty string instead of being thrown.
 	/// </summary>
 	internal static string GetOrCreateInstallIdSafe(string installId, string installDate)
 	{
-		string path = Path.Combine(AppPaths.re(), StringTable.mi(1948856166));
+		string path = Path.Combine(AppPaths.GetCommonSettingsPath(), StringTable.mi(1948856166));
 		string result;
 		try
 		{
 			if (File.Exists(path))
 			{
-				InstallRecord2 record = JsonConvert.DeserializeObject<InstallRecord2>(File.ReadAllText(path));
-				if (string.IsNullOrEmpty(record.bbs))
+				InstallRecord record = JsonConvert.DeserializeObject<InstallRecord>(File.ReadAllText(path));
+				if (string.IsNullOrEmpty(record.install_date))
 				{
 					string contents = JsonConvert.SerializeObject(new InstallRecord
 					{
 						install_date = installDate,
-						install_id = record.bbr
+						install_id = record.install_id
 					});
 					File.WriteAllText(path, contents);
 				}
-				result = record.bbr;
+				result = record.install_id;
 			}
 			else
 			{
@@ -187,7 +187,7 @@ internal sealed partial class Logger
 					installId = Guid.NewGuid().ToString(StringTable.mi(1948856477));
 				}
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
-				AppPaths.qa(Path.GetDirectoryName(path));
+				AppPaths.GrantEveryoneFullControl(Path.GetDirectoryName(path));
 				string contents2 = JsonConvert.SerializeObject(new InstallRecord
 				{
 					install_id = installId,

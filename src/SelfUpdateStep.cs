@@ -14,7 +14,7 @@ internal sealed partial class SelfUpdateStep : DownloadStep
         SelfUpdateStep.ArgumentMatcher matcher = new SelfUpdateStep.ArgumentMatcher();
         arguments = new List<string>();
         int index;
-        string[] appArguments = AppConfig.Instance().Arguments();
+        string[] appArguments = AppConfig.Instance().GetArguments();
         if (InstallerSession.Current().Record().miid() != 0)
         {
             arguments.Add(string.Format("{0}={1}", StringTable.Get(1948856062), InstallerSession.Current().Record().miid()));

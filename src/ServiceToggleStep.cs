@@ -17,7 +17,7 @@ internal sealed class ServiceToggleStep : IInstallStep
     public void Perform() {
         StatusReporter.Report(Step, "Starting registering extensions", false, null);
         try {
-            if (AppConfig.Instance().isH2()) {
+            if (AppConfig.Instance().IsUserMode()) {
                 if (enable) {
                     InstallRegistry.EnsureUserMarkers();
                 } else {

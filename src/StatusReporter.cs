@@ -63,7 +63,7 @@ public sealed partial class StatusReporter
                 }
                 else
                 {
-                    Tracker.SendStatus(stepEvent.action, CreateStepRecord(stepEvent.step, stepEvent.message, true, stepEvent.page), AppConfig.Instance().isStaging(), true, null);
+                    Tracker.SendStatus(stepEvent.action, CreateStepRecord(stepEvent.step, stepEvent.message, true, stepEvent.page), AppConfig.Instance().IsStaging(), true, null);
                 }
             }
             else if (RuntimeChecks.IsRadical())
@@ -72,7 +72,7 @@ public sealed partial class StatusReporter
             }
             else
             {
-                Tracker.SendStatus(stepEvent.action, CreateStepRecord(stepEvent.step, stepEvent.message, true, stepEvent.page), AppConfig.Instance().isStaging(), true, InstallerSession.Settings().SessionId());
+                Tracker.SendStatus(stepEvent.action, CreateStepRecord(stepEvent.step, stepEvent.message, true, stepEvent.page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
             }
         }
         catch (Exception ex)
@@ -105,7 +105,7 @@ public sealed partial class StatusReporter
                 }
                 else
                 {
-                    Tracker.SendStatus(info.action, CreateStepRecord(info.step, info.message, true, info.page), AppConfig.Instance().isStaging(), true, null);
+                    Tracker.SendStatus(info.action, CreateStepRecord(info.step, info.message, true, info.page), AppConfig.Instance().IsStaging(), true, null);
                 }
             }
             else if (RuntimeChecks.IsRadical())
@@ -114,7 +114,7 @@ public sealed partial class StatusReporter
             }
             else
             {
-                Tracker.SendStatus(info.action, CreateStepRecord(info.step, info.message, true, info.page), AppConfig.Instance().isStaging(), true, InstallerSession.Settings().SessionId());
+                Tracker.SendStatus(info.action, CreateStepRecord(info.step, info.message, true, info.page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
             }
         }
         catch (Exception ex)
@@ -185,8 +185,8 @@ public sealed partial class StatusReporter
                 }
                 else
                 {
-                    Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().isStaging(), true, null);
-                    Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().isStaging(), false, null);
+                    Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().IsStaging(), true, null);
+                    Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().IsStaging(), false, null);
                 }
             }
             else if (InstallerSession.Settings().SessionId().Contains(StringTable.Get(1948863051)))
@@ -197,7 +197,7 @@ public sealed partial class StatusReporter
                 }
                 else
                 {
-                    Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().isStaging(), false, InstallerSession.Settings().SessionId());
+                    Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().IsStaging(), false, InstallerSession.Settings().SessionId());
                 }
             }
             else if (RuntimeChecks.IsRadical())
@@ -206,7 +206,7 @@ public sealed partial class StatusReporter
             }
             else
             {
-                Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().isStaging(), true, InstallerSession.Settings().SessionId());
+                Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
             }
         }
         catch (Exception ex)

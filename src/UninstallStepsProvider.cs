@@ -15,39 +15,39 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 	protected override List<IInstallStep> CreateSteps(params string[] args)
 	{
 		// Sets the session mode to Uninstall before adw() is read.
-		InstallerSession.adv(InstallerSession.InstallMode.Uninstall);
+		InstallerSession.SetMode(InstallerSession.InstallMode.Uninstall);
 		List<IInstallStep> list = new List<IInstallStep>();
 		// The two branches differ only in revertsearchengine, which is set when adw() is true.
 		if (InstallerSession.adw())
 		{
-			ExecuteCalmevikPrivacyStep executeStep = new ExecuteCalmevikPrivacyStep(AppPaths.qa(), new string[0])
+			ExecuteCalmevikPrivacyStep executeStep = new ExecuteCalmevikPrivacyStep(AppPaths.GetEnvAppPath(), new string[0])
 			{
 				uninstalltask = true,
-				preprod = AppConfig.sl().sr(),
-				staging = AppConfig.sl().ss()
+				preprod = AppConfig.Instance().IsPreprod(),
+				staging = AppConfig.Instance().IsStaging()
 			};
-			executeStep.mv(StringTable.mi(1948845910));
+			executeStep.name(StringTable.mi(1948845910));
 			executeStep.revertsearchengine = true;
 			list.Add(executeStep);
 		}
 		else
 		{
-			ExecuteCalmevikPrivacyStep executeStep = new ExecuteCalmevikPrivacyStep(AppPaths.qa(), new string[0])
+			ExecuteCalmevikPrivacyStep executeStep = new ExecuteCalmevikPrivacyStep(AppPaths.GetEnvAppPath(), new string[0])
 			{
 				uninstalltask = true,
-				preprod = AppConfig.sl().sr(),
-				staging = AppConfig.sl().ss()
+				preprod = AppConfig.Instance().IsPreprod(),
+				staging = AppConfig.Instance().IsStaging()
 			};
-			executeStep.mv(StringTable.mi(1948845910));
+			executeStep.name(StringTable.mi(1948845910));
 			list.Add(executeStep);
 		}
 		list.Add(new ag());
 		list.Add(new ProcessKillerStep(StringTable.mi(1948857966)));
-		// The service step pointed at AppPaths.ra() is added only when blocking services are
+		// The service step pointed at AppPaths.GetEnvContentPath() is added only when blocking services are
 		// registered.
 		if (InstallRegistry.HasBlockingServices())
 		{
-			list.Add(new i(AppPaths.ra()));
+			list.Add(new i(AppPaths.GetEnvContentPath()));
 		}
 		list.Add(new gk(AppConstants.ResourceValue03, StringTable.mi(1948858597)));
 		// Each optional gk entry is paired with its own LaunchHelperStep. If both checks hold, the
@@ -62,19 +62,19 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 			list.Add(new gk(AppConstants.ResourceValue09, AppConstants.ResourceValue10));
 			list.Add(new LaunchHelperStep());
 		}
-		list.Add(new DirectoryCleanupStep(AppPaths.ql(), StringTable.mi(1948857966)));
-		list.Add(new DirectoryCleanupStep(AppPaths.ql(), StringTable.mi(1948845942)));
-		list.Add(new DirectoryCleanupStep(AppPaths.qj(), StringTable.mi(1948845942)));
-		list.Add(new DirectoryCleanupStep(AppPaths.qn(), string.Empty));
+		list.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductRootPath(), StringTable.mi(1948857966)));
+		list.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductRootPath(), StringTable.mi(1948845942)));
+		list.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductPath(), StringTable.mi(1948845942)));
+		list.Add(new DirectoryCleanupStep(AppPaths.GetRoamingProductFolder(), string.Empty));
 		list.Add(new h());
-		list.Add(new DirectoryCleanupStep(AppPaths.qy(), string.Empty));
-		list.Add(new DirectoryCleanupStep(AppPaths.qm(), StringTable.mi(1948845942)));
+		list.Add(new DirectoryCleanupStep(AppPaths.GetCommonProductPath(), string.Empty));
+		list.Add(new DirectoryCleanupStep(AppPaths.GetRoamingProductRootPath(), StringTable.mi(1948845942)));
 		// A final pass that takes several roots at once, after the per-folder cleanups above.
 		list.Add(new DirectoryCleanupStep(new string[]
 		{
-			AppPaths.qx(),
-			AppPaths.ql(),
-			AppPaths.qm()
+			AppPaths.GetCommonProductRootPath(),
+			AppPaths.GetLocalProductRootPath(),
+			AppPaths.GetRoamingProductRootPath()
 		}));
 		list.Add(new ServiceToggleStep(false));
 		list.Add(new fs(true));
@@ -84,7 +84,7 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 		list.Add(new EnvironmentRestoreStep());
 		list.Add(new CleanupTempStep());
 		// The second argument is true unless the session's kd() value equals the fixed string.
-		list.Add(new ai(AppPaths.bda(AppPaths.qt()), InstallerSession.bfb().adv().kd() != StringTable.mi(1948845925)));
+		list.Add(new ai(AppPaths.GetRemovableFolder(AppPaths.GetEnvProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
 		return list;
 	}
 }

@@ -419,7 +419,7 @@ internal sealed class ProcessKillerStep : IInstallStep {
         try {
             System.Diagnostics.Process[] procs = System.Diagnostics.Process.GetProcessesByName(this.Executable());
 
-            if (dh.adk(procs)) {
+            if (CollectionHelper.HasAny(procs)) {
                 int procId = System.Diagnostics.Process.GetCurrentProcess().Id;
 
                 foreach (System.Diagnostics.Process proc in procs) {
@@ -447,11 +447,11 @@ internal sealed class InstallationStepsProvider : InstallerRunnerBase {
     }
 
     protected override System.Collections.Generic.List<IInstallStep> CreateSteps(params string[] file) {
-        InstallerSession.adv(InstallerSession.InstallMode.Uninstall);
+        InstallerSession.SetMode(InstallerSession.InstallMode.Uninstall);
         System.Collections.Generic.List<IInstallStep> __steps = new System.Collections.Generic.List<IInstallStep>();
         if (InstallerSession.adw()) {
             ap.installer.InstallationSteps.ExecuteCalmevikPrivacyStep step = new ap.installer.InstallationSteps.ExecuteCalmevikPrivacyStep(AppPaths.GetRoamingAppPath()){uninstalltask=true, preprod = AppConfig.Instance().IsPreprod(), staging = AppConfig.Instance().IsStaging()};
-            step.mv(StringTable.mi(1948845910));
+            step.name(StringTable.mi(1948845910));
             step.revertsearchengine = true;
             __steps.Add(step);
         }
@@ -472,7 +472,7 @@ internal sealed class InstallationStepsProvider : InstallerRunnerBase {
         __steps.Add(new CleanupStep(CleanupStep.StepKind.Normal));
         __steps.Add(new CleanTempFilesStep());
         __steps.Add(new CleanupTempStep());
-        __steps.Add(new ai(AppPaths.GetRemovableFolder(AppPaths.GetRoamingProductPath()), InstallerSession.bfb().adv().kd() != StringTable.mi(1948845925)));
+        __steps.Add(new ai(AppPaths.GetRemovableFolder(AppPaths.GetRoamingProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
 
         return __steps;
     }
@@ -480,7 +480,7 @@ internal sealed class InstallationStepsProvider : InstallerRunnerBase {
 internal static class Bootstrap {
     [System.STAThread]
     private static int Start() {
-        return Installer.Ui.l1ili1l11iiIl.avu();
+        return Installer.Ui.App.Main();
     }
 }
 public sealed class CampaignSettingsReader {
@@ -509,7 +509,7 @@ public sealed class CampaignSettingsReader {
 
     public static string GetCountry() {
         try {
-            if (RuntimeChecks.lh()) {
+            if (RuntimeChecks.IsRadical()) {
                 GeoHeaders status = FetchGeoHeaders();
                 if (status != null) {
                     return status.CfIpCountry;
@@ -999,12 +999,12 @@ public sealed partial class Tracker {
 
     public static void Trace(string entry, string tag, object param) {
         bool result = AppConfig.Instance().IsStaging();
-        ve(entry, param, result, true, tag);
+        SendStatus(entry, param, result, true, tag);
     }
 
     internal void TraceEntry(string entry, string tag, object param) {
         bool result = AppConfig.Instance().IsStaging();
-        ve(entry, param, result, true, tag);
+        SendStatus(entry, param, result, true, tag);
     }
 }
 internal abstract class InstallerRunnerBase {

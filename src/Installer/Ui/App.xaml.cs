@@ -40,7 +40,7 @@ namespace Installer.Ui
                 Logger.Log(StringTable.mi(1948852302));
                 // The extra lt() steps run only when lh() is false. The same flag gates the online
                 // steps below.
-                if (!RuntimeChecks.lh())
+                if (!RuntimeChecks.IsRadical())
                 {
                     Logger.Log(StringTable.mi(1948852322));
                     installer.lt(StringTable.mi(1948852613));
@@ -49,19 +49,19 @@ namespace Installer.Ui
                     Logger.Log(StringTable.mi(1948852499));
                 }
                 Logger.Log(StringTable.mi(1948852489));
-                InstallerSession.bfb().adv().kd(EnvironmentChecks.aew());
+                InstallerSession.Current().Record().productVersion(EnvironmentChecks.GetInstalledVersion());
                 Logger.Log(StringTable.mi(1948852525));
                 Logger.Log(StringTable.mi(1948852247));
-                string details = string.Format(StringTable.mi(1948852548), InstallerSession.bfb().adv().kd(), string.Join(StringTable.mi(1948852877), AppConfig.sl().bdd()), EnvironmentChecks.bfv());
+                string details = string.Format(StringTable.mi(1948852548), InstallerSession.Current().Record().productVersion(), string.Join(StringTable.mi(1948852877), AppConfig.Instance().GetArguments()), EnvironmentChecks.bfv());
                 StatusReporter.ReportPageEvent(StringTable.mi(1948852917));
                 StatusReporter.Report(StringTable.mi(1948852921), details, true, null);
                 EnvironmentChecks.afa();
-                if (RuntimeChecks.lh())
+                if (RuntimeChecks.IsRadical())
                 {
                     EnvironmentChecks.bfu();
                 }
                 ConfigSync.LoadRemoteConfig();
-                if (RuntimeChecks.lh())
+                if (RuntimeChecks.IsRadical())
                 {
                     ConfigSync.FetchInstallerConfig();
                 }
@@ -71,7 +71,7 @@ namespace Installer.Ui
                 }
                 // Self-update is best effort. Any exception is swallowed so the rest of startup
                 // continues.
-                if (RuntimeChecks.lh() && !AppConfig.sl().sn())
+                if (RuntimeChecks.IsRadical() && !AppConfig.Instance().IsDevClient())
                 {
                     try
                     {
@@ -87,7 +87,7 @@ namespace Installer.Ui
                 bool installBlocked = ConfigHelper.IsInstallBlocked();
                 // Any of the three config flags, or a blocked install, sends the run to
                 // InstallerSelector instead of the WPF app.
-                if ((AppConfig.sl().tk() || AppConfig.sl().bde() || AppConfig.sl().so()) | installBlocked)
+                if ((AppConfig.Instance().ShouldKillAllProcesses() || AppConfig.Instance().IsDebugLoader(false) || AppConfig.Instance().IsDebugLoader()) | installBlocked)
                 {
                     InstallerSelector.RunInstaller(installBlocked);
                 }
@@ -105,26 +105,26 @@ namespace Installer.Ui
                 // On any failure, 1 is stored in AttemptCounter, and Main returns that value as
                 // the exit code.
                 StatusReporter.ReportPageEvent(StringTable.mi(1948852946));
-                AttemptCounter.uy(1);
+                AttemptCounter.SetCount(1);
             }
-            Logger.Log(StringTable.mi(1948852934) + AttemptCounter.uy().ToString());
-            return AttemptCounter.uy();
+            Logger.Log(StringTable.mi(1948852934) + AttemptCounter.GetCount().ToString());
+            return AttemptCounter.GetCount();
         }
 
         private void OnStartup(object sender, StartupEventArgs e)
         {
             // Single-instance guard. A second copy waits 5 seconds for the other to exit, then
             // quits with code 0 if one is still running. This is skipped when sn() is true.
-            if (!AppConfig.sl().sn() && Process.GetProcessesByName(AppPaths.bdb(Assembly.GetEntryAssembly().Location)).Length > 1)
+            if (!AppConfig.Instance().IsDevClient() && Process.GetProcessesByName(AppPaths.GetFileBaseName(Assembly.GetEntryAssembly().Location)).Length > 1)
             {
                 Thread.Sleep(5000);
-                if (Process.GetProcessesByName(AppPaths.bdb(Assembly.GetEntryAssembly().Location)).Length > 1)
+                if (Process.GetProcessesByName(AppPaths.GetFileBaseName(Assembly.GetEntryAssembly().Location)).Length > 1)
                 {
                     Environment.Exit(0);
                 }
             }
             // sn() selects the progress-only MainWindow3 instead of MainWindow2.
-            if (AppConfig.sl().sn())
+            if (AppConfig.Instance().IsDevClient())
             {
                 MainWindow3 progressWindow = new MainWindow3();
                 progressWindow.Show();

@@ -26,14 +26,14 @@ namespace Installer.Ui
             RevertCheckboxCheck = new DelegateCommand(new Action(RevertCheckboxAction), null);
             if (InstallerSession.bez())
             {
-                if (InstallerSession.bew().bdc())
+                if (InstallerSession.Current().bdc())
                 {
                     RevertCheckboxVisibility = Visibility.Visible;
                     // The checkbox starts ticked and the session gets the same value at once, so
                     // the two agree before any click.
                     chkIsRevert = true;
                     InstallerSession.adw(true);
-                    chkIsRevertText = InstallerSession.bew().sg();
+                    chkIsRevertText = InstallerSession.Current().sg();
                 }
                 else
                 {
@@ -187,13 +187,13 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948857207), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.lh())
+            if (RuntimeChecks.IsRadical())
             {
                 Task.Run(new Action(state.SendOffline));
             }
             else
             {
-                Tracker.ve(StringTable.mi(1948874816), InstallerSession.bew().sb(), state.Event);
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), state.Event);
             }
             // Switches to the progress page once the report has been queued or sent.
             NavigationViewModel.SwitchViewModel.Invoke(new UninstallProgressViewModel(), null);
@@ -205,18 +205,18 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948876494), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.lh())
+            if (RuntimeChecks.IsRadical())
             {
                 Task.Run(new Action(state.SendOffline));
             }
             else
             {
-                Tracker.ve(StringTable.mi(1948874816), InstallerSession.bew().sb(), state.Event);
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), state.Event);
             }
 
             // The licence and privacy links both come from the same bdk() value, passed through
             // different resolvers.
-            Process.Start(Logger.ResolveUrl(AppConfig.sl().bdk()));
+            Process.Start(Logger.ResolveUrl(AppConfig.Instance().GetLocale()));
         }
 
         public void PrivacyPolicyClick()
@@ -225,16 +225,16 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948875714), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.lh())
+            if (RuntimeChecks.IsRadical())
             {
                 Task.Run(new Action(state.SendOffline));
             }
             else
             {
-                Tracker.ve(StringTable.mi(1948874816), InstallerSession.bew().sb(), state.Event);
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), state.Event);
             }
 
-            Process.Start(Logger.ResolveUrlAlternate(AppConfig.sl().bdk()));
+            Process.Start(Logger.ResolveUrlAlternate(AppConfig.Instance().GetLocale()));
         }
 
         public void KeepProtectedClick()
@@ -243,13 +243,13 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948876531), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.lh())
+            if (RuntimeChecks.IsRadical())
             {
                 Task.Run(new Action(state.SendOffline));
             }
             else
             {
-                Tracker.ve(StringTable.mi(1948874816), InstallerSession.bew().sb(), state.Event);
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), state.Event);
             }
 
             // Keeping protection only closes the main window; no uninstall step runs here.

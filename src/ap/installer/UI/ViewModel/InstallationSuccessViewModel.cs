@@ -58,11 +58,11 @@ namespace ap.installer.UI.ViewModel
             {
                 // The send is not awaited, so the window can close before the request finishes and
                 // any failure is not seen here.
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             else
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
 
             // Closing the main window ends the success page; the telemetry call above has only
@@ -83,11 +83,11 @@ namespace ap.installer.UI.ViewModel
 
             if (RuntimeChecks.IsSysEnv64Bit())
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             else
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             
 

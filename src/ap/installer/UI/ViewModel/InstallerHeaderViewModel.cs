@@ -30,7 +30,7 @@ namespace ap.installer.UI.ViewModel
             // and back on for result pages.
             CloseBtn = true;
 
-            if (AppConfig.GetInstance().IsUnInstallationMode())
+            if (AppConfig.Instance().IsDevClient())
             {
                 HeaderText = ErrorMessages.GetUninstallerHeaderText();
             }
@@ -124,16 +124,16 @@ namespace ap.installer.UI.ViewModel
             TelemetryRecord tDetails = new TelemetryRecord();
             // Each label switches on uninstall mode, so install and uninstall clicks can be told
             // apart.
-            tDetails.Trigger = (AppConfig.GetInstance().IsUnInstallationMode()) ? "UnInstallation" : "Installation";
+            tDetails.Trigger = (AppConfig.Instance().IsDevClient()) ? "UnInstallation" : "Installation";
             tDetails.Button = "Minimize_Btn";
-            tDetails.Placement= (AppConfig.GetInstance().IsUnInstallationMode()) ? "UnInstallerHeader" : "InstallerHeader";
-            tDetails.Page = (AppConfig.GetInstance().IsUnInstallationMode()) ? "UnInstallerStartPage" : "InstallerStartPage";
+            tDetails.Placement= (AppConfig.Instance().IsDevClient()) ? "UnInstallerHeader" : "InstallerHeader";
+            tDetails.Page = (AppConfig.Instance().IsDevClient()) ? "UnInstallerStartPage" : "InstallerStartPage";
 
             StatusReporter tHelper = new StatusReporter();
             tDetails = tHelper.CreateTelemetry(tDetails);
 
             // Only the installer flow records minimize activity with the SuccessViewModel handler.
-            if (!AppConfig.GetInstance().IsUnInstallationMode())
+            if (!AppConfig.Instance().IsDevClient())
             {
                 SuccessViewModel.ActivityHandler("Minimize_Btn", null);
             }
@@ -142,11 +142,11 @@ namespace ap.installer.UI.ViewModel
             {
                 // On 64-bit systems the send is started from a pool thread; either way the result
                 // is never awaited.
-                _ = Task.Run(() => { _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails); });
+                _ = Task.Run(() => { _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails); });
             }
             else
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             
             
@@ -159,10 +159,10 @@ namespace ap.installer.UI.ViewModel
             InstallerSession.Current().GetClientInterface();
             
             TelemetryRecord tDetails = new TelemetryRecord();
-            tDetails.Trigger = (AppConfig.GetInstance().IsUnInstallationMode()) ? "UnInstallation" : "Installation";
+            tDetails.Trigger = (AppConfig.Instance().IsDevClient()) ? "UnInstallation" : "Installation";
             tDetails.Button = "Close_Btn";
-            tDetails.Placement = (AppConfig.GetInstance().IsUnInstallationMode()) ? "UnInstallerHeader" : "InstallerHeader";
-            tDetails.Page = (AppConfig.GetInstance().IsUnInstallationMode()) ? "UnInstallerStartPage" : "InstallerStartPage";
+            tDetails.Placement = (AppConfig.Instance().IsDevClient()) ? "UnInstallerHeader" : "InstallerHeader";
+            tDetails.Page = (AppConfig.Instance().IsDevClient()) ? "UnInstallerStartPage" : "InstallerStartPage";
 
             StatusReporter tHelper = new StatusReporter();
             tDetails = tHelper.CreateTelemetry(tDetails);
@@ -170,16 +170,16 @@ namespace ap.installer.UI.ViewModel
 
             if (RuntimeChecks.IsSysEnv64Bit())
             {
-                _ = _tfact.StartNew(() => { _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails); });
+                _ = _tfact.StartNew(() => { _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails); });
             }
             else
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
 
             // The installer asks for a confirmation window through the event; the uninstaller
             // deletes its folders and exits at once.
-            if (!AppConfig.GetInstance().IsUnInstallationMode())
+            if (!AppConfig.Instance().IsDevClient())
             {
                 CloseDialogRequest?.Invoke(this, EventArgs.Empty);
             }
@@ -194,7 +194,7 @@ namespace ap.installer.UI.ViewModel
 
         void ShowCloseDialog(object sender, EventArgs e)
         {
-            var downloadFailedWindow = new DownloadFailed();
+            var downloadFailedWindow = new MessageWindow();
             downloadFailedWindow.ShowDialog();
         }
         

@@ -14,11 +14,11 @@ namespace ap.installer.UI.ViewModel
         {
             // First page: uninstall mode starts on the welcome page, auto mode goes straight to
             // progress with the close button disabled, otherwise SuccessViewModel.
-            if (AppConfig.GetInstance().IsUnInstallationMode())
+            if (AppConfig.Instance().IsDevClient())
             {
-                SelectedViewModel = new WelcomeViewModel();
+                SelectedViewModel = new UninstallViewModel();
             }
-            else if(AppConfig.GetInstance().IsAutoInstallationMode())
+            else if(AppConfig.Instance().IsAutoInstallationMode())
             {
                 SelectedViewModel = new InstallationProgressViewModel();
                 // Invoked directly, so a header view model must already be subscribed or this

@@ -44,11 +44,11 @@ namespace ap.installer.UI.ViewModel
             if (RuntimeChecks.IsSysEnv64Bit())
             {
                 // Sent without waiting, so the window may close before the request ends.
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             else
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             System.Windows.Application.Current.MainWindow.Close();
         }
@@ -68,11 +68,11 @@ namespace ap.installer.UI.ViewModel
 
             if (RuntimeChecks.IsSysEnv64Bit())
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
             else
             {
-                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.GetInstance().GetHttpClient(), tDetails);
+                _ = Tracker.SendInstUnInstEventsAsync("InstallerEvent", InstallerSession.Current().GetHttpClient(), tDetails);
             }
 
             // Opens the same help address as the install success page.
