@@ -1,0 +1,52 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Once per test run: HOME and the XDG folders point at a temp folder, stubs/ReportServer listens on
+/// a free loopback port, and the program's service address points there, all before the program
+/// reads a setting.
+/// </summary>
+internal static class TestEnvironment
+{
+    internal static readonly string Root = Path.Combine(Path.GetTempPath(), "installer-tests-" + Guid.NewGuid().ToString("N"));
+    internal static readonly string ServerFolder = Path.Combine(Root, "server");
+    internal static readonly ReportServer Server;
+
+    static TestEnvironment()
+    {
+        Directory.CreateDirectory(ServerFolder);
+        foreach (string name in new[] { "HOME", "XDG_CONFIG_HOME", "XDG_DATA_HOME", "XDG_CACHE_HOME" })
+        {
+            string dir = Path.Combine(Root, name.ToLowerInvariant());
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable(name, dir);
+        }
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Server = new ReportServer(ServerFolder, port);
+        Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+        config.AppSettings.Settings["serviceBaseAddress"].Value = "http://127.0.0.1:" + port + "/";
+        config.Save(ConfigurationSaveMode.Modified);
+        ConfigurationManager.RefreshSection("appSettings");
+    }
+
+    /// <summary>Touches the static constructor; every test class calls it first.</summary>
+    internal static void Ensure()
+    {
+    }
+
+    internal static string NewFolder()
+    {
+        string dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+}
