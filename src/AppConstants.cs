@@ -36,6 +36,8 @@ internal static class AppConstants
     internal static readonly Uri ServiceUri27 = Service("ServiceUri27");
     internal static readonly Uri ServiceUri28 = Service("ServiceUri28");
     internal static readonly Uri ServiceUri34 = Service("ServiceUri34");
+    /// <summary>The remote config (JSON) that ConfigSync reads; no ServiceUriNN covers it.</summary>
+    internal static readonly Uri RemoteConfigUri = Service("RemoteConfig");
 
     /// <summary>The service or driver name that HasBlockingServices looks for.</summary>
     internal static string GetInstallerFileName()

@@ -1,4 +1,4 @@
-internal sealed class Bootstrap2
+internal sealed partial class Bootstrap2
 {
     public Bootstrap2() {
     }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.ServiceProcess;
 using Microsoft.Win32;
-using Vestris.ResourceLib;
 
 // Reads and writes the installer's registry entries.
 public static class InstallRegistry

@@ -1,4 +1,5 @@
 using System;
+using System.Net.Http;
 
 public sealed partial class InstallerSession
 {
@@ -60,6 +61,133 @@ public sealed partial class InstallerSession
 	internal static readonly SettingsBag logger = new SettingsBag();
 
 	private static InstallOptions options = new InstallOptions();
+
+	private static readonly HttpClient httpClient = new HttpClient();
+
+	private string blocklistUrl;
+
+	private bool revertOffered;
+
+	private string revertText;
+
+	internal static InstallerSession Current()
+	{
+		if (instance == null)
+		{
+			lock (syncLock)
+			{
+				if (instance == null)
+				{
+					instance = new InstallerSession();
+				}
+			}
+		}
+		return instance;
+	}
+
+	internal InstallRecordHolder Record()
+	{
+		return this.session;
+	}
+
+	internal HttpClient GetHttpClient()
+	{
+		return httpClient;
+	}
+
+	/// <summary>The client side of the session, which keeps the failure text.</summary>
+	internal SettingsBag GetClientInterface()
+	{
+		return logger;
+	}
+
+	internal static SettingsBag Settings()
+	{
+		return logger;
+	}
+
+	internal static InstallOptions bex()
+	{
+		return options;
+	}
+
+	internal static void SetMode(InstallerSession.InstallMode value)
+	{
+		mode = value;
+	}
+
+	/// <summary>The trigger name the session was started under.</summary>
+	internal static string UserTrigger()
+	{
+		return modeName;
+	}
+
+	internal void adv(string value)
+	{
+		modeName = value;
+	}
+
+	/// <summary>Keeps the install marker, which is the session id, and the display option.</summary>
+	internal void adv(string marker, string displayOption)
+	{
+		logger.SetEntry1(marker);
+		logger.SetEntry2(displayOption);
+	}
+
+	internal void adv(bool value)
+	{
+		activated = value;
+	}
+
+	/// <summary>Whether the product was found activated.</summary>
+	internal static bool bez()
+	{
+		return activated;
+	}
+
+	/// <summary>Whether the uninstall also reverts the search settings.</summary>
+	internal static bool adw()
+	{
+		return secondaryFlag;
+	}
+
+	internal static void adw(bool value)
+	{
+		secondaryFlag = value;
+	}
+
+	/// <summary>The blocklist address from the remote config.</summary>
+	internal string sd()
+	{
+		return this.blocklistUrl;
+	}
+
+	internal void sd(string value)
+	{
+		this.blocklistUrl = value;
+	}
+
+	/// <summary>Whether the remote config offers the revert box.</summary>
+	internal bool bdc()
+	{
+		return this.revertOffered;
+	}
+
+	internal void bdc(bool value)
+	{
+		this.revertOffered = value;
+	}
+
+	/// <summary>The revert box's text from the remote config.</summary>
+	internal string sg()
+	{
+		return this.revertText;
+	}
+
+	internal void sg(string value)
+	{
+		this.revertText = value;
+	}
 
 	internal enum InstallMode
 	{

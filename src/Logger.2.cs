@@ -4,7 +4,7 @@ using System.Diagnostics;
 /// <summary>
 /// Thin Trace wrappers that add Error, Info or Value prefixes.
 /// </summary>
-internal sealed class Logger
+internal sealed partial class Logger
 {
     public static void Log(string message, Exception ex)
     {

@@ -83,5 +83,8 @@ internal sealed partial class SelfUpdateStep : DownloadStep
     private sealed partial class ArgumentMatcher {
         public string argumentPrefix;
         public ArgumentMatcher() {}
+        public bool Matches(string arg) {
+            return arg.StartsWith(argumentPrefix);
+        }
     }
 }

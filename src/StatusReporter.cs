@@ -33,7 +33,7 @@ public sealed partial class StatusReporter
         }
         while ((object)current != (object)previous);
     }
-    internal static void Report(String step, String message, bool send, String action)
+    internal static void Report(String step, String message, bool send, String action = null)
     {
         StepEvent stepEvent = new StepEvent();
         stepEvent.step = step;
@@ -238,11 +238,29 @@ public sealed partial class StatusReporter
         public string step;
         public ProgressInfo() {
         }
+        internal void SendWithoutSession() {
+            Tracker.SendStatus(action, CreateStepRecord(step, message, true, page), AppConfig.Instance().IsStaging(), true, null);
+        }
+        internal void SendWithSession() {
+            Tracker.SendStatus(action, CreateStepRecord(step, message, true, page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
+        }
     }
     private sealed partial class PageEvent {
         public string action;
         public string page;
         public PageEvent() {
+        }
+        internal void SendFirstWithoutSession() {
+            Tracker.SendStatus(action, CreatePageRecord(page), AppConfig.Instance().IsStaging(), true, null);
+        }
+        internal void SendSecondWithoutSession() {
+            Tracker.SendStatus(action, CreatePageRecord(page), AppConfig.Instance().IsStaging(), false, null);
+        }
+        internal void SendMatchedSession() {
+            Tracker.SendStatus(action, CreatePageRecord(page), AppConfig.Instance().IsStaging(), false, InstallerSession.Settings().SessionId());
+        }
+        internal void SendWithSession() {
+            Tracker.SendStatus(action, CreatePageRecord(page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
         }
     }
     [Serializable]
@@ -251,6 +269,9 @@ public sealed partial class StatusReporter
         public static readonly StatusReporter.FilterCache Instance = new StatusReporter.FilterCache();
         public FilterCache() {
         }
+        internal bool Filter(string line) {
+            return !String.IsNullOrEmpty(line);
+        }
     }
     private sealed partial class StepEvent {
         public string action;
@@ -258,6 +279,12 @@ public sealed partial class StatusReporter
         public string message;
         public string page;
         public StepEvent() {
+        }
+        internal void SendWithoutSession() {
+            Tracker.SendStatus(action, CreateStepRecord(step, message, true, page), AppConfig.Instance().IsStaging(), true, null);
+        }
+        internal void SendWithSession() {
+            Tracker.SendStatus(action, CreateStepRecord(step, message, true, page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
         }
     }
     internal delegate void ProgressCallback(int p0, string p1);

@@ -103,6 +103,16 @@ internal sealed class SettingsBag {
     internal void SetEntry10(string value) {
         entry10 = value;
     }
+
+    /// <summary>The session id: the install marker the session was started with.</summary>
+    internal string SessionId() {
+        return entry1;
+    }
+
+    /// <summary>The last failure text the runner handed to the client.</summary>
+    internal void SetLogMessages(string value) {
+        entry10 = value;
+    }
 }
 internal sealed class AppConfig {
     private static AppConfig instance = null;
@@ -293,6 +303,27 @@ internal sealed class AppConfig {
 
     internal bool ShouldKillAllProcesses() {
         return commandLine.HasArgument(StringTable.mi(1948856064));
+    }
+
+    // Options of other versions, read under the member's own name.
+    internal bool isRepair() {
+        return commandLine.HasArgument(nameof(isRepair));
+    }
+
+    internal bool isProtect() {
+        return commandLine.HasArgument(nameof(isProtect));
+    }
+
+    internal bool isMalImpersonation() {
+        return commandLine.HasArgument(nameof(isMalImpersonation));
+    }
+
+    internal string ProductID() {
+        return commandLine.GetArgument(nameof(ProductID));
+    }
+
+    internal bool IsAutoInstallationMode() {
+        return commandLine.HasArgument(nameof(IsAutoInstallationMode));
     }
 }
 internal sealed class ValidationFailure : ProcessStepBase {
@@ -1007,7 +1038,7 @@ public sealed partial class Tracker {
         SendStatus(entry, param, result, true, tag);
     }
 }
-internal abstract class InstallerRunnerBase {
+internal abstract partial class InstallerRunnerBase {
     protected abstract System.Collections.Generic.List<IInstallStep> CreateSteps(string[] file);
 
     /// <summary>

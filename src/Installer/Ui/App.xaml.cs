@@ -52,7 +52,7 @@ namespace Installer.Ui
                 InstallerSession.Current().Record().productVersion(EnvironmentChecks.GetInstalledVersion());
                 Logger.Log(StringTable.mi(1948852525));
                 Logger.Log(StringTable.mi(1948852247));
-                string details = string.Format(StringTable.mi(1948852548), InstallerSession.Current().Record().productVersion(), string.Join(StringTable.mi(1948852877), AppConfig.Instance().GetArguments()), EnvironmentChecks.bfv());
+                string details = string.Format(StringTable.mi(1948852548), InstallerSession.Current().Record().productVersion(), string.Join(StringTable.mi(1948852877), AppConfig.Instance().GetArguments()), EnvironmentChecks.GetOsVersionString());
                 StatusReporter.ReportPageEvent(StringTable.mi(1948852917));
                 StatusReporter.Report(StringTable.mi(1948852921), details, true, null);
                 EnvironmentChecks.afa();

@@ -272,21 +272,41 @@ namespace Installer.Ui
             /// Carries the record into the closure passed to Task.Run.
             /// </summary>
             public TelemetryRecord Event;
+
+            public void SendOffline()
+            {
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
+            }
         }
 
         private sealed partial class KeepProtectedState
         {
             public TelemetryRecord Event;
+
+            public void SendOffline()
+            {
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
+            }
         }
 
         private sealed partial class UninstallClickState
         {
             public TelemetryRecord Event;
+
+            public void SendOffline()
+            {
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
+            }
         }
 
         private sealed partial class EulaLinkState
         {
             public TelemetryRecord Event;
+
+            public void SendOffline()
+            {
+                Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
+            }
         }
     }
 }

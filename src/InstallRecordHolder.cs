@@ -1,0 +1,121 @@
+using System;
+using Newtonsoft.Json;
+
+/// <summary>
+/// The identity of the install session that every report carries.
+/// </summary>
+internal sealed class InstallRecordHolder
+{
+    private long uniqueId;
+    private string installIdValue;
+    private string machineIdValue;
+    private string installDate;
+    private string version;
+    private string campaign;
+    private string partner;
+    private string homepageValue;
+    private string searchEngineValue;
+
+    internal long miid()
+    {
+        return this.uniqueId;
+    }
+
+    internal void miid(long value)
+    {
+        this.uniqueId = value;
+    }
+
+    /// <summary>The id the session was started with; none gives 0.</summary>
+    internal void miid(string value)
+    {
+        this.uniqueId = Convert.ToInt64(value);
+    }
+
+    internal string installId()
+    {
+        return this.installIdValue;
+    }
+
+    internal void installId(string value)
+    {
+        this.installIdValue = value;
+    }
+
+    internal string machineId()
+    {
+        return this.machineIdValue;
+    }
+
+    internal void machineId(string value)
+    {
+        this.machineIdValue = value;
+    }
+
+    /// <summary>The install date.</summary>
+    internal string kb()
+    {
+        return this.installDate;
+    }
+
+    internal void kb(string value)
+    {
+        this.installDate = value;
+    }
+
+    internal string productVersion()
+    {
+        return this.version;
+    }
+
+    internal void productVersion(string value)
+    {
+        this.version = value;
+    }
+
+    internal string campaignId()
+    {
+        return this.campaign;
+    }
+
+    internal string partnerID()
+    {
+        return this.partner;
+    }
+
+    internal string homepage()
+    {
+        return this.homepageValue;
+    }
+
+    internal string searchEngine()
+    {
+        return this.searchEngineValue;
+    }
+}
+
+/// <summary>
+/// The install-id file's content.
+/// </summary>
+internal sealed class InstallRecord
+{
+    [JsonProperty("install_id")]
+    public string install_id { get; set; }
+
+    [JsonProperty("install_date")]
+    public string install_date { get; set; }
+}
+
+/// <summary>
+/// Options of the run.
+/// </summary>
+internal sealed class InstallOptions
+{
+    private bool offline;
+
+    /// <summary>Marks the run as one without the remote installer config.</summary>
+    internal void app(bool value)
+    {
+        this.offline = value;
+    }
+}
