@@ -255,4 +255,18 @@ internal static class AppPaths {
     internal static string GetRoamingItemPath() {
         return System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), StringTable.mi(1948858415));
     }
+
+    /// <summary>
+    /// Whether a file can be written into the folder.
+    /// </summary>
+    public static bool CanWriteDirectory(string path) {
+        try {
+            string probe = System.IO.Path.Combine(path, System.IO.Path.GetRandomFileName());
+            System.IO.File.WriteAllText(probe, string.Empty);
+            System.IO.File.Delete(probe);
+            return true;
+        } catch (System.Exception) {
+            return false;
+        }
+    }
 }

@@ -78,4 +78,14 @@ internal static class EnvironmentChecks
     {
         InstallRegistry.ClearUserFlag();
     }
+
+    /// <summary>Downloads the address to the file, creating its folder; throws on failure or after timeoutMs.</summary>
+    internal static void DownloadFile(Uri url, string path, int timeoutMs)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromMilliseconds(timeoutMs) })
+        {
+            File.WriteAllBytes(path, client.GetByteArrayAsync(url).Result);
+        }
+    }
 }

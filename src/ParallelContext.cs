@@ -34,6 +34,21 @@ internal static partial class ProcessFinder
         }
         return -1;
     }
+
+    /// <summary>
+    /// The process's name as WMI reports it, or an empty string when WMI has none.
+    /// </summary>
+    private static string _getProcessNameByPID(int pid)
+    {
+        using (var searcher = new ManagementObjectSearcher(string.Format("SELECT Name FROM Win32_Process WHERE ProcessId = {0}", pid)))
+        {
+            foreach (ManagementObject item in searcher.Get())
+            {
+                return item["Name"]?.ToString() ?? string.Empty;
+            }
+        }
+        return string.Empty;
+    }
 }
 /// <summary>
 /// Every line carries the same fixed prefix so these entries can be told apart from other trace

@@ -32,4 +32,19 @@ internal static partial class ProcessFinder
         }
         return -1;
     }
+
+    /// <summary>
+    /// The executable path of the process, or an empty string when it can't be read.
+    /// </summary>
+    private static string GetProcessPath(int pid)
+    {
+        try
+        {
+            return Process.GetProcessById(pid).MainModule.FileName;
+        }
+        catch (Exception)
+        {
+            return string.Empty;
+        }
+    }
 }

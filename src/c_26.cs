@@ -333,7 +333,7 @@ internal sealed class ValidationFailure : ProcessStepBase {
     public ValidationFailure(string code, string name)
         : base(StringTable.mi(1948857078), new string[] { string.Format(StringTable.mi(1948847955),
             code, name) }) {
-        mw(true);
+        wait(true);
     }
 }
 internal sealed class LocaleWriterStep : IInstallStep {

@@ -43,6 +43,38 @@ internal static class TestEnvironment
     {
     }
 
+    /// <summary>
+    /// Gives the program's AppConfig these arguments, as if it had been started with them, until
+    /// the result is disposed.
+    /// </summary>
+    internal static IDisposable UseArguments(params string[] args)
+    {
+        AppConfig config = AppConfig.Instance();
+        string[] before = config.arguments;
+        config.arguments = args;
+        config.commandLine = new CommandLineArgs(args);
+        return new Restore(() =>
+        {
+            config.arguments = before;
+            config.commandLine = new CommandLineArgs(before);
+        });
+    }
+
+    private sealed class Restore : IDisposable
+    {
+        private readonly Action action;
+
+        internal Restore(Action action)
+        {
+            this.action = action;
+        }
+
+        public void Dispose()
+        {
+            action();
+        }
+    }
+
     internal static string NewFolder()
     {
         string dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));

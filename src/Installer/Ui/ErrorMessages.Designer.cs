@@ -289,5 +289,15 @@ namespace Installer.Ui
         {
             get { return GetResourceManager().GetString(StringTable.mi(1948873583), resourceCulture); }
         }
+
+        public static string GetUninstallerHeaderText()
+        {
+            return GetResourceManager().GetString("UninstallerHeaderText", resourceCulture);
+        }
+
+        public static string GetInstallerHeaderText()
+        {
+            return GetResourceManager().GetString("InstallerHeaderText", resourceCulture);
+        }
     }
 }

@@ -9,7 +9,10 @@ namespace Installer.Ui
         public MainWindow3()
         {
             InitializeComponent();
-            DataContext = new NavigationViewModel();
+            // The navigation raises the header's static events on every page switch, so the
+            // header is made first.
+            InstallerHeaderViewModel header = new InstallerHeaderViewModel();
+            DataContext = new NavigationViewModel() { _installerHeaderView = header };
         }
 
         private void OnMouseDown(object sender, MouseButtonEventArgs e)

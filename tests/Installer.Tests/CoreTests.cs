@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class CoreTests
+{
+    public CoreTests()
+    {
+        TestEnvironment.Ensure();
+    }
+
+    [Fact]
+    public void AppConfigAnswersFromItsArguments()
+    {
+        using (TestEnvironment.UseArguments("/1948855975", "-1948856062=42", "ISREPAIR", "ProductID=7"))
+        {
+            AppConfig config = AppConfig.Instance();
+            Assert.True(config.IsUserMode());
+            Assert.True(config.HasLanguage());
+            Assert.Equal("42", config.GetLanguage());
+            Assert.True(config.isRepair());
+            Assert.Equal("7", config.ProductID());
+            Assert.False(config.IsStaging());
+            Assert.Null(config.GetLocale());
+            Assert.True(config.IsDebugLoader(true));
+        }
+    }
+
+    [Fact]
+    public void GetArgsFallsBackToTheRealCommandLine()
+    {
+        Assert.Equal(Environment.GetCommandLineArgs(), Bootstrap2.GetArgs());
+    }
+
+    private static readonly string IdKeyPath = "1948860140" + AppConstants.productName + "1948859441" + AppConstants.productCode;
+
+    private static InstallerSession NewSession()
+    {
+        return (InstallerSession)Activator.CreateInstance(typeof(InstallerSession), true);
+    }
+
+    [Fact]
+    public void SessionReadsMachineIdAndRewritesAnUndatedInstallRecord()
+    {
+        string file = Path.Combine(AppPaths.GetRoamingSettingsPath(), "1948856166");
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllText(file, "{\"install_id\":\"stored-id\"}");
+        using (RegistryKey key = Registry.CurrentUser.CreateSubKey(IdKeyPath))
+        {
+            key.SetValue("1948859932", "machine-1");
+        }
+        try
+        {
+            using (TestEnvironment.UseArguments("/1948855975", "/1948856275=12345"))
+            {
+                InstallRecordHolder record = NewSession().Record();
+                Assert.Equal("machine-1", record.machineId());
+                Assert.Equal("stored-id", record.installId());
+                Assert.Equal(12345, record.miid());
+                Assert.Equal("12345", InstallerSession.Settings().SessionId());
+                JObject stored = JObject.Parse(File.ReadAllText(file));
+                Assert.Equal("stored-id", (string)stored["install_id"]);
+                Assert.Equal(record.kb(), (string)stored["install_date"]);
+            }
+        }
+        finally
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(IdKeyPath, false);
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void SessionCreatesTheInstallRecordWithTheGivenId()
+    {
+        string file = Path.Combine(AppPaths.GetRoamingSettingsPath(), "1948856166");
+        try
+        {
+            using (TestEnvironment.UseArguments("/1948855975", "/1948855836=given-id"))
+            {
+                InstallRecordHolder record = NewSession().Record();
+                Assert.Equal("given-id", record.installId());
+                Assert.Equal("given-id", (string)JObject.Parse(File.ReadAllText(file))["install_id"]);
+            }
+        }
+        finally
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(IdKeyPath, false);
+            File.Delete(file);
+        }
+    }
+}
