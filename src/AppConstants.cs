@@ -39,6 +39,9 @@ internal static class AppConstants
     /// <summary>The remote config (JSON) that ConfigSync reads; no ServiceUriNN covers it.</summary>
     internal static readonly Uri RemoteConfigUri = Service("RemoteConfig");
 
+    /// <summary>Stand-in address of the product page Navigator opens (no address of it is in the code).</summary>
+    internal static readonly Uri ProductPageUri = Service("ProductPage/");
+
     /// <summary>The service or driver name that HasBlockingServices looks for.</summary>
     internal static string GetInstallerFileName()
     {

@@ -19,6 +19,19 @@ internal sealed partial class CleanupStep : IInstallStep
     }
     public void Perform()
     {
+        // The runner's failure path cleans the data folder; the uninstaller's Close also removes
+        // the product roots that the uninstall list's final pass removes.
+        if (kind == CleanupStep.StepKind.CleanUpDataFolderOnlyInitialCleaningFolder || kind == CleanupStep.StepKind.CleanUpAllFolders)
+        {
+            //x
+            if (kind == CleanupStep.StepKind.CleanUpAllFolders)
+            {
+                Logger.DeleteDirectoryForce(AppPaths.GetCommonProductRootPath());
+                Logger.DeleteDirectoryForce(AppPaths.GetLocalProductRootPath());
+                Logger.DeleteDirectoryForce(AppPaths.GetRoamingProductRootPath());
+            }
+            return;
+        }
         if (AppConfig.Instance().isRepair() || AppConfig.Instance().isMalImpersonation())
         {
             StatusReporter.Report(Step, "on repair", false, null);
@@ -75,6 +88,35 @@ internal sealed partial class CleanupStep : IInstallStep
         public static readonly CleanupStep.StepHandlerCache Instance = new CleanupStep.StepHandlerCache();
         public StepHandlerCache() {
         }
+        // Each handler sends its kind through the tracker.
+        internal void RunInstallZero(Tracker p0) {
+            p0.TraceEntry(nameof(CleanupStep.StepKind.Install), null, null);
+        }
+        internal void RunInstallOne(Tracker p0) {
+            p0.TraceEntry(nameof(CleanupStep.StepKind.UpdateNotification), null, null);
+        }
+        internal void RunInstallTwo(Tracker p0) {
+            p0.TraceEntry(nameof(CleanupStep.StepKind.Update), null, null);
+        }
+        internal void RunUpdateZero(Tracker p0) {
+            p0.TraceEntry(nameof(CleanupStep.StepKind.Install), null, null);
+        }
+        internal void RunUpdateOne(Tracker p0) {
+            p0.TraceEntry(nameof(CleanupStep.StepKind.UpdateNotification), null, null);
+        }
+        internal void RunUpdateTwo(Tracker p0) {
+            p0.TraceEntry(nameof(CleanupStep.StepKind.Update), null, null);
+        }
+    }
+    internal enum StepKind
+    {
+        Install,
+        UpdateNotification,
+        Update,
+        CleanUpDataFolderOnlyInitialCleaningFolder,
+        CleanUpAllFolders,
+        purge,
+        Normal
     }
     private delegate void StepAction(Tracker p0);
 }

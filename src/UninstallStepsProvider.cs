@@ -12,7 +12,7 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 	/// they may hold open are removed. Environment restore and temp cleanup run last, after the
 	/// services are toggled off.
 	/// </summary>
-	protected override List<IInstallStep> CreateSteps(params string[] args)
+	protected internal override List<IInstallStep> CreateSteps(params string[] args)
 	{
 		// Sets the session mode to Uninstall before adw() is read.
 		InstallerSession.SetMode(InstallerSession.InstallMode.Uninstall);

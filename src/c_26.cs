@@ -477,7 +477,7 @@ internal sealed class InstallationStepsProvider : InstallerRunnerBase {
     public InstallationStepsProvider() {
     }
 
-    protected override System.Collections.Generic.List<IInstallStep> CreateSteps(params string[] file) {
+    protected internal override System.Collections.Generic.List<IInstallStep> CreateSteps(params string[] file) {
         InstallerSession.SetMode(InstallerSession.InstallMode.Uninstall);
         System.Collections.Generic.List<IInstallStep> __steps = new System.Collections.Generic.List<IInstallStep>();
         if (InstallerSession.adw()) {
@@ -1039,7 +1039,7 @@ public sealed partial class Tracker {
     }
 }
 internal abstract partial class InstallerRunnerBase {
-    protected abstract System.Collections.Generic.List<IInstallStep> CreateSteps(string[] file);
+    protected internal abstract System.Collections.Generic.List<IInstallStep> CreateSteps(string[] file);
 
     /// <summary>
     /// Constructor de la classe.

@@ -9,8 +9,8 @@ namespace Installer.Ui
         public MainWindow3()
         {
             InitializeComponent();
-            // The navigation raises the header's static events on every page switch, so the
-            // header is made first.
+            // The navigation raises the header's static events when it switches to a progress or
+            // result page, so the header is made first.
             InstallerHeaderViewModel header = new InstallerHeaderViewModel();
             DataContext = new NavigationViewModel() { _installerHeaderView = header };
         }

@@ -1,0 +1,36 @@
+using System.Diagnostics;
+
+/// <summary>
+/// Start-up object of App.Main: made and started before the session, given the offline extras by
+/// name, and finished after the UI or headless run. Nothing in the program names the work behind
+/// these members, so each does only what its call site implies.
+/// </summary>
+internal sealed class Installer2
+{
+    public Installer2()
+    {
+    }
+
+    /// <summary>
+    /// Start. App.Main logs before and after it; there is nothing more to prepare here.
+    /// </summary>
+    public void bce()
+    {
+    }
+
+    /// <summary>
+    /// One of the three extras App.Main names when offline; each is written to the trace log.
+    /// </summary>
+    public void lt(string name)
+    {
+        Logger.Log(name);
+    }
+
+    /// <summary>
+    /// Finish: the trace log is flushed so the run's lines are on disk before Main returns.
+    /// </summary>
+    public void lu()
+    {
+        Trace.Flush();
+    }
+}

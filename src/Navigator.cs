@@ -1,0 +1,16 @@
+using System;
+using System.Diagnostics;
+
+/// <summary>
+/// Opens pages in the default browser.
+/// </summary>
+internal static class Navigator
+{
+    /// <summary>
+    /// Called by the uninstaller's finish page when it loads: opens the page of the given product.
+    /// </summary>
+    internal static void all(string productCode)
+    {
+        Process.Start(new Uri(AppConstants.ProductPageUri, productCode).AbsoluteUri);
+    }
+}
