@@ -23,7 +23,7 @@ internal sealed partial class CleanupStep : IInstallStep
         // the product roots that the uninstall list's final pass removes.
         if (kind == CleanupStep.StepKind.CleanUpDataFolderOnlyInitialCleaningFolder || kind == CleanupStep.StepKind.CleanUpAllFolders)
         {
-            //x
+            Logger.DeleteDirectoryForce(AppPaths.GetRoamingProductFolder());
             if (kind == CleanupStep.StepKind.CleanUpAllFolders)
             {
                 Logger.DeleteDirectoryForce(AppPaths.GetCommonProductRootPath());

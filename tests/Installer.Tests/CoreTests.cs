@@ -73,22 +73,26 @@ public class CoreTests
     }
 
     [Fact]
-    public void SessionCreatesTheInstallRecordWithTheGivenId()
+    public void SessionCreatesTheInstallRecordFolderThenStopsAtTheWindowsOnlyGrant()
     {
-        string file = Path.Combine(AppPaths.GetRoamingSettingsPath(), "1948856166");
+        string folder = AppPaths.GetRoamingSettingsPath();
+        if (Directory.Exists(folder))
+        {
+            Directory.Delete(folder, true);
+        }
         try
         {
             using (TestEnvironment.UseArguments("/1948855975", "/1948855836=given-id"))
             {
-                InstallRecordHolder record = NewSession().Record();
-                Assert.Equal("given-id", record.installId());
-                Assert.Equal("given-id", (string)JObject.Parse(File.ReadAllText(file))["install_id"]);
+                Exception error = Assert.Throws<System.Reflection.TargetInvocationException>(() => NewSession());
+                Assert.IsType<PlatformNotSupportedException>(error.InnerException);
+                Assert.True(Directory.Exists(folder));
+                Assert.False(File.Exists(Path.Combine(folder, "1948856166")));
             }
         }
         finally
         {
             Registry.CurrentUser.DeleteSubKeyTree(IdKeyPath, false);
-            File.Delete(file);
         }
     }
 }

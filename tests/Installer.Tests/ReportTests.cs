@@ -124,11 +124,38 @@ public sealed class ReportTests
     }
 
     [Fact]
+    public void Self_update_downloads_the_served_installer_only_for_another_version()
+    {
+        Environment.SetEnvironmentVariable(StringTable.mi(1948856541), TestEnvironment.NewFolder());
+        try
+        {
+            string installed = AppPaths.GetEnvAppPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(installed));
+            File.Copy(typeof(ReportServer).Assembly.Location, installed);
+            string version = EnvironmentChecks.GetInstalledVersion();
+            Serve("setup-file", "served installer");
+
+            Serve("RemoteConfig", JsonConvert.SerializeObject(new { Version = version, InstallerExe = Base + "setup-file" }));
+            SelfUpdateStep same = new SelfUpdateStep();
+            same.Perform();
+            Assert.False(Directory.Exists(same.tempDirectory));
+
+            Serve("RemoteConfig", JsonConvert.SerializeObject(new { Version = version + ".1", InstallerExe = Base + "setup-file" }));
+            SelfUpdateStep other = new SelfUpdateStep();
+            // The served file is no program, so starting it fails before the process would exit.
+            Assert.Throws<InstallStepException>(() => other.Perform());
+            Assert.Equal("served installer", File.ReadAllText(Path.Combine(other.tempDirectory, StringTable.Get(1948857966))));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable(StringTable.mi(1948856541), null);
+        }
+    }
+
+    [Fact]
     public void Blocklist_is_written_joined_and_a_server_failure_is_reported()
     {
-        CommandLineArgs saved = AppConfig.Instance().commandLine;
-        AppConfig.Instance().commandLine = new CommandLineArgs(new[] { StringTable.mi(1948855661) });
-        try
+        using (TestEnvironment.UseArguments(StringTable.mi(1948855661)))
         {
             InstallerSession.Current().sd(null);
             Serve("ServiceUri01", JsonConvert.SerializeObject(new List<string> { "first", "second" }));
@@ -140,10 +167,6 @@ public sealed class ReportTests
             new DownloadBlocklistStep().Perform();
             JObject failure = WaitForPost("ServiceUri27/" + StringTable.mi(1948848631), b => true);
             Assert.Equal(StringTable.mi(1948848205), (string)failure["Step"]);
-        }
-        finally
-        {
-            AppConfig.Instance().commandLine = saved;
         }
     }
 
