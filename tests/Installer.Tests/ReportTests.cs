@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -79,11 +80,11 @@ public sealed class ReportTests
     }
 
     [Fact]
-    public void Click_records_go_out_through_the_session_client_and_failures_are_not_thrown()
+    public async Task Click_records_go_out_through_the_session_client_and_failures_are_not_thrown()
     {
         string button = "button-" + Guid.NewGuid().ToString("N");
         TelemetryRecord click = new StatusReporter().CreateTelemetry(new TelemetryRecord { Button = button });
-        Tracker.SendInstUnInstEventsAsync("click-event", InstallerSession.Current().GetHttpClient(), click).Wait();
+        await Tracker.SendInstUnInstEventsAsync("click-event", InstallerSession.Current().GetHttpClient(), click);
         AssertIdentity(WaitForPost("ServiceUri27/click-event", b => (string)b["Button"] == button));
 
         // Staging goes to the secondary address.
@@ -92,7 +93,7 @@ public sealed class ReportTests
         Assert.NotNull(WaitForPost("ServiceUri28/staged", b => (string)b["Page"] == page));
 
         // A send that cannot happen is logged, not thrown.
-        Tracker.SendInstUnInstEventsAsync("click-event", null, click).Wait();
+        await Tracker.SendInstUnInstEventsAsync("click-event", null, click);
     }
 
     [Fact]
@@ -158,6 +159,8 @@ public sealed class ReportTests
         using (TestEnvironment.UseArguments(StringTable.mi(1948855661)))
         {
             InstallerSession.Current().sd(null);
+            // An existing data folder: creating one grants an ACL, which is Windows-only.
+            Directory.CreateDirectory(AppPaths.GetRoamingProductFolder());
             Serve("ServiceUri01", JsonConvert.SerializeObject(new List<string> { "first", "second" }));
             new DownloadBlocklistStep().Perform();
             string written = Path.Combine(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948844160));

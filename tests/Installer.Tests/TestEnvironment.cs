@@ -36,6 +36,10 @@ internal static class TestEnvironment
         config.AppSettings.Settings["serviceBaseAddress"].Value = "http://127.0.0.1:" + port + "/";
         config.Save(ConfigurationSaveMode.Modified);
         ConfigurationManager.RefreshSection("appSettings");
+        // Mono keeps the configuration it read before this point; drop it so the new address is read.
+        const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic;
+        object system = typeof(ConfigurationManager).GetField("configSystem", hidden | System.Reflection.BindingFlags.Static)?.GetValue(null);
+        system?.GetType().GetField("cfg", hidden | System.Reflection.BindingFlags.Instance)?.SetValue(system, null);
     }
 
     /// <summary>Touches the static constructor; every test class calls it first.</summary>
