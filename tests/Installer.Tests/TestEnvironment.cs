@@ -32,6 +32,7 @@ internal static class TestEnvironment
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         Server = new ReportServer(ServerFolder, port);
+        AppDomain.CurrentDomain.DomainUnload += (sender, e) => CleanUp();
         Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
         config.AppSettings.Settings["serviceBaseAddress"].Value = "http://127.0.0.1:" + port + "/";
         config.Save(ConfigurationSaveMode.Modified);
@@ -40,6 +41,17 @@ internal static class TestEnvironment
         const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic;
         object system = typeof(ConfigurationManager).GetField("configSystem", hidden | System.Reflection.BindingFlags.Static)?.GetValue(null);
         system?.GetType().GetField("cfg", hidden | System.Reflection.BindingFlags.Instance)?.SetValue(system, null);
+    }
+
+    /// <summary>
+    /// Removes the temp root and the machine id key the session writes under Mono's machine-wide
+    /// registry.
+    /// </summary>
+    private static void CleanUp()
+    {
+        Server.Dispose();
+        Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree("1948860140" + AppConstants.productName + "1948859441" + AppConstants.productCode, false);
+        Directory.Delete(Root, true);
     }
 
     /// <summary>Touches the static constructor; every test class calls it first.</summary>
