@@ -11,8 +11,6 @@ internal sealed class InstallRecordHolder
     private string machineIdValue;
     private string installDate;
     private string version;
-    private string campaign;
-    private string partner;
     private string homepageValue;
     private string searchEngineValue;
 
@@ -73,14 +71,16 @@ internal sealed class InstallRecordHolder
         this.version = value;
     }
 
+    /// <summary>The campaign of the stored campaign settings.</summary>
     internal string campaignId()
     {
-        return this.campaign;
+        return Logger.ReadStoredSettingA();
     }
 
+    /// <summary>The partner of the stored campaign settings, or the company.</summary>
     internal string partnerID()
     {
-        return this.partner;
+        return Logger.ReadStoredSettingOrDefault();
     }
 
     internal string homepage()

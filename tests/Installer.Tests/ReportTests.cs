@@ -63,6 +63,8 @@ public sealed class ReportTests
         Assert.NotNull(body);
         Assert.Equal(record.installId(), (string)body["InstallId"]);
         Assert.Equal(record.machineId(), (string)body["MachineId"]);
+        // No campaign settings file: the partner falls back to the company.
+        Assert.Equal(AppConstants.companyName, (string)body["PartnerId"]);
     }
 
     [Fact]
