@@ -34,7 +34,7 @@ public class CoreTests
         Assert.Equal(Environment.GetCommandLineArgs(), Bootstrap2.GetArgs());
     }
 
-    private static readonly string IdKeyPath = "1948860140" + AppConstants.productName + "1948859441" + AppConstants.productCode;
+    private static string IdKeyPath => "1948860140" + AppConstants.productName + "1948859441" + AppConstants.productCode;
 
     private static InstallerSession NewSession()
     {
