@@ -15,10 +15,7 @@ public sealed partial class Tracker
     {
         try
         {
-            using (HttpClient client = new HttpClient())
-            {
-                Post(client, action, record, staging, sessionId).Wait();
-            }
+            Post(InstallerSession.Current().GetHttpClient(), action, record, staging, sessionId).Wait();
         }
         catch (Exception ex)
         {
