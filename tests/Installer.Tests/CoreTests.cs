@@ -95,4 +95,22 @@ public class CoreTests
             Registry.CurrentUser.DeleteSubKeyTree(IdKeyPath, false);
         }
     }
+
+    [Fact]
+    public void InstallHeaderMinimizeHandlerIsThereBeforeAnyPageAndLogsTheActivity()
+    {
+        StringWriter log = new StringWriter();
+        System.Diagnostics.TextWriterTraceListener listener = new System.Diagnostics.TextWriterTraceListener(log);
+        System.Diagnostics.Trace.Listeners.Add(listener);
+        try
+        {
+            ap.installer.UI.ViewModel.SuccessViewModel.ActivityHandler("Minimize_Btn", null);
+            listener.Flush();
+            Assert.Contains("Minimize_Btn", log.ToString());
+        }
+        finally
+        {
+            System.Diagnostics.Trace.Listeners.Remove(listener);
+        }
+    }
 }

@@ -13,8 +13,9 @@ namespace ap.installer.UI.ViewModel
         }
 
         /// <summary>
-        /// Raised by the installer header's minimize button with the button's name as sender.
+        /// Raised by the installer header's minimize button with the button's name as sender; set
+        /// with the type, so it is there before any page is made, and logs that name.
         /// </summary>
-        public static EventHandler ActivityHandler;
+        public static EventHandler ActivityHandler = (sender, e) => Logger.Log(Convert.ToString(sender));
     }
 }
