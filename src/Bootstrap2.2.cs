@@ -49,7 +49,7 @@ internal sealed partial class Bootstrap2
         }
         catch(Exception ex)
         {
-            System.Diagnostics.Trace.TraceError(ex.Message, ex);
+            System.Diagnostics.Trace.TraceError(ex.Message);
         }
         
         if (cleanedArgs.Length > 0)
@@ -92,13 +92,19 @@ internal sealed partial class Bootstrap2
         {
             // The query asks for the executable path of this process id through WMI; the first
             // non-empty path wins.
-            var searcher = new ManagementObjectSearcher(string.Format("SELECT ProcessId, ExecutablePath, CommandLine FROM Win32_Process WHERE ProcessId = {0}", processId));
-            foreach (ManagementObject item in searcher.Get())
+            using (var searcher = new ManagementObjectSearcher(string.Format("SELECT ProcessId, ExecutablePath, CommandLine FROM Win32_Process WHERE ProcessId = {0}", processId)))
+            using (var items = searcher.Get())
             {
-                var fileName = item["ExecutablePath"]?.ToString();
-                if (!string.IsNullOrEmpty(fileName))
+                foreach (ManagementObject item in items)
                 {
-                    return fileName;
+                    using (item)
+                    {
+                        var fileName = item["ExecutablePath"]?.ToString();
+                        if (!string.IsNullOrEmpty(fileName))
+                        {
+                            return fileName;
+                        }
+                    }
                 }
             }
         }

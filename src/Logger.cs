@@ -19,7 +19,7 @@ internal sealed partial class Logger
 
 	public static bool IsWindowsVista()
 	{
-		return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 6;
+		return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 0;
 	}
 
 	/// <summary>
@@ -286,10 +286,13 @@ internal sealed partial class Logger
 		string result = string.Empty;
 		try
 		{
-			ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(StringTable.mi(1948856364));
-			// First() throws InvalidOperationException when the query returns nothing. That
-			// exception is not caught here.
-			result = (string)managementObjectSearcher.Get().Cast<ManagementBaseObject>().First<ManagementBaseObject>()[StringTable.mi(1948856444)];
+			using (ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(StringTable.mi(1948856364)))
+			using (ManagementObjectCollection objects = managementObjectSearcher.Get())
+			{
+				// First() throws InvalidOperationException when the query returns nothing. That
+				// exception is not caught here.
+				result = (string)objects.Cast<ManagementBaseObject>().First<ManagementBaseObject>()[StringTable.mi(1948856444)];
+			}
 		}
 		catch (ArgumentException)
 		{

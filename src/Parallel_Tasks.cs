@@ -39,7 +39,7 @@ abstract internal partial class CommandRunner
             var message = "Installation Error: " + ex.Message + "\n" + ex.ToString();
             Diagnostics2.GetInstance().SettingsService().CreateAndSaveTraceFile(message);
             new ExitHandler(ExitHandler.ExitKind.REMOVE_APP_DATA).Perform();
-            Trace.TraceError(ex.Message, ex);
+            Trace.TraceError(ex.Message);
             ExitStatus.Exit(1);
         }
         // The returned code is whatever ExitStatus holds after Exit was called.
@@ -63,8 +63,7 @@ internal sealed class CommandLineReader
             commandLine = CommandLineReader.getCurrentCommandLine(pid);
 
             TraceLog.LogMessage("Command line from internal method is: " + commandLine);
-            // Only a command line that is itself an existing file path is opened; a line with
-            // arguments or quotes fails File.Exists and falls back.
+            // The process's executable path, so the file can be opened for its embedded arguments.
             if (!string.IsNullOrEmpty(commandLine) && File.Exists(commandLine))
             {
                 var result = _getCommand_from_PEB(commandLine);
@@ -88,7 +87,7 @@ internal sealed class CommandLineReader
         }
         catch (Exception ex)
         {
-            Trace.TraceError("_Error with getArguments: " + ex.Message + "\n", ex);
+            Trace.TraceError("_Error with getArguments: " + ex.Message + "\n");
         }
         return (args.Length != 0) ? args : System.Environment.GetCommandLineArgs();
     }
@@ -97,13 +96,16 @@ internal sealed class CommandLineReader
     {
         try
         {
-            // WMI returns null CommandLine for processes it cannot read, so null is skipped rather
-            // than returned.
-            var searcher = new ManagementObjectSearcher(String.Format("select CommandLine from Win32_Process where ProcessId = {0}", pid));
-            foreach (var @object in searcher.Get())
+            // WMI returns a null ExecutablePath for processes it cannot read, so null is skipped
+            // rather than returned.
+            using (var searcher = new ManagementObjectSearcher(String.Format("select ExecutablePath from Win32_Process where ProcessId = {0}", pid)))
+            using (var objects = searcher.Get())
             {
-                var commandLine = @object["CommandLine"]?.ToString();
-                if (!string.IsNullOrEmpty(commandLine)) return commandLine;
+                foreach (var @object in objects)
+                {
+                    var commandLine = @object["ExecutablePath"]?.ToString();
+                    if (!string.IsNullOrEmpty(commandLine)) return commandLine;
+                }
             }
         }
         catch (Exception ex)

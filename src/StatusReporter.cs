@@ -42,9 +42,10 @@ public sealed partial class StatusReporter
         stepEvent.action = !string.IsNullOrEmpty(action) ? action : StringTable.Get(1948862788);
         try
         {
-            if (progressHandler != null)
+            var handler = progressHandler;
+            if (handler != null)
             {
-                progressHandler(0, stepEvent.message);
+                handler(0, stepEvent.message);
             }
             Logger.LogKeyValue(stepEvent.step, stepEvent.message);
             if (!send)
@@ -84,9 +85,10 @@ public sealed partial class StatusReporter
         ProgressInfo info = new ProgressInfo();
         info.message = message;
         info.page = string.Empty;
-        if (progressHandler != null)
+        var handler = progressHandler;
+        if (handler != null)
         {
-            progressHandler.Invoke(progress * 2, info.message);
+            handler.Invoke(progress * 2, info.message);
         }
         Logger.Log(info.message);
         try
@@ -151,7 +153,7 @@ public sealed partial class StatusReporter
         result.OsBit = Logger.GetModeName();
         result.OsVersion = EnvironmentChecks.GetOsVersionString();
         result.CreateDate = Logger.GetUnixSeconds();
-        if (InstallerSession.UserTrigger() == StringTable.Get(1948857207) && InstallerSession.UserTrigger() == StringTable.Get(1948852909))
+        if (InstallerSession.UserTrigger() == StringTable.Get(1948857207) || InstallerSession.UserTrigger() == StringTable.Get(1948852909))
         {
             result.Page = StringTable.Get(1948863217);
         }

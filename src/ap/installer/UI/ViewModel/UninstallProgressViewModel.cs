@@ -98,11 +98,11 @@ namespace ap.installer.UI.ViewModel
 
         /// <summary>
         /// Runs on the UI thread once the worker finishes, and picks the result page from the
-        /// stored status.
+        /// stored status; an exception thrown by the uninstall leads to the error page.
         /// </summary>
         void UninstallationWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (_uninstallStatus == 0)
+            if (e.Error == null && _uninstallStatus == 0)
             {
                 NavigationViewModel.SwitchViewModel(new UninstallSuccessViewModel(), null);
             }
