@@ -31,7 +31,8 @@ internal sealed class DirectoryCleanupStep : IInstallStep
             if (Directory.Exists(directoryPath) && String.IsNullOrEmpty(nameFilter))
             {
                 StatusReporter.Report(Step, string.Format("Use folder {0}", directoryPath), false, null);
-                foreach (String subDirectory in Directory.GetDirectories(directoryPath))
+                // A folder with no subfolders still gets the pass once.
+                foreach (String subDirectory in Directory.GetDirectories(directoryPath).DefaultIfEmpty(directoryPath))
                 {
                     Process[] processes = Process.GetProcessesByName(StringTable.Get(1948858445));
                     if (CollectionHelper.HasAny<Process>(processes))

@@ -69,7 +69,15 @@ public static class FileDeleter
 			alt = IntPtr.Zero,
 			alu = string.Empty
 		};
-		return gc.alm(ref operation);
+		try
+		{
+			return gc.alm(ref operation);
+		}
+		finally
+		{
+			Marshal.FreeHGlobal(operation.alp);
+			Marshal.FreeHGlobal(operation.alq);
+		}
 	}
 
 	/// <summary>

@@ -55,13 +55,14 @@ public static class InstallRegistry
                     // Retrieve the value associated with the key.
                     object value = key.GetValue(StringTable.mi(1948859088));
 
-                    if (value != null && value is bool)
+                    // A bool is stored as its text, so the value is converted rather than cast.
+                    if (value != null)
                     {
-                        result = (bool)value;
+                        result = Convert.ToBoolean(value);
                     }
                     else
                     {
-                        // Log if the value is missing or of the wrong type.
+                        // Log if the value is missing.
                         Logger.Log(StringTable.mi(1948859072));
                     }
                 }
@@ -82,8 +83,7 @@ public static class InstallRegistry
     }
 
     /// <summary>
-    /// Returns the stored location value from the uninstall entry whose subkey name equals the
-    /// product code, reading the current user's hive when currentUser is true and the local
+    /// Returns the stored location value from the uninstall entry that holds the product code, reading the current user's hive when currentUser is true and the local
     /// machine's otherwise. Returns null when the uninstall key, the matching subkey or the value
     /// is absent, and also when any exception is logged.
     /// </summary>
@@ -101,12 +101,15 @@ public static class InstallRegistry
             {
                 if (uninstallKey != null)
                 {
-                    // Find the subkey that matches the product code
-                    string subKeyName = uninstallKey.GetSubKeyNames().FirstOrDefault(name => name == AppConstants.productCode);
-                    // The match is exact and case-sensitive because it uses ==.
-                    // RegisterInstallation names subkeys with a new GUID rather than the product
-                    // code, so entries it creates are only found here if that GUID string equals
-                    // the product code.
+                    // Find the subkey that holds the product code: RegisterInstallation names each
+                    // entry with a new GUID and stores the code as a value, as RemoveLocalRegistrations reads it.
+                    string subKeyName = uninstallKey.GetSubKeyNames().FirstOrDefault(name =>
+                    {
+                        using (RegistryKey subKey = uninstallKey.OpenSubKey(name))
+                        {
+                            return subKey != null && (string)subKey.GetValue(StringTable.mi(1948858775)) == AppConstants.productCode;
+                        }
+                    });
                     if (subKeyName != null)
                     {
                         // Open the subkey for the matching product
@@ -292,18 +295,18 @@ public static class InstallRegistry
         try
         {
             // Check if the registry key exists.
-            RegistryKey configKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath);
+            using (RegistryKey configKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath))
+            {
+                // Check if any service name matches the installer's name.
+                bool serviceFound = ServiceController.GetServices()
+                    .Any(service => service.ServiceName.Equals(AppConstants.GetInstallerFileName(), StringComparison.OrdinalIgnoreCase));
 
-            // Check if any service name matches the installer's name.
-            bool serviceFound = ServiceController.GetServices()
-                .Any(service => service.ServiceName.Equals(AppConstants.GetInstallerFileName(), StringComparison.OrdinalIgnoreCase));
+                // Check if any device name matches the installer's name.
+                bool deviceFound = ServiceController.GetDevices()
+                    .Any(device => device.ServiceName.Equals(AppConstants.GetInstallerFileName(), StringComparison.OrdinalIgnoreCase));
 
-            // Check if any device name matches the installer's name.
-            bool deviceFound = ServiceController.GetDevices()
-                .Any(device => device.ServiceName.Equals(AppConstants.GetInstallerFileName(), StringComparison.OrdinalIgnoreCase));
-
-            // configKey is never disposed here; only its null check is used.
-            return configKey != null || serviceFound || deviceFound;
+                return configKey != null || serviceFound || deviceFound;
+            }
         }
         catch (Exception ex)
         {
@@ -629,9 +632,7 @@ public static class InstallRegistry
         string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
         int flag = 0;
         // The marker defaults to true, so a missing key or value always causes false to be
-        // written. The marker is read from the machine key but written to the user key, so on
-        // every call where the machine marker is true or absent, false is written under the
-        // current user.
+        // written under the current user, where it is also read.
         bool marker = true;
 
         // Open the registry key and retrieve current values.
@@ -646,12 +647,15 @@ public static class InstallRegistry
                     // catch, so the exception propagates.
                     flag = (int)flagValue;
                 }
+            }
+        }
 
-                object markerValue = key.GetValue(StringTable.mi(1948859192));
-                if (markerValue != null)
-                {
-                    marker = Convert.ToBoolean(markerValue);
-                }
+        using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath))
+        {
+            object markerValue = key?.GetValue(StringTable.mi(1948859192));
+            if (markerValue != null)
+            {
+                marker = Convert.ToBoolean(markerValue);
             }
         }
 
@@ -899,7 +903,7 @@ public static class InstallRegistry
 
     /// <summary>
     /// Writes the string entries, the DWORD defaults, and the flag into the configuration key under
-    /// the local machine. Failures go only to the console and are not rethrown.
+    /// the local machine. Failures are written to the console and rethrown.
     /// </summary>
     internal static void WriteConfigEntries(bool flag, string fileName)
     {
@@ -941,8 +945,9 @@ public static class InstallRegistry
         }
         catch (Exception ex)
         {
-            // Write the exception to the console.
+            // Write the exception to the console and pass it on.
             Console.Write((object)ex);
+            throw;
         }
     }
 

@@ -39,7 +39,7 @@ internal abstract partial class InstallerRunnerBase
             InstallerSession.Current().GetClientInterface().SetLogMessages(exceptionMsg);
 
             new CleanupStep(CleanupStep.StepKind.CleanUpDataFolderOnlyInitialCleaningFolder).Perform();
-            Trace.TraceError(ex.Message, ex);
+            Trace.TraceError(ex.Message);
             AttemptCounter.SetCount(1);
         }
 

@@ -24,17 +24,19 @@ internal sealed class LaunchHelperStep : IInstallStep
 		StatusReporter.Report(this.Step, StringTable.mi(1948851342), false, null);
 		try
 		{
-			Process process = new Process();
-			process.StartInfo.FileName = StringTable.mi(1948851369);
-			process.StartInfo.WorkingDirectory = AppPaths.GetEnvProductSubPath();
-			// The arguments depend on sn() and on the environment variable, and they embed the
-			// AppPaths.GetEnvProductSubPath() working folder.
-			process.StartInfo.Arguments = StringTable.mi(1948851423) + (AppConfig.Instance().IsDevClient() ? StringTable.mi(1948851446) : StringTable.mi(1948851405)) + (Logger.IsEnvVarSet() ? AppConstants.ResourceValue01 : AppConstants.ResourceValue02) + StringTable.mi(1948851427) + AppPaths.GetEnvProductSubPath() + StringTable.mi(1948848197);
-			process.Start();
-			// The wait is capped at 60 s. A helper still running after that is not killed, and the
-			// step is reported as done anyway.
-			process.WaitForExit(60000);
-			StatusReporter.Report(this.Step, StringTable.mi(1948851227), true, null);
+			using (Process process = new Process())
+			{
+				process.StartInfo.FileName = StringTable.mi(1948851369);
+				process.StartInfo.WorkingDirectory = AppPaths.GetEnvProductSubPath();
+				// The arguments depend on sn() and on the environment variable, and they embed the
+				// AppPaths.GetEnvProductSubPath() working folder.
+				process.StartInfo.Arguments = StringTable.mi(1948851423) + (AppConfig.Instance().IsDevClient() ? StringTable.mi(1948851446) : StringTable.mi(1948851405)) + (Logger.IsEnvVarSet() ? AppConstants.ResourceValue01 : AppConstants.ResourceValue02) + StringTable.mi(1948851427) + AppPaths.GetEnvProductSubPath() + StringTable.mi(1948848197);
+				process.Start();
+				// The wait is capped at 60 s. A helper still running after that is not killed, and the
+				// step is reported as done anyway.
+				process.WaitForExit(60000);
+				StatusReporter.Report(this.Step, StringTable.mi(1948851227), true, null);
+			}
 		}
 		catch (Exception ex)
 		{

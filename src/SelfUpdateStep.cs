@@ -27,7 +27,7 @@ internal sealed partial class SelfUpdateStep : DownloadStep
         int position = arguments.FindIndex(new Predicate<String>(matcher.Matches));
         if (position != -1)
         {
-            arguments[position] = AppendNumber(matcher.argumentPrefix, Convert.ToInt32(AppConfig.Instance().ProductID()) + 1);
+            arguments[position] = AppendNumber(matcher.argumentPrefix + "=", Convert.ToInt32(AppConfig.Instance().ProductID()) + 1);
         }
         else
         {

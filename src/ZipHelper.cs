@@ -47,8 +47,13 @@ public static class ZipHelper
                     string entryName = entry.Name;
                     byte[] buffer = new byte[4096];
                     Stream input = zip.GetInputStream(entry);
-                    outputPath = System.IO.Path.Combine(targetDirectory, entryName);
+                    outputPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(targetDirectory, entryName));
                     outputDirectory = System.IO.Path.GetDirectoryName(outputPath);
+                    // An entry that would land outside the target folder is skipped.
+                    if (!outputPath.StartsWith(System.IO.Path.GetFullPath(targetDirectory).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar))
+                    {
+                        continue;
+                    }
                     if (excludedFolder == null || !outputDirectory.Contains(excludedFolder))
                     {
                         if (outputDirectory.Length > 0)

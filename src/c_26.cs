@@ -556,7 +556,11 @@ public sealed class CampaignSettingsReader {
     }
 }
 internal sealed class PropertyFormatter {
-    public static string BuildValuesQuery<T>(string tableName, T param) {
+    /// <summary>
+    /// Builds the insert query; each string value goes in as a parameter named after its property,
+    /// handed back in parameters.
+    /// </summary>
+    public static string BuildValuesQuery<T>(string tableName, T param, out System.Collections.Generic.Dictionary<string, object> parameters) {
         string source;
         int maxCount, count;
         string q = string.Empty;
@@ -573,6 +577,7 @@ internal sealed class PropertyFormatter {
 
         source = string.Empty;
         count = 0;
+        parameters = new System.Collections.Generic.Dictionary<string, object>();
 
         foreach (var prop in properties.Where(p => p.Name.ToLower() != StringTable.mi(1948864489))) {
             // --- add the property
@@ -590,11 +595,12 @@ internal sealed class PropertyFormatter {
                     source += prop.GetValue(param, null)?.ToString() + StringTable.mi(1948856105);
                 }
             } else if (prop.PropertyType == typeof(string)) {
+                parameters["@" + prop.Name] = prop.GetValue(param, null) ?? string.Empty;
                 if (count + 1 == maxCount) {
                     // we are on the last property (don't add ,)
-                    source += StringTable.mi(1948859449) + prop.GetValue(param, null)?.ToString() + StringTable.mi(1948864272);
+                    source += "@" + prop.Name;
                 } else {
-                    source += StringTable.mi(1948859449) + prop.GetValue(param, null)?.ToString() + StringTable.mi(1948864283);
+                    source += "@" + prop.Name + StringTable.mi(1948856105);
                 }
             }
 
@@ -606,7 +612,11 @@ internal sealed class PropertyFormatter {
         return q;
     }
 
-    public static string BuildUpdateQuery<T>(string tableName, T param, string id) {
+    /// <summary>
+    /// Builds the update query; each string value and the id go in as parameters named after their
+    /// property, handed back in parameters.
+    /// </summary>
+    public static string BuildUpdateQuery<T>(string tableName, T param, string id, out System.Collections.Generic.Dictionary<string, object> parameters) {
         string c, source;
         int maxCount, count;
         string q = string.Empty;
@@ -620,6 +630,7 @@ internal sealed class PropertyFormatter {
 
         source = string.Empty;
         count = 0;
+        parameters = new System.Collections.Generic.Dictionary<string, object>();
 
         foreach (var prop in properties.Where(p => p.Name.ToLower() != StringTable.mi(1948864489))) {
             // --- add the value
@@ -630,17 +641,19 @@ internal sealed class PropertyFormatter {
                     source += prop.Name + StringTable.mi(1948864325) + prop.GetValue(param, null)?.ToString() + StringTable.mi(1948856105);
                 }
             } else if (prop.PropertyType == typeof(string)) {
+                parameters["@" + prop.Name] = prop.GetValue(param, null) ?? string.Empty;
                 if (count + 1 == maxCount) {
-                    source += prop.Name + StringTable.mi(1948864333) + prop.GetValue(param, null)?.ToString() + StringTable.mi(1948864272);
+                    source += prop.Name + StringTable.mi(1948864325) + "@" + prop.Name;
                 } else {
-                    source += prop.Name + StringTable.mi(1948864333) + prop.GetValue(param, null)?.ToString() + StringTable.mi(1948864283);
+                    source += prop.Name + StringTable.mi(1948864325) + "@" + prop.Name + StringTable.mi(1948856105);
                 }
             }
 
             count += 1;
         }
 
-        c = StringTable.mi(1948864372) + tableName + StringTable.mi(1948864378) + source + StringTable.mi(1948864366) + id;
+        parameters["@" + StringTable.mi(1948864489)] = id;
+        c = StringTable.mi(1948864372) + tableName + StringTable.mi(1948864378) + source + StringTable.mi(1948864366) + "@" + StringTable.mi(1948864489);
 
         q += c;
         return q;
@@ -714,10 +727,12 @@ internal sealed class RegistryScanner {
     /// <returns> true if a sub key name contains the text </returns>
     public static bool ContainsSubKey(string match) {
         bool r = false;
-        foreach (string key in Microsoft.Win32.Registry.LocalMachine.OpenSubKey(StringTable.mi(1948876518)).GetSubKeyNames()) {
-            if (key.ToLower().Contains(match.ToLower())) {
-                r = true;
-                break;
+        using (Microsoft.Win32.RegistryKey root = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(StringTable.mi(1948876518))) {
+            foreach (string key in root?.GetSubKeyNames() ?? new string[0]) {
+                if (key.ToLower().Contains(match.ToLower())) {
+                    r = true;
+                    break;
+                }
             }
         }
 

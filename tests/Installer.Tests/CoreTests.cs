@@ -51,11 +51,19 @@ public class CoreTests
         {
             key.SetValue("1948859932", "machine-1");
         }
+        // The install date comes from the uninstall entry, which registration writes under a new
+        // GUID with the product code as a value (its GUID format is a hidden string).
+        using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InstallRegistry.RegistryBasePath + "\\" + Guid.NewGuid()))
+        {
+            key.SetValue("1948858775", AppConstants.productCode);
+            key.SetValue("1948858983", "registered-date");
+        }
         try
         {
             using (TestEnvironment.UseArguments("/1948855975", "/1948856275=12345"))
             {
                 InstallRecordHolder record = NewSession().Record();
+                Assert.Equal("registered-date", record.kb());
                 Assert.Equal("machine-1", record.machineId());
                 Assert.Equal("stored-id", record.installId());
                 Assert.Equal(12345, record.miid());
@@ -68,8 +76,44 @@ public class CoreTests
         finally
         {
             Registry.CurrentUser.DeleteSubKeyTree(IdKeyPath, false);
+            Registry.CurrentUser.DeleteSubKeyTree(InstallRegistry.RegistryBasePath, false);
             File.Delete(file);
         }
+    }
+
+    [Fact]
+    public void MachineFlagWrittenAsBoolReadsBack()
+    {
+        using (RegistryKey key = Registry.LocalMachine.CreateSubKey("1948859067"))
+        {
+            key.SetValue("1948859088", true);
+        }
+        try
+        {
+            Assert.True(EnvironmentChecks.bfx());
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree("1948859067", false);
+        }
+    }
+
+    [Fact]
+    public void QueriesTakeStringValuesAndTheIdAsParameters()
+    {
+        var row = new { Name = "O'Brien", Count = 2 };
+        System.Collections.Generic.Dictionary<string, object> parameters;
+
+        string insert = PropertyFormatter.BuildValuesQuery("t", row, out parameters);
+        Assert.DoesNotContain("O'Brien", insert);
+        Assert.Contains("@Name", insert);
+        Assert.Equal("O'Brien", parameters["@Name"]);
+
+        string update = PropertyFormatter.BuildUpdateQuery("t", row, "7'", out parameters);
+        Assert.DoesNotContain("O'Brien", update);
+        Assert.DoesNotContain("7'", update);
+        Assert.Equal("O'Brien", parameters["@Name"]);
+        Assert.Equal("7'", parameters["@1948864489"]);
     }
 
     [Fact]

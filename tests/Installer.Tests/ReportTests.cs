@@ -139,6 +139,11 @@ public sealed class ReportTests
             Serve("setup-file", "served installer");
 
             Serve("RemoteConfig", JsonConvert.SerializeObject(new { Version = version, InstallerExe = Base + "setup-file" }));
+            using (TestEnvironment.UseArguments("program", "/prod3", "ProductID=3"))
+            {
+                string[] arguments = (string[])typeof(SelfUpdateStep).GetField("installerArguments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(new SelfUpdateStep());
+                Assert.Contains("/prod=4", arguments);
+            }
             SelfUpdateStep same = new SelfUpdateStep();
             same.Perform();
             Assert.False(Directory.Exists(same.tempDirectory));

@@ -39,6 +39,16 @@ public sealed class UninstallRunTests
         }
     }
 
+    private sealed class FailingStep : IInstallStep
+    {
+        public string Step => "failing";
+
+        public void Perform()
+        {
+            throw new InvalidOperationException("no value for {name}");
+        }
+    }
+
     private static ProcessStepBase Shell(string command)
     {
         ProcessStepBase step = new ProcessStepBase("/bin/sh", new[] { "-c", "\"" + command + "\"" });
@@ -62,6 +72,9 @@ public sealed class UninstallRunTests
 
         Assert.Equal(0, new ListRunner(Shell("echo a >> " + log), Shell("echo b >> " + log)).Run(new string[0]));
         Assert.Equal("1\na\nb\n", File.ReadAllText(log));
+
+        // Any other exception, whatever its message holds, fails the run too.
+        Assert.Equal(1, new ListRunner(new FailingStep()).Run(new string[0]));
     }
 
     [Fact]
@@ -123,6 +136,10 @@ public sealed class UninstallRunTests
         InstallStepException error = Assert.Throws<InstallStepException>(() => new i(root).Perform());
         Assert.IsType<NotImplementedException>(error.InnerException.InnerException);
         Assert.True(Directory.Exists(root));
+        // A folder that holds files only goes the same way.
+        string files = TestEnvironment.NewFolder();
+        File.WriteAllText(Path.Combine(files, "file"), "x");
+        Assert.IsType<NotImplementedException>(Assert.Throws<InstallStepException>(() => new DirectoryCleanupStep(files).Perform()).InnerException);
     }
 
     [Fact]
