@@ -83,9 +83,10 @@ public static class InstallRegistry
     }
 
     /// <summary>
-    /// Returns the stored location value from the uninstall entry that holds the product code, reading the current user's hive when currentUser is true and the local
-    /// machine's otherwise. Returns null when the uninstall key, the matching subkey or the value
-    /// is absent, and also when any exception is logged.
+    /// Returns the stored location value from the uninstall entry that holds the product code,
+    /// reading the current user's hive when currentUser is true and the local machine's otherwise.
+    /// Returns null when the uninstall key, the matching subkey or the value is absent, and also
+    /// when any exception is logged.
     /// </summary>
     internal static string ReadRegisteredValue(bool currentUser)
     {
@@ -102,7 +103,7 @@ public static class InstallRegistry
                 if (uninstallKey != null)
                 {
                     // Find the subkey that holds the product code: RegisterInstallation names each
-                    // entry with a new GUID and stores the code as a value, as RemoveLocalRegistrations reads it.
+                    // entry with a new GUID and stores the code as a value, which is matched here.
                     string subKeyName = uninstallKey.GetSubKeyNames().FirstOrDefault(name =>
                     {
                         using (RegistryKey subKey = uninstallKey.OpenSubKey(name))
