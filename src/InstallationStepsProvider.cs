@@ -15,23 +15,23 @@ internal sealed class InstallationStepsProvider : InstallerRunnerBase {
             __steps.Add(step);
         }
 
-        __steps.Add(new ag());
+        __steps.Add(new StopBlockingProcessesStep());
         __steps.Add(new ProcessKillerStep(StringTable.mi(1948857966)));
 
-        __steps.Add(new fs(true));
+        __steps.Add(new RegistrationRemovalStep(true));
         __steps.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductPath(), StringTable.mi(1948846042)));
         __steps.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductRootPath(), StringTable.mi(1948845942)));
         __steps.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductPath(), StringTable.mi(1948845942)));
         __steps.Add(new DirectoryCleanupStep(AppPaths.GetRoamingProductFolder(), StringTable.mi(1948858355)));
         __steps.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductRootPath(), StringTable.mi(1948857966)));
         __steps.Add(new DirectoryCleanupStep(AppPaths.GetRoamingProductRootPath(), StringTable.mi(1948845942)));
-        __steps.Add(new h());
+        __steps.Add(new DesktopItemRemovalStep());
         __steps.Add(new DirectoryCleanupStep(new string[] { AppPaths.GetLocalProductPath(), AppPaths.GetLocalProductRootPath() }));
         __steps.Add(new ServiceToggleStep(false));
         __steps.Add(new CleanupStep(CleanupStep.StepKind.Normal));
         __steps.Add(new CleanTempFilesStep());
         __steps.Add(new CleanupTempStep());
-        __steps.Add(new ai(AppPaths.GetRemovableFolder(AppPaths.GetRoamingProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
+        __steps.Add(new ProductFolderRemovalStep(AppPaths.GetRemovableFolder(AppPaths.GetRoamingProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
 
         return __steps;
     }

@@ -6,13 +6,13 @@ using System.IO;
 // InstallStepException, like the other steps.
 
 /// <summary>Stops the processes that would block the removal, before the program's own are killed.</summary>
-internal sealed class ag : IInstallStep
+internal sealed class StopBlockingProcessesStep : IInstallStep
 {
     public string Step
     {
         get
         {
-            return nameof(ag);
+            return nameof(StopBlockingProcessesStep);
         }
     }
 
@@ -33,11 +33,11 @@ internal sealed class ag : IInstallStep
 /// Removes the service and its folder (DirectoryCleanupStep's service-removal branch) and the
 /// configuration key that InstallRegistry.HasBlockingServices looks for.
 /// </summary>
-internal sealed class i : IInstallStep
+internal sealed class ServiceRemovalStep : IInstallStep
 {
     private readonly string folder;
 
-    public i(string path)
+    public ServiceRemovalStep(string path)
     {
         folder = path;
     }
@@ -46,7 +46,7 @@ internal sealed class i : IInstallStep
     {
         get
         {
-            return nameof(i);
+            return nameof(ServiceRemovalStep);
         }
     }
 
@@ -67,11 +67,11 @@ internal sealed class i : IInstallStep
 }
 
 /// <summary>Deletes the file fileName in the folder resource (renamed instead when it is locked).</summary>
-internal sealed class gk : IInstallStep
+internal sealed class FileRemovalStep : IInstallStep
 {
     private readonly string path;
 
-    public gk(string resource, string fileName)
+    public FileRemovalStep(string resource, string fileName)
     {
         path = Path.Combine(resource, fileName);
     }
@@ -80,7 +80,7 @@ internal sealed class gk : IInstallStep
     {
         get
         {
-            return nameof(gk);
+            return nameof(FileRemovalStep);
         }
     }
 
@@ -100,13 +100,13 @@ internal sealed class gk : IInstallStep
 }
 
 /// <summary>Deletes the desktop item.</summary>
-internal sealed class h : IInstallStep
+internal sealed class DesktopItemRemovalStep : IInstallStep
 {
     public string Step
     {
         get
         {
-            return nameof(h);
+            return nameof(DesktopItemRemovalStep);
         }
     }
 
@@ -129,20 +129,20 @@ internal sealed class h : IInstallStep
 /// When enabled, removes the product's uninstall entries from the hive the session works in (the
 /// same IsUserMode split as ServiceToggleStep).
 /// </summary>
-internal sealed class fs : IInstallStep
+internal sealed class RegistrationRemovalStep : IInstallStep
 {
     private readonly bool enable;
 
-    public fs(bool a)
+    public RegistrationRemovalStep(bool enable)
     {
-        enable = a;
+        this.enable = enable;
     }
 
     public string Step
     {
         get
         {
-            return nameof(fs);
+            return nameof(RegistrationRemovalStep);
         }
     }
 
@@ -191,12 +191,12 @@ internal sealed class CleanupTempStep : IInstallStep
 }
 
 /// <summary>The last step: removes the product folder when the program was installed.</summary>
-internal sealed class ai : IInstallStep
+internal sealed class ProductFolderRemovalStep : IInstallStep
 {
     private readonly string folder;
     private readonly bool remove;
 
-    public ai(string folder, bool flag)
+    public ProductFolderRemovalStep(string folder, bool flag)
     {
         this.folder = folder;
         remove = flag;
@@ -206,7 +206,7 @@ internal sealed class ai : IInstallStep
     {
         get
         {
-            return nameof(ai);
+            return nameof(ProductFolderRemovalStep);
         }
     }
 

@@ -41,32 +41,32 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 			executeStep.name(StringTable.mi(1948845910));
 			list.Add(executeStep);
 		}
-		list.Add(new ag());
+		list.Add(new StopBlockingProcessesStep());
 		list.Add(new ProcessKillerStep(StringTable.mi(1948857966)));
 		// The service step pointed at AppPaths.GetEnvContentPath() is added only when blocking services are
 		// registered.
 		if (InstallRegistry.HasBlockingServices())
 		{
-			list.Add(new i(AppPaths.GetEnvContentPath()));
+			list.Add(new ServiceRemovalStep(AppPaths.GetEnvContentPath()));
 		}
-		list.Add(new gk(AppConstants.ResourceValue03, StringTable.mi(1948858597)));
-		// Each optional gk entry is paired with its own LaunchHelperStep. If both checks hold, the
+		list.Add(new FileRemovalStep(AppConstants.ResourceValue03, StringTable.mi(1948858597)));
+		// Each optional FileRemovalStep entry is paired with its own LaunchHelperStep. If both checks hold, the
 		// helper runs twice.
 		if (EnvironmentChecks.bfq())
 		{
-			list.Add(new gk(AppConstants.ResourceValue06, StringTable.mi(1948858566)));
+			list.Add(new FileRemovalStep(AppConstants.ResourceValue06, StringTable.mi(1948858566)));
 			list.Add(new LaunchHelperStep());
 		}
 		if (EnvironmentChecks.bfs())
 		{
-			list.Add(new gk(AppConstants.ResourceValue09, AppConstants.ResourceValue10));
+			list.Add(new FileRemovalStep(AppConstants.ResourceValue09, AppConstants.ResourceValue10));
 			list.Add(new LaunchHelperStep());
 		}
 		list.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductRootPath(), StringTable.mi(1948857966)));
 		list.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductRootPath(), StringTable.mi(1948845942)));
 		list.Add(new DirectoryCleanupStep(AppPaths.GetLocalProductPath(), StringTable.mi(1948845942)));
 		list.Add(new DirectoryCleanupStep(AppPaths.GetRoamingProductFolder(), string.Empty));
-		list.Add(new h());
+		list.Add(new DesktopItemRemovalStep());
 		list.Add(new DirectoryCleanupStep(AppPaths.GetCommonProductPath(), string.Empty));
 		list.Add(new DirectoryCleanupStep(AppPaths.GetRoamingProductRootPath(), StringTable.mi(1948845942)));
 		// A final pass that takes several roots at once, after the per-folder cleanups above.
@@ -77,14 +77,14 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 			AppPaths.GetRoamingProductRootPath()
 		}));
 		list.Add(new ServiceToggleStep(false));
-		list.Add(new fs(true));
+		list.Add(new RegistrationRemovalStep(true));
 		list.Add(new CleanupStep(CleanupStep.StepKind.purge));
 		list.Add(new CleanTempFilesStep());
 		list.Add(new PrepareEnvironmentStep());
 		list.Add(new EnvironmentRestoreStep());
 		list.Add(new CleanupTempStep());
 		// The second argument is true unless the session's kd() value equals the fixed string.
-		list.Add(new ai(AppPaths.GetRemovableFolder(AppPaths.GetEnvProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
+		list.Add(new ProductFolderRemovalStep(AppPaths.GetRemovableFolder(AppPaths.GetEnvProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
 		return list;
 	}
 }

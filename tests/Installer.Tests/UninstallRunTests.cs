@@ -133,7 +133,7 @@ public sealed class UninstallRunTests
 
         // Without a filter each subfolder reaches the service check (ServiceController), which
         // Mono does not have; the service step i goes the same way.
-        InstallStepException error = Assert.Throws<InstallStepException>(() => new i(root).Perform());
+        InstallStepException error = Assert.Throws<InstallStepException>(() => new ServiceRemovalStep(root).Perform());
         Assert.IsType<NotImplementedException>(error.InnerException.InnerException);
         Assert.True(Directory.Exists(root));
         // A folder that holds files only goes the same way.
@@ -146,11 +146,11 @@ public sealed class UninstallRunTests
     public void Folder_removals_of_the_final_step_and_of_the_close_button()
     {
         string folder = TestEnvironment.NewFolder();
-        new ai(folder, false).Perform();
+        new ProductFolderRemovalStep(folder, false).Perform();
         Assert.True(Directory.Exists(folder));
         File.WriteAllText(Path.Combine(folder, "file"), "x");
         File.SetAttributes(Path.Combine(folder, "file"), FileAttributes.ReadOnly);
-        new ai(folder, true).Perform();
+        new ProductFolderRemovalStep(folder, true).Perform();
         Assert.False(Directory.Exists(folder));
 
         Directory.CreateDirectory(AppPaths.GetLocalProductPath());
@@ -176,7 +176,7 @@ public sealed class UninstallRunTests
         using (Process blocking = StartNamed("1948856841"))
         {
             new ProcessKillerStep(Path.Combine("folder", unique + ".exe")).Perform();
-            new ag().Perform();
+            new StopBlockingProcessesStep().Perform();
             Assert.True(own.WaitForExit(5000));
             Assert.True(blocking.WaitForExit(5000));
         }
@@ -196,7 +196,7 @@ public sealed class UninstallRunTests
 
         new CleanTempFilesStep().Perform();
         new CleanupTempStep().Perform();
-        new gk(folder, "1948858597").Perform();
+        new FileRemovalStep(folder, "1948858597").Perform();
 
         Assert.All(tempFiles, file => Assert.False(File.Exists(file)));
         Assert.False(Directory.Exists(AppPaths.GetTempWorkPath()));
@@ -277,7 +277,7 @@ public sealed class UninstallRunTests
             }
             using (TestEnvironment.UseArguments())
             {
-                new fs(true).Perform();
+                new RegistrationRemovalStep(true).Perform();
             }
             using (RegistryKey uninstall = Registry.LocalMachine.OpenSubKey(UninstallKey))
             {
