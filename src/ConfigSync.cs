@@ -25,9 +25,9 @@ internal static class ConfigSync
             JObject loaded = Download();
             if (loaded != null)
             {
-                InstallerSession.Current().sd((string)loaded["BlocklistUrl"]);
-                InstallerSession.Current().bdc((bool?)loaded["OfferRevert"] ?? false);
-                InstallerSession.Current().sg((string)loaded["RevertText"]);
+                InstallerSession.Current().SetBlocklistUrl((string)loaded["BlocklistUrl"]);
+                InstallerSession.Current().SetRevertOffered((bool?)loaded["OfferRevert"] ?? false);
+                InstallerSession.Current().SetRevertText((string)loaded["RevertText"]);
             }
         }
         catch (Exception ex)

@@ -27,7 +27,7 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 		try
 		{
 			// The session URL is used when it is set. Otherwise ServiceUri01 is used.
-			string url = string.IsNullOrEmpty(InstallerSession.Current().sd()) ? AppConstants.ServiceUri01.ToString() : InstallerSession.Current().sd();
+			string url = string.IsNullOrEmpty(InstallerSession.Current().BlocklistUrl()) ? AppConstants.ServiceUri01.ToString() : InstallerSession.Current().BlocklistUrl();
 			string json = string.Empty;
 			// When the lh() check is false, the list is read from a local file instead. If that
 			// file is missing, json stays empty and the list is null, so Join throws and the error

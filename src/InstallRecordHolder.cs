@@ -9,7 +9,7 @@ internal sealed class InstallRecordHolder
     private long uniqueId;
     private string installIdValue;
     private string machineIdValue;
-    private string installDate;
+    private string installDateValue;
     private string version;
     private string homepageValue;
     private string searchEngineValue;
@@ -51,14 +51,14 @@ internal sealed class InstallRecordHolder
     }
 
     /// <summary>The install date.</summary>
-    internal string kb()
+    internal string installDate()
     {
-        return this.installDate;
+        return this.installDateValue;
     }
 
-    internal void kb(string value)
+    internal void installDate(string value)
     {
-        this.installDate = value;
+        this.installDateValue = value;
     }
 
     internal string productVersion()
@@ -114,7 +114,7 @@ internal sealed class InstallOptions
     private bool offline;
 
     /// <summary>Marks the run as one without the remote installer config.</summary>
-    internal void app(bool value)
+    internal void SetOffline(bool value)
     {
         this.offline = value;
     }

@@ -357,7 +357,7 @@ public static class InstallRegistry
                     productKey.SetValue(StringTable.mi(1948859808), (object)StringTable.mi(1948859862));
                     // When installLocation is null, the value comes from the installer session, so
                     // callers may pass null to defer to it.
-                    productKey.SetValue(StringTable.mi(1948858983), (object)(installLocation ?? InstallerSession.Current().Record().kb()));
+                    productKey.SetValue(StringTable.mi(1948858983), installLocation ?? InstallerSession.Current().Record().installDate());
 
                     // Build the uninstall command.
                     string uninstallCommand = AppPaths.GetEnvScriptsPath() + StringTable.mi(1948859848);
@@ -455,7 +455,7 @@ public static class InstallRegistry
             key.SetValue(StringTable.mi(1948859793), (object)StringTable.mi(1948859778));
             key.SetValue(StringTable.mi(1948859808), (object)StringTable.mi(1948859862));
             // Write the stored location
-            key.SetValue(StringTable.mi(1948858983), (object)(installLocation ?? InstallerSession.Current().Record().kb()));
+            key.SetValue(StringTable.mi(1948858983), installLocation ?? InstallerSession.Current().Record().installDate());
 
             // Construct uninstall command with optional flags
             string uninstallCommand = AppPaths.GetRoamingScriptsPath() + StringTable.mi(1948860126);

@@ -8,7 +8,7 @@ internal sealed class InstallationStepsProvider : InstallerRunnerBase {
     protected internal override System.Collections.Generic.List<IInstallStep> CreateSteps(params string[] file) {
         InstallerSession.SetMode(InstallerSession.InstallMode.Uninstall);
         System.Collections.Generic.List<IInstallStep> __steps = new System.Collections.Generic.List<IInstallStep>();
-        if (InstallerSession.adw()) {
+        if (InstallerSession.IsRevertSearchEngine()) {
             ap.installer.InstallationSteps.ExecuteCalmevikPrivacyStep step = new ap.installer.InstallationSteps.ExecuteCalmevikPrivacyStep(AppPaths.GetRoamingAppPath()){uninstalltask=true, preprod = AppConfig.Instance().IsPreprod(), staging = AppConfig.Instance().IsStaging()};
             step.name(StringTable.mi(1948845910));
             step.revertsearchengine = true;

@@ -7,7 +7,7 @@ public sealed partial class InstallerSession
 
 	private static bool activated;
 
-	private static bool secondaryFlag;
+	private static bool revertSearchEngine;
 
 	private static InstallerSession.InstallMode mode;
 
@@ -16,38 +16,38 @@ public sealed partial class InstallerSession
 		Logger.Log(StringTable.mi(1948857220));
 		// The session first gets either the configured value, parsed as a long, or the current
 		// Unix milliseconds. long.Parse throws on text that isn't a number. This value is then
-		// replaced by bdm() further down.
-		this.session.miid((AppConfig.Instance().HasLanguage() ? long.Parse(AppConfig.Instance().GetLanguage()) : Logger.GetUnixMilliseconds()));
+		// replaced by GetInstallMarker() further down.
+		this.record.miid((AppConfig.Instance().HasLanguage() ? long.Parse(AppConfig.Instance().GetLanguage()) : Logger.GetUnixMilliseconds()));
 		string installId = AppConfig.Instance().IsAutoConf() ? AppConfig.Instance().GetAutoConf() : string.Empty;
 		Logger.Log(StringTable.mi(1948857251));
 		string date = InstallRegistry.ReadRegisteredValue(AppConfig.Instance().IsUserMode() || AppConfig.Instance().IsDevelopment());
 		// Falls back to the current local time, formatted with the table's pattern, when no
 		// registered date exists.
-		this.session.kb(date ?? DateTime.Now.ToString(StringTable.mi(1948857291)));
+		this.record.installDate(date ?? DateTime.Now.ToString(StringTable.mi(1948857291)));
 		Logger.Log(StringTable.mi(1948857336));
-		// The sq() branch uses the per-user id and the AppPaths.GetRoamingSettingsPath() location, where file errors
+		// The IsUserMode() branch uses the per-user id and the AppPaths.GetRoamingSettingsPath() location, where file errors
 		// propagate. The other branch uses the AppPaths.GetCommonSettingsPath() location and swallows errors into an
 		// empty id.
 		if (AppConfig.Instance().IsUserMode())
 		{
-			this.session.machineId(InstallRegistry.GetOrCreateUserId());
-			this.session.installId(Logger.GetOrCreateInstallId(installId, this.session.kb()));
+			this.record.machineId(InstallRegistry.GetOrCreateUserId());
+			this.record.installId(Logger.GetOrCreateInstallId(installId, this.record.installDate()));
 		}
 		else
 		{
-			this.session.machineId(InstallRegistry.GetOrCreateLocalId());
-			this.session.installId(Logger.GetOrCreateInstallIdSafe(installId, this.session.kb()));
+			this.record.machineId(InstallRegistry.GetOrCreateLocalId());
+			this.record.installId(Logger.GetOrCreateInstallIdSafe(installId, this.record.installDate()));
 		}
-		this.session.miid(AppConfig.Instance().GetInstallMarker());
+		this.record.miid(AppConfig.Instance().GetInstallMarker());
 		Logger.Log(StringTable.mi(1948857142));
 		// so() and sp() take precedence over sn() when the mode name is chosen.
-		this.adv(AppConfig.Instance().IsDebugLoader() || AppConfig.Instance().IsDevelopment() ? StringTable.mi(1948857191) : (AppConfig.Instance().IsDevClient() ? StringTable.mi(1948857207) : StringTable.mi(1948857153)));
+		this.SetUserTrigger(AppConfig.Instance().IsDebugLoader() || AppConfig.Instance().IsDevelopment() ? StringTable.mi(1948857191) : (AppConfig.Instance().IsDevClient() ? StringTable.mi(1948857207) : StringTable.mi(1948857153)));
 		Logger.Log(StringTable.mi(1948857194));
-		this.adv(AppConfig.Instance().GetInstallMarker(), AppConfig.Instance().GetDisplayOption());
+		this.SetSessionOptions(AppConfig.Instance().GetInstallMarker(), AppConfig.Instance().GetDisplayOption());
 		Logger.Log(StringTable.mi(1948857533));
 		if (AppConfig.Instance().IsDevClient())
 		{
-			this.adv(InstallRegistry.ReadActivatedFlag());
+			this.SetActivated(InstallRegistry.ReadActivatedFlag());
 		}
 		Logger.Log(StringTable.mi(1948857541));
 	}
@@ -56,9 +56,9 @@ public sealed partial class InstallerSession
 
 	private static object syncLock = new object();
 
-	internal InstallRecordHolder session = new InstallRecordHolder();
+	internal InstallRecordHolder record = new InstallRecordHolder();
 
-	internal static readonly SettingsBag logger = new SettingsBag();
+	internal static readonly SettingsBag settings = new SettingsBag();
 
 	private static InstallOptions options = new InstallOptions();
 
@@ -87,7 +87,7 @@ public sealed partial class InstallerSession
 
 	internal InstallRecordHolder Record()
 	{
-		return this.session;
+		return this.record;
 	}
 
 	internal HttpClient GetHttpClient()
@@ -98,15 +98,15 @@ public sealed partial class InstallerSession
 	/// <summary>The client side of the session, which keeps the failure text.</summary>
 	internal SettingsBag GetClientInterface()
 	{
-		return logger;
+		return settings;
 	}
 
 	internal static SettingsBag Settings()
 	{
-		return logger;
+		return settings;
 	}
 
-	internal static InstallOptions bex()
+	internal static InstallOptions Options()
 	{
 		return options;
 	}
@@ -122,69 +122,69 @@ public sealed partial class InstallerSession
 		return modeName;
 	}
 
-	internal void adv(string value)
+	internal void SetUserTrigger(string value)
 	{
 		modeName = value;
 	}
 
 	/// <summary>Keeps the install marker, which is the session id, and the display option.</summary>
-	internal void adv(string marker, string displayOption)
+	internal void SetSessionOptions(string marker, string displayOption)
 	{
-		logger.SetEntry1(marker);
-		logger.SetEntry2(displayOption);
+		settings.SetEntry1(marker);
+		settings.SetEntry2(displayOption);
 	}
 
-	internal void adv(bool value)
+	internal void SetActivated(bool value)
 	{
 		activated = value;
 	}
 
 	/// <summary>Whether the product was found activated.</summary>
-	internal static bool bez()
+	internal static bool IsActivated()
 	{
 		return activated;
 	}
 
 	/// <summary>Whether the uninstall also reverts the search settings.</summary>
-	internal static bool adw()
+	internal static bool IsRevertSearchEngine()
 	{
-		return secondaryFlag;
+		return revertSearchEngine;
 	}
 
-	internal static void adw(bool value)
+	internal static void SetRevertSearchEngine(bool value)
 	{
-		secondaryFlag = value;
+		revertSearchEngine = value;
 	}
 
 	/// <summary>The blocklist address from the remote config.</summary>
-	internal string sd()
+	internal string BlocklistUrl()
 	{
 		return this.blocklistUrl;
 	}
 
-	internal void sd(string value)
+	internal void SetBlocklistUrl(string value)
 	{
 		this.blocklistUrl = value;
 	}
 
 	/// <summary>Whether the remote config offers the revert box.</summary>
-	internal bool bdc()
+	internal bool IsRevertOffered()
 	{
 		return this.revertOffered;
 	}
 
-	internal void bdc(bool value)
+	internal void SetRevertOffered(bool value)
 	{
 		this.revertOffered = value;
 	}
 
 	/// <summary>The revert box's text from the remote config.</summary>
-	internal string sg()
+	internal string RevertText()
 	{
 		return this.revertText;
 	}
 
-	internal void sg(string value)
+	internal void SetRevertText(string value)
 	{
 		this.revertText = value;
 	}

@@ -14,11 +14,11 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 	/// </summary>
 	protected internal override List<IInstallStep> CreateSteps(params string[] args)
 	{
-		// Sets the session mode to Uninstall before adw() is read.
+		// Sets the session mode to Uninstall before IsRevertSearchEngine() is read.
 		InstallerSession.SetMode(InstallerSession.InstallMode.Uninstall);
 		List<IInstallStep> list = new List<IInstallStep>();
-		// The two branches differ only in revertsearchengine, which is set when adw() is true.
-		if (InstallerSession.adw())
+		// The two branches differ only in revertsearchengine, which is set when IsRevertSearchEngine() is true.
+		if (InstallerSession.IsRevertSearchEngine())
 		{
 			ExecuteCalmevikPrivacyStep executeStep = new ExecuteCalmevikPrivacyStep(AppPaths.GetEnvAppPath(), new string[0])
 			{

@@ -63,14 +63,14 @@ public class CoreTests
             using (TestEnvironment.UseArguments("/1948855975", "/1948856275=12345"))
             {
                 InstallRecordHolder record = NewSession().Record();
-                Assert.Equal("registered-date", record.kb());
+                Assert.Equal("registered-date", record.installDate());
                 Assert.Equal("machine-1", record.machineId());
                 Assert.Equal("stored-id", record.installId());
                 Assert.Equal(12345, record.miid());
                 Assert.Equal("12345", InstallerSession.Settings().SessionId());
                 JObject stored = JObject.Parse(File.ReadAllText(file));
                 Assert.Equal("stored-id", (string)stored["install_id"]);
-                Assert.Equal(record.kb(), (string)stored["install_date"]);
+                Assert.Equal(record.installDate(), (string)stored["install_date"]);
             }
         }
         finally

@@ -112,9 +112,9 @@ public sealed class ReportTests
             PrimaryUrl = Base + "primary-file"
         }));
         ConfigSync.LoadRemoteConfig();
-        Assert.Equal(Base + "list-file", InstallerSession.Current().sd());
-        Assert.True(InstallerSession.Current().bdc());
-        Assert.Equal("revert-text", InstallerSession.Current().sg());
+        Assert.Equal(Base + "list-file", InstallerSession.Current().BlocklistUrl());
+        Assert.True(InstallerSession.Current().IsRevertOffered());
+        Assert.Equal("revert-text", InstallerSession.Current().RevertText());
         Assert.True(ConfigHelper.IsInstallBlocked());
         Assert.Equal(Base + "primary-file", ConfigHelper.GetPrimaryUrl());
 
@@ -165,7 +165,7 @@ public sealed class ReportTests
     {
         using (TestEnvironment.UseArguments(StringTable.mi(1948855661)))
         {
-            InstallerSession.Current().sd(null);
+            InstallerSession.Current().SetBlocklistUrl(null);
             // An existing data folder: creating one grants an ACL, which is Windows-only.
             Directory.CreateDirectory(AppPaths.GetRoamingProductFolder());
             Serve("ServiceUri01", JsonConvert.SerializeObject(new List<string> { "first", "second" }));

@@ -67,7 +67,7 @@ namespace Installer.Ui
                 }
                 else
                 {
-                    InstallerSession.bex().app(true);
+                    InstallerSession.Options().SetOffline(true);
                 }
                 // Self-update is best effort. Any exception is swallowed so the rest of startup
                 // continues.

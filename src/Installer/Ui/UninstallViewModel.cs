@@ -14,7 +14,7 @@ namespace Installer.Ui
         #region SessionData
         /// <summary>
         /// Wires the commands and sets the revert checkbox from session state. The checkbox is
-        /// shown only when bez() and bew().bdc() both hold.
+        /// shown only when IsActivated() and IsRevertOffered() both hold.
         /// </summary>
         public UninstallViewModel()
         {
@@ -24,22 +24,22 @@ namespace Installer.Ui
             PrivacyPolicyLinkMouseDown = new DelegateCommand(new Action(PrivacyPolicyClick), null);
             KeepMeProtectedBtnClick = new DelegateCommand(new Action(KeepProtectedClick), null);
             RevertCheckboxCheck = new DelegateCommand(new Action(RevertCheckboxAction), null);
-            if (InstallerSession.bez())
+            if (InstallerSession.IsActivated())
             {
-                if (InstallerSession.Current().bdc())
+                if (InstallerSession.Current().IsRevertOffered())
                 {
                     RevertCheckboxVisibility = Visibility.Visible;
                     // The checkbox starts ticked and the session gets the same value at once, so
                     // the two agree before any click.
                     chkIsRevert = true;
-                    InstallerSession.adw(true);
-                    chkIsRevertText = InstallerSession.Current().sg();
+                    InstallerSession.SetRevertSearchEngine(true);
+                    chkIsRevertText = InstallerSession.Current().RevertText();
                 }
                 else
                 {
                     RevertCheckboxVisibility = Visibility.Collapsed;
                     chkIsRevert = false;
-                    InstallerSession.adw(false);
+                    InstallerSession.SetRevertSearchEngine(false);
                 }
             }
             else
@@ -262,7 +262,7 @@ namespace Installer.Ui
         /// </summary>
         private void RevertCheckboxAction()
         {
-            InstallerSession.adw(chkIsRevert);
+            InstallerSession.SetRevertSearchEngine(chkIsRevert);
         }
         #endregion
 
