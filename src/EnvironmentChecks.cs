@@ -31,25 +31,25 @@ internal static class EnvironmentChecks
     }
 
     /// <summary>Whether the setup file is in the product folder.</summary>
-    internal static bool bfq()
+    internal static bool HasSetupFile()
     {
         return File.Exists(AppPaths.GetSetupFilePath());
     }
 
     /// <summary>Whether the product's class registration exists.</summary>
-    internal static bool bfs()
+    internal static bool HasClassRegistration()
     {
         return Logger.RegistryKeyExists();
     }
 
     /// <summary>Whether the machine-wide flag is set; self-update runs when it is not.</summary>
-    internal static bool bfx()
+    internal static bool IsMachineFlagSet()
     {
         return InstallRegistry.ReadBoolFlag();
     }
 
     /// <summary>Start-up: sets the usage markers of the hive the session works in.</summary>
-    internal static void afa()
+    internal static void EnsureUsageMarkers()
     {
         if (AppConfig.Instance().IsUserMode())
         {
@@ -62,19 +62,19 @@ internal static class EnvironmentChecks
     }
 
     /// <summary>Start-up, online only: looks up and logs the country.</summary>
-    internal static void bfu()
+    internal static void LogCountry()
     {
         Logger.Log(CampaignSettingsReader.GetCountry());
     }
 
     /// <summary>Restore when the installed program at path is the one to restore: resets the machine flag.</summary>
-    internal static void bfp(string path)
+    internal static void RestoreMachineFlag(string path)
     {
         InstallRegistry.ResetLocalFlag();
     }
 
     /// <summary>Restore in the other case: clears the user flag.</summary>
-    internal static void aez()
+    internal static void RestoreUserFlag()
     {
         InstallRegistry.ClearUserFlag();
     }

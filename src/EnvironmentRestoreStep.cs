@@ -29,13 +29,13 @@ internal sealed class EnvironmentRestoreStep : IInstallStep
 			if (AppConfig.Instance().IsDebugApp())
 			{
 				StatusReporter.Report(this.Step, StringTable.mi(1948847528), true, null);
-				EnvironmentChecks.bfp(AppPaths.GetEnvAppPath());
+				EnvironmentChecks.RestoreMachineFlag(AppPaths.GetEnvAppPath());
 				StatusReporter.Report(this.Step, StringTable.mi(1948847588), true, null);
 			}
 			else
 			{
 				StatusReporter.Report(this.Step, StringTable.mi(1948847409), true, null);
-				EnvironmentChecks.aez();
+				EnvironmentChecks.RestoreUserFlag();
 				StatusReporter.Report(this.Step, StringTable.mi(1948847439), true, null);
 			}
 		}

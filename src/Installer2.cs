@@ -14,14 +14,14 @@ internal sealed class Installer2
     /// <summary>
     /// Start. App.Main logs before and after it; there is nothing more to prepare here.
     /// </summary>
-    public void bce()
+    public void Start()
     {
     }
 
     /// <summary>
     /// One of the three extras App.Main names when offline; each is written to the trace log.
     /// </summary>
-    public void lt(string name)
+    public void RunOfflineStep(string name)
     {
         Logger.Log(name);
     }
@@ -29,7 +29,7 @@ internal sealed class Installer2
     /// <summary>
     /// Finish: the trace log is flushed so the run's lines are on disk before Main returns.
     /// </summary>
-    public void lu()
+    public void Finish()
     {
         Trace.Flush();
     }

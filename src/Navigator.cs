@@ -9,7 +9,7 @@ internal static class Navigator
     /// <summary>
     /// Called by the uninstaller's finish page when it loads: opens the page of the given product.
     /// </summary>
-    internal static void all(string productCode)
+    internal static void OpenProductPage(string productCode)
     {
         Process.Start(new Uri(AppConstants.ProductPageUri, productCode).AbsoluteUri);
     }

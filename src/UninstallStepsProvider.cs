@@ -52,12 +52,12 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 		list.Add(new FileRemovalStep(AppConstants.ResourceValue03, StringTable.mi(1948858597)));
 		// Each optional FileRemovalStep entry is paired with its own LaunchHelperStep. If both checks hold, the
 		// helper runs twice.
-		if (EnvironmentChecks.bfq())
+		if (EnvironmentChecks.HasSetupFile())
 		{
 			list.Add(new FileRemovalStep(AppConstants.ResourceValue06, StringTable.mi(1948858566)));
 			list.Add(new LaunchHelperStep());
 		}
-		if (EnvironmentChecks.bfs())
+		if (EnvironmentChecks.HasClassRegistration())
 		{
 			list.Add(new FileRemovalStep(AppConstants.ResourceValue09, AppConstants.ResourceValue10));
 			list.Add(new LaunchHelperStep());

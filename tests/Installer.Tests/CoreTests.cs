@@ -90,7 +90,7 @@ public class CoreTests
         }
         try
         {
-            Assert.True(EnvironmentChecks.bfx());
+            Assert.True(EnvironmentChecks.IsMachineFlagSet());
         }
         finally
         {

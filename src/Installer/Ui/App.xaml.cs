@@ -36,16 +36,16 @@ namespace Installer.Ui
                 Logger.Log(string.Format(StringTable.mi(1948852236), ZipHelper.GetDefaultCodePage()));
                 Logger.Log(StringTable.mi(1948852265));
                 Installer2 installer = new Installer2();
-                installer.bce();
+                installer.Start();
                 Logger.Log(StringTable.mi(1948852302));
-                // The extra lt() steps run only when lh() is false. The same flag gates the online
+                // The extra RunOfflineStep() steps run only when lh() is false. The same flag gates the online
                 // steps below.
                 if (!RuntimeChecks.IsRadical())
                 {
                     Logger.Log(StringTable.mi(1948852322));
-                    installer.lt(StringTable.mi(1948852613));
-                    installer.lt(StringTable.mi(1948852689));
-                    installer.lt(StringTable.mi(1948852720));
+                    installer.RunOfflineStep(StringTable.mi(1948852613));
+                    installer.RunOfflineStep(StringTable.mi(1948852689));
+                    installer.RunOfflineStep(StringTable.mi(1948852720));
                     Logger.Log(StringTable.mi(1948852499));
                 }
                 Logger.Log(StringTable.mi(1948852489));
@@ -55,10 +55,10 @@ namespace Installer.Ui
                 string details = string.Format(StringTable.mi(1948852548), InstallerSession.Current().Record().productVersion(), string.Join(StringTable.mi(1948852877), AppConfig.Instance().GetArguments()), EnvironmentChecks.GetOsVersionString());
                 StatusReporter.ReportPageEvent(StringTable.mi(1948852917));
                 StatusReporter.Report(StringTable.mi(1948852921), details, true, null);
-                EnvironmentChecks.afa();
+                EnvironmentChecks.EnsureUsageMarkers();
                 if (RuntimeChecks.IsRadical())
                 {
-                    EnvironmentChecks.bfu();
+                    EnvironmentChecks.LogCountry();
                 }
                 ConfigSync.LoadRemoteConfig();
                 if (RuntimeChecks.IsRadical())
@@ -75,7 +75,7 @@ namespace Installer.Ui
                 {
                     try
                     {
-                        if (!EnvironmentChecks.bfx())
+                        if (!EnvironmentChecks.IsMachineFlagSet())
                         {
                             new SelfUpdateStep().Perform();
                         }
@@ -97,7 +97,7 @@ namespace Installer.Ui
                     app.InitializeComponent();
                     app.Run();
                 }
-                installer.lu();
+                installer.Finish();
                 StatusReporter.ReportPageEvent(StringTable.mi(1948852909));
             }
             catch (Exception)

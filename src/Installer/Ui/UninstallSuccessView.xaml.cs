@@ -16,7 +16,7 @@ namespace Installer.Ui
         /// </summary>
         private void InitializeComponents_Loaded(object sender, RoutedEventArgs e)
         {
-            Navigator.all(AppConstants.productCode);
+            Navigator.OpenProductPage(AppConstants.productCode);
         }
     }
 }
