@@ -58,25 +58,25 @@ public static class FileDeleter
 		{
 			targetName
 		});
-		gc.gd operation = new gc.gd
+		Shell32.SHFILEOPSTRUCT operation = new Shell32.SHFILEOPSTRUCT
 		{
-			alr = new gc.ge().alw(),
-			alo = 4u,
-			alp = Marshal.StringToHGlobalUni(pSource),
-			alq = Marshal.StringToHGlobalUni(pTarget),
-			aln = IntPtr.Zero,
-			als = 0,
-			alt = IntPtr.Zero,
-			alu = string.Empty
+			fFlags = Shell32.SilentFlags,
+			wFunc = 4u,
+			pFrom = Marshal.StringToHGlobalUni(pSource),
+			pTo = Marshal.StringToHGlobalUni(pTarget),
+			hwnd = IntPtr.Zero,
+			fAnyOperationsAborted = 0,
+			hNameMappings = IntPtr.Zero,
+			lpszProgressTitle = string.Empty
 		};
 		try
 		{
-			return gc.alm(ref operation);
+			return Shell32.SHFileOperation(ref operation);
 		}
 		finally
 		{
-			Marshal.FreeHGlobal(operation.alp);
-			Marshal.FreeHGlobal(operation.alq);
+			Marshal.FreeHGlobal(operation.pFrom);
+			Marshal.FreeHGlobal(operation.pTo);
 		}
 	}
 

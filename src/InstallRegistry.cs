@@ -275,7 +275,7 @@ public static class InstallRegistry
             // Pass the current user and local machine keys to the registry helper.
             RegistryKey sourceKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath, true);
             RegistryKey machineKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath, true);
-            RegistryUtil.ic(sourceKey, machineKey);
+            RegistryUtil.CopyValues(sourceKey, machineKey);
         }
         catch (Exception ex)
         {
@@ -788,7 +788,7 @@ public static class InstallRegistry
             if (key != null)
             {
                 // Use the registry helper to get the string value.
-                source = RegistryUtil.ic(key, StringTable.mi(1948860296));
+                source = RegistryUtil.ReadString(key, StringTable.mi(1948860296));
             }
         }
 
@@ -797,13 +797,15 @@ public static class InstallRegistry
             return string.Empty;
         }
 
-        Md5Hasher hasher = new Md5Hasher();
-        hasher.aiv(source);
+        using (MD5 hasher = MD5.Create())
+        {
+            hasher.ComputeHash(System.Text.Encoding.UTF8.GetBytes(source));
 
-        // Guid's byte-array constructor needs exactly 16 bytes, which matches an MD5 digest. The
-        // resulting text is formatted as a lowercase GUID, so the same source value always yields
-        // the same id.
-        return new Guid(hasher.aiw()).ToString().ToLowerInvariant();
+            // Guid's byte-array constructor needs exactly 16 bytes, which matches an MD5 digest. The
+            // resulting text is formatted as a lowercase GUID, so the same source value always yields
+            // the same id.
+            return new Guid(hasher.Hash).ToString().ToLowerInvariant();
+        }
     }
 
     // Retrieves or creates a unique machine ID in the current user's registry.

@@ -18,7 +18,7 @@ internal sealed class LocaleWriterStep : IInstallStep {
         try {
             if (AppConfig.Instance().HasLocale()) {
                 string pathStored = AppConfig.Instance().GetLocale();
-                this.language = gw.aoi(pathStored);
+                this.language = LocaleHelper.GetLanguage(pathStored);
             } else {
                 this.language = System.Globalization.CultureInfo.CurrentUICulture.Parent.ToString();
             }
