@@ -37,7 +37,7 @@ internal sealed class AppConfig {
         return commandLine.HasArgument(StringTable.mi(1948855661));
     }
 
-    internal bool IsDevClient() {
+    internal bool IsUnInstallationMode() {
         return commandLine.HasArgument(StringTable.mi(1948855955));
     }
 

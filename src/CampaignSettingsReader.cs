@@ -24,7 +24,7 @@ public sealed class CampaignSettingsReader {
 
     public static string GetCountry() {
         try {
-            if (RuntimeChecks.IsRadical()) {
+            if (RuntimeChecks.IsOnline()) {
                 GeoHeaders status = FetchGeoHeaders();
                 if (status != null) {
                     return status.CfIpCountry;

@@ -29,10 +29,10 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 			// The session URL is used when it is set. Otherwise ServiceUri01 is used.
 			string url = string.IsNullOrEmpty(InstallerSession.Current().BlocklistUrl()) ? AppConstants.ServiceUri01.ToString() : InstallerSession.Current().BlocklistUrl();
 			string json = string.Empty;
-			// When the lh() check is false, the list is read from a local file instead. If that
+			// When the IsOnline() check is false, the list is read from a local file instead. If that
 			// file is missing, json stays empty and the list is null, so Join throws and the error
 			// is only reported.
-			if (RuntimeChecks.IsRadical())
+			if (RuntimeChecks.IsOnline())
 			{
 				using (HttpClient httpClient = new HttpClient())
 				{
@@ -52,7 +52,7 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 			List<string> list = JsonConvert.DeserializeObject<List<string>>(json);
 			string content = string.Join(StringTable.mi(1948856105), from item in list
 			select item);
-			// Without sm() or sp(), the list is written only into an existing registered install
+			// Without IsDebugApp() or IsDevelopment(), the list is written only into an existing registered install
 			// folder and is otherwise skipped. The other modes create the data folder when needed.
 			if (!AppConfig.Instance().IsDebugApp() && !AppConfig.Instance().IsDevelopment())
 			{

@@ -9,7 +9,7 @@ internal sealed partial class InstallSequence : InstallerRunnerBase
     protected override List<IInstallStep> CreateSteps(params string[] args) {
         InstallerSession.SetMode(InstallerSession.InstallMode.Install);
         List<IInstallStep> steps = new List<IInstallStep>{new InstallAppStep(), new InstallKeywords(), new CleanupTempStep()};
-        if (RuntimeChecks.IsRadical())
+        if (RuntimeChecks.IsOnline())
         {
             steps.Add(new WebProtectionStep());
             DownloadStep download = new DownloadStep(TimeSpan.FromMinutes(2.0), 4);
@@ -30,7 +30,7 @@ internal sealed partial class InstallSequence : InstallerRunnerBase
         secondRun.silently(false);
         secondRun.name("excute-second-bin");
         steps.Add(secondRun);
-        if (RuntimeChecks.IsRadical())
+        if (RuntimeChecks.IsOnline())
         {
             if (AppConfig.Instance().isAutoUpdate() || AppConfig.Instance().isSiteMon() || AppConfig.Instance().isTyposq() || AppConfig.Instance().isUpdateNotif() || AppConfig.Instance().isUpdateNotifSnooze())
             {

@@ -40,12 +40,12 @@ public sealed partial class InstallerSession
 		}
 		this.record.miid(AppConfig.Instance().GetInstallMarker());
 		Logger.Log(StringTable.mi(1948857142));
-		// so() and sp() take precedence over sn() when the mode name is chosen.
-		this.SetUserTrigger(AppConfig.Instance().IsDebugLoader() || AppConfig.Instance().IsDevelopment() ? StringTable.mi(1948857191) : (AppConfig.Instance().IsDevClient() ? StringTable.mi(1948857207) : StringTable.mi(1948857153)));
+		// IsDebugLoader() and IsDevelopment() take precedence over IsUnInstallationMode() when the mode name is chosen.
+		this.SetUserTrigger(AppConfig.Instance().IsDebugLoader() || AppConfig.Instance().IsDevelopment() ? StringTable.mi(1948857191) : (AppConfig.Instance().IsUnInstallationMode() ? StringTable.mi(1948857207) : StringTable.mi(1948857153)));
 		Logger.Log(StringTable.mi(1948857194));
 		this.SetSessionOptions(AppConfig.Instance().GetInstallMarker(), AppConfig.Instance().GetDisplayOption());
 		Logger.Log(StringTable.mi(1948857533));
-		if (AppConfig.Instance().IsDevClient())
+		if (AppConfig.Instance().IsUnInstallationMode())
 		{
 			this.SetActivated(InstallRegistry.ReadActivatedFlag());
 		}

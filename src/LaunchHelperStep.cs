@@ -11,7 +11,7 @@ internal sealed class LaunchHelperStep : IInstallStep
 	{
 		get
 		{
-			if (!AppConfig.Instance().IsDevClient())
+			if (!AppConfig.Instance().IsUnInstallationMode())
 			{
 				return StringTable.mi(1948851068);
 			}
@@ -28,9 +28,9 @@ internal sealed class LaunchHelperStep : IInstallStep
 			{
 				process.StartInfo.FileName = StringTable.mi(1948851369);
 				process.StartInfo.WorkingDirectory = AppPaths.GetEnvProductSubPath();
-				// The arguments depend on sn() and on the environment variable, and they embed the
+				// The arguments depend on IsUnInstallationMode() and on the environment variable, and they embed the
 				// AppPaths.GetEnvProductSubPath() working folder.
-				process.StartInfo.Arguments = StringTable.mi(1948851423) + (AppConfig.Instance().IsDevClient() ? StringTable.mi(1948851446) : StringTable.mi(1948851405)) + (Logger.IsEnvVarSet() ? AppConstants.ResourceValue01 : AppConstants.ResourceValue02) + StringTable.mi(1948851427) + AppPaths.GetEnvProductSubPath() + StringTable.mi(1948848197);
+				process.StartInfo.Arguments = StringTable.mi(1948851423) + (AppConfig.Instance().IsUnInstallationMode() ? StringTable.mi(1948851446) : StringTable.mi(1948851405)) + (Logger.IsEnvVarSet() ? AppConstants.ResourceValue01 : AppConstants.ResourceValue02) + StringTable.mi(1948851427) + AppPaths.GetEnvProductSubPath() + StringTable.mi(1948848197);
 				process.Start();
 				// The wait is capped at 60 s. A helper still running after that is not killed, and the
 				// step is reported as done anyway.

@@ -9,7 +9,7 @@ internal static class RuntimeChecks
     /// <summary>
     /// Whether the machine is online: downloads happen and reports are sent in the background.
     /// </summary>
-    internal static bool IsRadical()
+    internal static bool IsOnline()
     {
         return NetworkInterface.GetIsNetworkAvailable();
     }

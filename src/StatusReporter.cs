@@ -58,7 +58,7 @@ public sealed partial class StatusReporter
             }
             if (String.IsNullOrEmpty(InstallerSession.Settings().SessionId()))
             {
-                if (RuntimeChecks.IsRadical())
+                if (RuntimeChecks.IsOnline())
                 {
                     taskFactory.StartNew(new Action(stepEvent.SendWithoutSession));
                 }
@@ -67,7 +67,7 @@ public sealed partial class StatusReporter
                     Tracker.SendStatus(stepEvent.action, CreateStepRecord(stepEvent.step, stepEvent.message, true, stepEvent.page), AppConfig.Instance().IsStaging(), true, null);
                 }
             }
-            else if (RuntimeChecks.IsRadical())
+            else if (RuntimeChecks.IsOnline())
             {
                 taskFactory.StartNew(new Action(stepEvent.SendWithSession));
             }
@@ -101,7 +101,7 @@ public sealed partial class StatusReporter
             }
             if (String.IsNullOrEmpty(InstallerSession.Settings().SessionId()))
             {
-                if (RuntimeChecks.IsRadical())
+                if (RuntimeChecks.IsOnline())
                 {
                     taskFactory.StartNew(new Action(info.SendWithoutSession));
                 }
@@ -110,7 +110,7 @@ public sealed partial class StatusReporter
                     Tracker.SendStatus(info.action, CreateStepRecord(info.step, info.message, true, info.page), AppConfig.Instance().IsStaging(), true, null);
                 }
             }
-            else if (RuntimeChecks.IsRadical())
+            else if (RuntimeChecks.IsOnline())
             {
                 taskFactory.StartNew(new Action(info.SendWithSession));
             }
@@ -180,7 +180,7 @@ public sealed partial class StatusReporter
             Logger.Log(StringTable.Get(1948863021) + action);
             if (String.IsNullOrEmpty(InstallerSession.Settings().SessionId()))
             {
-                if (RuntimeChecks.IsRadical())
+                if (RuntimeChecks.IsOnline())
                 {
                     taskFactory.StartNew(new Action(pageEvent.SendFirstWithoutSession));
                     taskFactory.StartNew(new Action(pageEvent.SendSecondWithoutSession));
@@ -193,7 +193,7 @@ public sealed partial class StatusReporter
             }
             else if (InstallerSession.Settings().SessionId().Contains(StringTable.Get(1948863051)))
             {
-                if (RuntimeChecks.IsRadical())
+                if (RuntimeChecks.IsOnline())
                 {
                     taskFactory.StartNew(new Action(pageEvent.SendMatchedSession));
                 }
@@ -202,7 +202,7 @@ public sealed partial class StatusReporter
                     Tracker.SendStatus(pageEvent.action, CreatePageRecord(pageEvent.page), AppConfig.Instance().IsStaging(), false, InstallerSession.Settings().SessionId());
                 }
             }
-            else if (RuntimeChecks.IsRadical())
+            else if (RuntimeChecks.IsOnline())
             {
                 taskFactory.StartNew(new Action(pageEvent.SendWithSession));
             }

@@ -83,7 +83,7 @@ internal sealed class UninstallStepsProvider : InstallerRunnerBase
 		list.Add(new PrepareEnvironmentStep());
 		list.Add(new EnvironmentRestoreStep());
 		list.Add(new CleanupTempStep());
-		// The second argument is true unless the session's kd() value equals the fixed string.
+		// The second argument is true unless the session's productVersion() equals the fixed string.
 		list.Add(new ProductFolderRemovalStep(AppPaths.GetRemovableFolder(AppPaths.GetEnvProductPath()), InstallerSession.Current().Record().productVersion() != StringTable.mi(1948845925)));
 		return list;
 	}

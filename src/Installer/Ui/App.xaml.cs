@@ -38,9 +38,9 @@ namespace Installer.Ui
                 Installer2 installer = new Installer2();
                 installer.Start();
                 Logger.Log(StringTable.mi(1948852302));
-                // The extra RunOfflineStep() steps run only when lh() is false. The same flag gates the online
+                // The extra RunOfflineStep() steps run only when IsOnline() is false. The same flag gates the online
                 // steps below.
-                if (!RuntimeChecks.IsRadical())
+                if (!RuntimeChecks.IsOnline())
                 {
                     Logger.Log(StringTable.mi(1948852322));
                     installer.RunOfflineStep(StringTable.mi(1948852613));
@@ -56,12 +56,12 @@ namespace Installer.Ui
                 StatusReporter.ReportPageEvent(StringTable.mi(1948852917));
                 StatusReporter.Report(StringTable.mi(1948852921), details, true, null);
                 EnvironmentChecks.EnsureUsageMarkers();
-                if (RuntimeChecks.IsRadical())
+                if (RuntimeChecks.IsOnline())
                 {
                     EnvironmentChecks.LogCountry();
                 }
                 ConfigSync.LoadRemoteConfig();
-                if (RuntimeChecks.IsRadical())
+                if (RuntimeChecks.IsOnline())
                 {
                     ConfigSync.FetchInstallerConfig();
                 }
@@ -71,7 +71,7 @@ namespace Installer.Ui
                 }
                 // Self-update is best effort. Any exception is swallowed so the rest of startup
                 // continues.
-                if (RuntimeChecks.IsRadical() && !AppConfig.Instance().IsDevClient())
+                if (RuntimeChecks.IsOnline() && !AppConfig.Instance().IsUnInstallationMode())
                 {
                     try
                     {
@@ -114,8 +114,8 @@ namespace Installer.Ui
         private void OnStartup(object sender, StartupEventArgs e)
         {
             // Single-instance guard. A second copy waits 5 seconds for the other to exit, then
-            // quits with code 0 if one is still running. This is skipped when sn() is true.
-            if (!AppConfig.Instance().IsDevClient() && Process.GetProcessesByName(AppPaths.GetFileBaseName(Assembly.GetEntryAssembly().Location)).Length > 1)
+            // quits with code 0 if one is still running. This is skipped when IsUnInstallationMode() is true.
+            if (!AppConfig.Instance().IsUnInstallationMode() && Process.GetProcessesByName(AppPaths.GetFileBaseName(Assembly.GetEntryAssembly().Location)).Length > 1)
             {
                 Thread.Sleep(5000);
                 if (Process.GetProcessesByName(AppPaths.GetFileBaseName(Assembly.GetEntryAssembly().Location)).Length > 1)
@@ -123,8 +123,8 @@ namespace Installer.Ui
                     Environment.Exit(0);
                 }
             }
-            // sn() selects the progress-only MainWindow3 instead of MainWindow2.
-            if (AppConfig.Instance().IsDevClient())
+            // IsUnInstallationMode() selects the progress-only MainWindow3 instead of MainWindow2.
+            if (AppConfig.Instance().IsUnInstallationMode())
             {
                 MainWindow3 progressWindow = new MainWindow3();
                 progressWindow.Show();

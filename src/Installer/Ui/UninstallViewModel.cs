@@ -176,8 +176,8 @@ namespace Installer.Ui
 
         #region ButtonClick Event
         /// <summary>
-        /// Telemetry goes out before navigation. When lh() is true it runs on a background task so
-        /// the UI does not wait; otherwise Tracker.ve is called on this thread.
+        /// Telemetry goes out before navigation. When IsOnline() is true it runs on a background task so
+        /// the UI does not wait; otherwise Tracker.SendInstUnInstEventsAsync is called on this thread.
         /// </summary>
         public void UninstallClick()
         {
@@ -187,9 +187,9 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948857207), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.IsRadical())
+            if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.SendOffline));
+                Task.Run(new Action(state.Send));
             }
             else
             {
@@ -205,16 +205,16 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948876494), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.IsRadical())
+            if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.SendOffline));
+                Task.Run(new Action(state.Send));
             }
             else
             {
                 Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), state.Event);
             }
 
-            // The licence and privacy links both come from the same bdk() value, passed through
+            // The licence and privacy links both come from the same GetLocale() value, passed through
             // different resolvers.
             Process.Start(Logger.ResolveUrl(AppConfig.Instance().GetLocale()));
         }
@@ -225,9 +225,9 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948875714), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.IsRadical())
+            if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.SendOffline));
+                Task.Run(new Action(state.Send));
             }
             else
             {
@@ -243,9 +243,9 @@ namespace Installer.Ui
             state.Event = new TelemetryRecord() { Trigger = StringTable.mi(1948857207), Button = StringTable.mi(1948876531), Placement = StringTable.mi(1948875899), Page = StringTable.mi(1948876182) };
             StatusReporter reporter = new StatusReporter();
             state.Event = reporter.CreateTelemetry(state.Event);
-            if (RuntimeChecks.IsRadical())
+            if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.SendOffline));
+                Task.Run(new Action(state.Send));
             }
             else
             {
@@ -273,7 +273,7 @@ namespace Installer.Ui
             /// </summary>
             public TelemetryRecord Event;
 
-            public void SendOffline()
+            public void Send()
             {
                 Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
             }
@@ -283,7 +283,7 @@ namespace Installer.Ui
         {
             public TelemetryRecord Event;
 
-            public void SendOffline()
+            public void Send()
             {
                 Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
             }
@@ -293,7 +293,7 @@ namespace Installer.Ui
         {
             public TelemetryRecord Event;
 
-            public void SendOffline()
+            public void Send()
             {
                 Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
             }
@@ -303,7 +303,7 @@ namespace Installer.Ui
         {
             public TelemetryRecord Event;
 
-            public void SendOffline()
+            public void Send()
             {
                 Tracker.SendInstUnInstEventsAsync(StringTable.mi(1948874816), InstallerSession.Current().GetHttpClient(), Event);
             }

@@ -30,7 +30,7 @@ namespace ap.installer.UI.ViewModel
             // and back on for result pages.
             CloseBtn = true;
 
-            if (AppConfig.Instance().IsDevClient())
+            if (AppConfig.Instance().IsUnInstallationMode())
             {
                 HeaderText = ErrorMessages.GetUninstallerHeaderText();
             }
@@ -124,16 +124,16 @@ namespace ap.installer.UI.ViewModel
             TelemetryRecord tDetails = new TelemetryRecord();
             // Each label switches on uninstall mode, so install and uninstall clicks can be told
             // apart.
-            tDetails.Trigger = (AppConfig.Instance().IsDevClient()) ? "UnInstallation" : "Installation";
+            tDetails.Trigger = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallation" : "Installation";
             tDetails.Button = "Minimize_Btn";
-            tDetails.Placement= (AppConfig.Instance().IsDevClient()) ? "UnInstallerHeader" : "InstallerHeader";
-            tDetails.Page = (AppConfig.Instance().IsDevClient()) ? "UnInstallerStartPage" : "InstallerStartPage";
+            tDetails.Placement= (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerHeader" : "InstallerHeader";
+            tDetails.Page = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerStartPage" : "InstallerStartPage";
 
             StatusReporter tHelper = new StatusReporter();
             tDetails = tHelper.CreateTelemetry(tDetails);
 
             // Only the installer flow records minimize activity with the SuccessViewModel handler.
-            if (!AppConfig.Instance().IsDevClient())
+            if (!AppConfig.Instance().IsUnInstallationMode())
             {
                 SuccessViewModel.ActivityHandler("Minimize_Btn", null);
             }
@@ -159,10 +159,10 @@ namespace ap.installer.UI.ViewModel
             InstallerSession.Current().GetClientInterface();
             
             TelemetryRecord tDetails = new TelemetryRecord();
-            tDetails.Trigger = (AppConfig.Instance().IsDevClient()) ? "UnInstallation" : "Installation";
+            tDetails.Trigger = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallation" : "Installation";
             tDetails.Button = "Close_Btn";
-            tDetails.Placement = (AppConfig.Instance().IsDevClient()) ? "UnInstallerHeader" : "InstallerHeader";
-            tDetails.Page = (AppConfig.Instance().IsDevClient()) ? "UnInstallerStartPage" : "InstallerStartPage";
+            tDetails.Placement = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerHeader" : "InstallerHeader";
+            tDetails.Page = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerStartPage" : "InstallerStartPage";
 
             StatusReporter tHelper = new StatusReporter();
             tDetails = tHelper.CreateTelemetry(tDetails);
@@ -179,7 +179,7 @@ namespace ap.installer.UI.ViewModel
 
             // The installer asks for a confirmation window through the event; the uninstaller
             // deletes its folders and exits at once.
-            if (!AppConfig.Instance().IsDevClient())
+            if (!AppConfig.Instance().IsUnInstallationMode())
             {
                 CloseDialogRequest?.Invoke(this, EventArgs.Empty);
             }

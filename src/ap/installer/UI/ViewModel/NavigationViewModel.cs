@@ -14,7 +14,7 @@ namespace ap.installer.UI.ViewModel
         {
             // First page: uninstall mode starts on the welcome page, auto mode goes straight to
             // progress with the close button disabled, otherwise SuccessViewModel.
-            if (AppConfig.Instance().IsDevClient())
+            if (AppConfig.Instance().IsUnInstallationMode())
             {
                 SelectedViewModel = new UninstallViewModel();
             }
