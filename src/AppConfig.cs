@@ -189,7 +189,7 @@ internal sealed class AppConfig {
         return commandLine.HasArgument(StringTable.mi(1948856064));
     }
 
-    // Options of other versions, read under the member's own name.
+    // Options read under the member's own name.
     internal bool isRepair() {
         return commandLine.HasArgument(nameof(isRepair));
     }

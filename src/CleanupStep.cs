@@ -6,9 +6,9 @@ internal sealed partial class CleanupStep : IInstallStep
     private CleanupStep.StepKind kind;
     private Dictionary<CleanupStep.StepKind, CleanupStep.StepAction> installHandlers = new Dictionary<CleanupStep.StepKind, CleanupStep.StepAction>{{CleanupStep.StepKind.Install, StepHandlerCache.installHandlerZero ?? (StepHandlerCache.installHandlerZero = new StepAction(StepHandlerCache.Instance.RunInstallZero))}, {CleanupStep.StepKind.UpdateNotification, StepHandlerCache.installHandlerOne ?? (StepHandlerCache.installHandlerOne = new StepAction(StepHandlerCache.Instance.RunInstallOne))}, {CleanupStep.StepKind.Update, StepHandlerCache.installHandlerTwo ?? (StepHandlerCache.installHandlerTwo = new StepAction(StepHandlerCache.Instance.RunInstallTwo))}};
     private Dictionary<CleanupStep.StepKind, CleanupStep.StepAction> updateHandlers = new Dictionary<CleanupStep.StepKind, CleanupStep.StepAction>{{CleanupStep.StepKind.Install, StepHandlerCache.updateHandlerZero ?? (StepHandlerCache.updateHandlerZero = new StepAction(StepHandlerCache.Instance.RunUpdateZero))}, {CleanupStep.StepKind.UpdateNotification, StepHandlerCache.updateHandlerOne ?? (StepHandlerCache.updateHandlerOne = new StepAction(StepHandlerCache.Instance.RunUpdateOne))}, {CleanupStep.StepKind.Update, StepHandlerCache.updateHandlerTwo ?? (StepHandlerCache.updateHandlerTwo = new StepAction(StepHandlerCache.Instance.RunUpdateTwo))}};
-    public CleanupStep(CleanupStep.StepKind a)
+    public CleanupStep(CleanupStep.StepKind kind)
     {
-        kind = a;
+        this.kind = kind;
     }
     public string Step
     {
@@ -89,23 +89,23 @@ internal sealed partial class CleanupStep : IInstallStep
         public StepHandlerCache() {
         }
         // Each handler sends its kind through the tracker.
-        internal void RunInstallZero(Tracker p0) {
-            p0.TraceEntry(nameof(CleanupStep.StepKind.Install), null, null);
+        internal void RunInstallZero(Tracker tracker) {
+            tracker.TraceEntry(nameof(CleanupStep.StepKind.Install), null, null);
         }
-        internal void RunInstallOne(Tracker p0) {
-            p0.TraceEntry(nameof(CleanupStep.StepKind.UpdateNotification), null, null);
+        internal void RunInstallOne(Tracker tracker) {
+            tracker.TraceEntry(nameof(CleanupStep.StepKind.UpdateNotification), null, null);
         }
-        internal void RunInstallTwo(Tracker p0) {
-            p0.TraceEntry(nameof(CleanupStep.StepKind.Update), null, null);
+        internal void RunInstallTwo(Tracker tracker) {
+            tracker.TraceEntry(nameof(CleanupStep.StepKind.Update), null, null);
         }
-        internal void RunUpdateZero(Tracker p0) {
-            p0.TraceEntry(nameof(CleanupStep.StepKind.Install), null, null);
+        internal void RunUpdateZero(Tracker tracker) {
+            tracker.TraceEntry(nameof(CleanupStep.StepKind.Install), null, null);
         }
-        internal void RunUpdateOne(Tracker p0) {
-            p0.TraceEntry(nameof(CleanupStep.StepKind.UpdateNotification), null, null);
+        internal void RunUpdateOne(Tracker tracker) {
+            tracker.TraceEntry(nameof(CleanupStep.StepKind.UpdateNotification), null, null);
         }
-        internal void RunUpdateTwo(Tracker p0) {
-            p0.TraceEntry(nameof(CleanupStep.StepKind.Update), null, null);
+        internal void RunUpdateTwo(Tracker tracker) {
+            tracker.TraceEntry(nameof(CleanupStep.StepKind.Update), null, null);
         }
     }
     internal enum StepKind
@@ -118,5 +118,5 @@ internal sealed partial class CleanupStep : IInstallStep
         purge,
         Normal
     }
-    private delegate void StepAction(Tracker p0);
+    private delegate void StepAction(Tracker tracker);
 }

@@ -101,8 +101,8 @@ internal sealed class DirectoryCleanupStep : IInstallStep
             throw new InstallStepException(ex.Message, Step, ex);
         }
     }
-    private bool ContainsFilter(string a)
+    private bool ContainsFilter(string path)
     {
-        return a.Contains(nameFilter);
+        return path.Contains(nameFilter);
     }
 }

@@ -74,13 +74,13 @@ internal sealed class InstallRecordHolder
     /// <summary>The campaign of the stored campaign settings.</summary>
     internal string campaignId()
     {
-        return Logger.ReadStoredSettingA();
+        return Logger.ReadStoredCampaign();
     }
 
     /// <summary>The partner of the stored campaign settings, or the company.</summary>
     internal string partnerID()
     {
-        return Logger.ReadStoredSettingOrDefault();
+        return Logger.ReadStoredPartnerOrDefault();
     }
 
     internal string homepage()

@@ -2,8 +2,7 @@ using System.Diagnostics;
 
 /// <summary>
 /// Start-up object of App.Main: made and started before the session, given the offline extras by
-/// name, and finished after the UI or headless run. Nothing in the program names the work behind
-/// these members, so each does only what its call site implies.
+/// name, and finished after the UI or headless run.
 /// </summary>
 internal sealed class Installer2
 {

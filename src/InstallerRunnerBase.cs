@@ -8,11 +8,11 @@ internal abstract partial class InstallerRunnerBase
     /// Runs every step in order; the first exception stops the rest and triggers cleanup. Returns
     /// the status kept by AttemptCounter, where 0 is success.
     /// </summary>
-    internal Int32 Run(string[] args_0)
+    internal Int32 Run(string[] args)
     {
         string exceptionMsg;
         // Built before the try block, so an exception from GetSteps is not caught here.
-        List<IInstallStep> steps = CreateSteps(args_0);
+        List<IInstallStep> steps = CreateSteps(args);
         string errMsg;
         try
         {

@@ -33,8 +33,8 @@ internal sealed partial class Logger
 		foreach (object value in Enum.GetValues(typeof(_WSC_AV_INFO)))
 		{
 			int flagValue = (int)value;
-			string name = ((_WSC_AV_INFO)value).ToString();
-			string text = Logger.GetTextAttribute((Enum)((_WSC_AV_INFO)value)).Text;
+			string name = value.ToString();
+			string text = Logger.GetTextAttribute((Enum)value).Text;
 			if (name.EndsWith(StringTable.mi(1948856101)))
 			{
 				if ((flags & flagValue) == 0)
@@ -65,7 +65,7 @@ internal sealed partial class Logger
 		return (ap.installer.Helpers.TextAttribute)attributes[0];
 	}
 
-	public static string ReadStoredSettingA()
+	public static string ReadStoredCampaign()
 	{
 		string result = string.Empty;
 		CampaignInfo campaignInfo = Logger.LoadSettingsFile();
@@ -80,7 +80,7 @@ internal sealed partial class Logger
 	/// Falls back to AppConstants.companyName when there is no settings file, the file can't be
 	/// parsed, or Partner is null or empty.
 	/// </summary>
-	public static string ReadStoredSettingOrDefault()
+	public static string ReadStoredPartnerOrDefault()
 	{
 		string result = string.Empty;
 		CampaignInfo campaignInfo = Logger.LoadSettingsFile();
@@ -144,7 +144,7 @@ internal sealed partial class Logger
 		{
 			installId = Guid.NewGuid().ToString(StringTable.mi(1948856477));
 		}
-		// The directory is created before AppPaths.qa is given its path.
+		// The directory is created before AppPaths.GrantEveryoneFullControl is given its path.
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		AppPaths.GrantEveryoneFullControl(Path.GetDirectoryName(path));
 		string contents2 = JsonConvert.SerializeObject(new InstallRecord
@@ -482,9 +482,9 @@ internal sealed partial class Logger
 				directoryInfo.Delete(true);
 			}
 		}
-		catch (Exception value)
+		catch (Exception ex)
 		{
-			Console.WriteLine(value);
+			Console.WriteLine(ex);
 		}
 	}
 }

@@ -3,8 +3,8 @@ using System;
 internal sealed class ServiceToggleStep : IInstallStep
 {
     private bool enable;
-    public ServiceToggleStep(bool a) {
-        enable = a;
+    public ServiceToggleStep(bool enable) {
+        this.enable = enable;
     }
     public string Step {
         get {

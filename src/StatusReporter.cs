@@ -9,26 +9,26 @@ public sealed partial class StatusReporter
     public StatusReporter() {
     }
     private static readonly TaskFactory taskFactory = new TaskFactory(CancellationToken.None, TaskCreationOptions.None, TaskContinuationOptions.None, TaskScheduler.Default);
-    internal static void AddProgressListener(ProgressCallback a)
+    internal static void AddProgressListener(ProgressCallback listener)
     {
         ProgressCallback current = progressHandler;
         ProgressCallback previous;
         do
         {
             previous = current;
-            ProgressCallback combined = previous + a;
+            ProgressCallback combined = previous + listener;
             current = Interlocked.CompareExchange<ProgressCallback>(ref progressHandler, combined, previous);
         }
         while ((object)current != (object)previous);
     }
-    internal static void RemoveProgressListener(ProgressCallback a)
+    internal static void RemoveProgressListener(ProgressCallback listener)
     {
         ProgressCallback current = progressHandler;
         ProgressCallback previous;
         do
         {
             previous = current;
-            ProgressCallback remaining = previous - a;
+            ProgressCallback remaining = previous - listener;
             current = Interlocked.CompareExchange<ProgressCallback>(ref progressHandler, remaining, previous);
         }
         while ((object)current != (object)previous);
@@ -216,21 +216,21 @@ public sealed partial class StatusReporter
             Logger.Log(StringTable.Get(1948855762), ex);
         }
     }
-    internal static void ReportLines(String a)
+    internal static void ReportLines(String text)
     {
-        foreach (String line in a.Split(new string[]{Environment.NewLine}, StringSplitOptions.None).Where(FilterCache.CachedFilter ?? (FilterCache.CachedFilter = new Func<string, bool>(FilterCache.Instance.Filter))))
+        foreach (String line in text.Split(new string[]{Environment.NewLine}, StringSplitOptions.None).Where(FilterCache.CachedFilter ?? (FilterCache.CachedFilter = new Func<string, bool>(FilterCache.Instance.Filter))))
         {
             Report(StringTable.Get(1948863090), line, true, null);
         }
     }
-    public TelemetryRecord CreateTelemetry(TelemetryRecord a) {
+    public TelemetryRecord CreateTelemetry(TelemetryRecord source) {
         InstallRecordHolder record = InstallerSession.Current().Record();
-        return new TelemetryRecord{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetModeName(), Trigger = a.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Button = a.Button, Feature = StringTable.Get(1948863074), Placement = a.Placement, Name = StringTable.Get(1948863074), Page = a.Page, CreateDate = Logger.GetUnixSeconds()
+        return new TelemetryRecord{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetModeName(), Trigger = source.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Button = source.Button, Feature = StringTable.Get(1948863074), Placement = source.Placement, Name = StringTable.Get(1948863074), Page = source.Page, CreateDate = Logger.GetUnixSeconds()
         };
     }
-    public UsageEvent CreateEvent(UsageEvent a) {
+    public UsageEvent CreateEvent(UsageEvent source) {
         InstallRecordHolder record = InstallerSession.Current().Record();
-        return new UsageEvent{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetModeName(), Trigger = a.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Feature = StringTable.Get(1948863074), Placement = a.Placement, Name = StringTable.Get(1948863074), Page = a.Page, CreateDate = Logger.GetUnixSeconds(), InactivityDuration = a.InactivityDuration
+        return new UsageEvent{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetModeName(), Trigger = source.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Feature = StringTable.Get(1948863074), Placement = source.Placement, Name = StringTable.Get(1948863074), Page = source.Page, CreateDate = Logger.GetUnixSeconds(), InactivityDuration = source.InactivityDuration
         };
     }
     private sealed partial class ProgressInfo {
@@ -289,5 +289,5 @@ public sealed partial class StatusReporter
             Tracker.SendStatus(action, CreateStepRecord(step, message, true, page), AppConfig.Instance().IsStaging(), true, InstallerSession.Settings().SessionId());
         }
     }
-    internal delegate void ProgressCallback(int p0, string p1);
+    internal delegate void ProgressCallback(int progress, string message);
 }

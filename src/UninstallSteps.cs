@@ -1,8 +1,7 @@
 using System;
 using System.IO;
 
-// The uninstall list's steps whose files give only their names. Each calls the first commit's
-// helper that fits its place in the list, reports through StatusReporter and wraps a failure in
+// Steps of the uninstall list. Each reports through StatusReporter and wraps a failure in
 // InstallStepException, like the other steps.
 
 /// <summary>Stops the processes that would block the removal, before the program's own are killed.</summary>

@@ -6,8 +6,8 @@ using ICSharpCode.SharpZipLib.Zip;
 
 public static class ZipHelper
 {
-    public static void SetDefaultCodePage(int a) {
-        ZipConstants.DefaultCodePage = a;
+    public static void SetDefaultCodePage(int codePage) {
+        ZipConstants.DefaultCodePage = codePage;
     }
     public static int GetDefaultCodePage() {
         return ZipConstants.DefaultCodePage;
