@@ -20,8 +20,7 @@ internal sealed partial class Bootstrap2
         
         try
         {
-            // Despite the name, this returns the executable path, not the command line.
-            var processPath = GetCommandLineByProcessId(Process.GetCurrentProcess().Id);
+            var processPath = GetExecutablePathByProcessId(Process.GetCurrentProcess().Id);
             Logger.Log("Process Path:" + processPath);
 
             if (!string.IsNullOrEmpty(processPath) && File.Exists(processPath))
@@ -86,7 +85,7 @@ internal sealed partial class Bootstrap2
         return false;
     }
 
-    static string GetCommandLineByProcessId(int processId)
+    static string GetExecutablePathByProcessId(int processId)
     {
         try
         {

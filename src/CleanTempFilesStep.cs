@@ -30,10 +30,9 @@ internal sealed class CleanTempFilesStep : IInstallStep
 		try
 		{
 			StatusReporter.Report(this.Step, string.Format(StringTable.mi(1948868996), string.Empty), false, null);
-			string[] array = this.tempFileNames;
-			for (int i = 0; i < array.Length; i++)
+			foreach (string fileName in this.tempFileNames)
 			{
-				string path = Path.Combine(Path.GetTempPath(), array[i]);
+				string path = Path.Combine(Path.GetTempPath(), fileName);
 				if (File.Exists(path))
 				{
 					try

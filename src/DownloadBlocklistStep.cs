@@ -50,8 +50,7 @@ internal sealed class DownloadBlocklistStep : IInstallStep
 				}
 			}
 			List<string> list = JsonConvert.DeserializeObject<List<string>>(json);
-			string content = string.Join(StringTable.mi(1948856105), from item in list
-			select item);
+			string content = string.Join(StringTable.mi(1948856105), list);
 			// Without IsDebugApp() or IsDevelopment(), the list is written only into an existing registered install
 			// folder and is otherwise skipped. The other modes create the data folder when needed.
 			if (!AppConfig.Instance().IsDebugApp() && !AppConfig.Instance().IsDevelopment())

@@ -45,7 +45,7 @@ public static class InstallRegistry
 
         try
         {
-            string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+            string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
             // Open the registry key under LocalMachine.
             using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath))
@@ -259,7 +259,7 @@ public static class InstallRegistry
     // Removes the user marker and hands the user and machine keys to the registry helper.
     internal static void ClearInstallMarkers()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
         try
         {
@@ -291,7 +291,7 @@ public static class InstallRegistry
         // machine, a service, or a driver whose service name equals the installer file name,
         // compared case-insensitively. Any exception is logged and rethrown, so callers never
         // receive a default false.
-        string keyPath = string.Format(StringTable.mi(1948859537), (object)AppConstants.productName, (object)AppConstants.productCode, (object)StringTable.mi(1948859530));
+        string keyPath = string.Format(StringTable.mi(1948859537), AppConstants.productName, AppConstants.productCode, StringTable.mi(1948859530));
 
         try
         {
@@ -348,13 +348,13 @@ public static class InstallRegistry
                     FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(AppPaths.GetEnvProductSubPath(), StringTable.mi(1948857966)));
 
                     // Set various registry values.
-                    productKey.SetValue(StringTable.mi(1948858775), (object)AppConstants.productCode);
-                    productKey.SetValue(StringTable.mi(1948859425), (object)versionInfo.ProductVersion);
-                    productKey.SetValue(StringTable.mi(1948859480), (object)AppConstants.productName);
-                    productKey.SetValue(StringTable.mi(1948859464), (object)AppPaths.GetEnvAssetsPath());
-                    productKey.SetValue(StringTable.mi(1948859514), (object)versionInfo.ProductVersion);
-                    productKey.SetValue(StringTable.mi(1948859793), (object)StringTable.mi(1948859778));
-                    productKey.SetValue(StringTable.mi(1948859808), (object)StringTable.mi(1948859862));
+                    productKey.SetValue(StringTable.mi(1948858775), AppConstants.productCode);
+                    productKey.SetValue(StringTable.mi(1948859425), versionInfo.ProductVersion);
+                    productKey.SetValue(StringTable.mi(1948859480), AppConstants.productName);
+                    productKey.SetValue(StringTable.mi(1948859464), AppPaths.GetEnvAssetsPath());
+                    productKey.SetValue(StringTable.mi(1948859514), versionInfo.ProductVersion);
+                    productKey.SetValue(StringTable.mi(1948859793), StringTable.mi(1948859778));
+                    productKey.SetValue(StringTable.mi(1948859808), StringTable.mi(1948859862));
                     // When installLocation is null, the value comes from the installer session, so
                     // callers may pass null to defer to it.
                     productKey.SetValue(StringTable.mi(1948858983), installLocation ?? InstallerSession.Current().Record().installDate());
@@ -382,11 +382,10 @@ public static class InstallRegistry
                     }
 
                     // Set the uninstall command registry value.
-                    productKey.SetValue(StringTable.mi(1948859653), (object)uninstallCommand);
+                    productKey.SetValue(StringTable.mi(1948859653), uninstallCommand);
 
                     // Retrieve and return the product version.
-                    string version = versionInfo.ProductVersion;
-                    return version;
+                    return versionInfo.ProductVersion;
                 }
                 finally
                 {
@@ -422,8 +421,7 @@ public static class InstallRegistry
                 try
                 {
                     // Use the helper method to write the registry values and return the product version
-                    string version = WriteUninstallValues(productKey, installLocation);
-                    return version;
+                    return WriteUninstallValues(productKey, installLocation);
                 }
                 finally
                 {
@@ -447,13 +445,13 @@ public static class InstallRegistry
             // Retrieve product version information
             FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(AppPaths.GetRoamingProductSubPath(), StringTable.mi(1948857966)));
             // Write various registry values
-            key.SetValue(StringTable.mi(1948858775), (object)AppConstants.productCode);
-            key.SetValue(StringTable.mi(1948859425), (object)versionInfo.ProductVersion);
-            key.SetValue(StringTable.mi(1948859480), (object)AppConstants.productName);
-            key.SetValue(StringTable.mi(1948859464), (object)AppPaths.GetRoamingAssetsPath());
-            key.SetValue(StringTable.mi(1948859514), (object)versionInfo.ProductVersion);
-            key.SetValue(StringTable.mi(1948859793), (object)StringTable.mi(1948859778));
-            key.SetValue(StringTable.mi(1948859808), (object)StringTable.mi(1948859862));
+            key.SetValue(StringTable.mi(1948858775), AppConstants.productCode);
+            key.SetValue(StringTable.mi(1948859425), versionInfo.ProductVersion);
+            key.SetValue(StringTable.mi(1948859480), AppConstants.productName);
+            key.SetValue(StringTable.mi(1948859464), AppPaths.GetRoamingAssetsPath());
+            key.SetValue(StringTable.mi(1948859514), versionInfo.ProductVersion);
+            key.SetValue(StringTable.mi(1948859793), StringTable.mi(1948859778));
+            key.SetValue(StringTable.mi(1948859808), StringTable.mi(1948859862));
             // Write the stored location
             key.SetValue(StringTable.mi(1948858983), installLocation ?? InstallerSession.Current().Record().installDate());
 
@@ -478,7 +476,7 @@ public static class InstallRegistry
             }
 
             // Write the uninstall string
-            key.SetValue(StringTable.mi(1948859653), (object)uninstallCommand);
+            key.SetValue(StringTable.mi(1948859653), uninstallCommand);
             return versionInfo.ProductVersion;
         }
         finally
@@ -492,7 +490,7 @@ public static class InstallRegistry
     internal static bool IsLocalFlagSet()
     {
         // Construct the registry path for the product.
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
         int flag = 0;
 
         // Open the registry key for the specified path in the local machine.
@@ -519,7 +517,7 @@ public static class InstallRegistry
     // Same check in the current user's registry.
     internal static bool IsUserFlagSet()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
         int flag = 0;
 
         // Open the registry key for the specified path in the current user's registry.
@@ -545,7 +543,7 @@ public static class InstallRegistry
     // Resets the flag in the local machine's registry and removes the marker value.
     internal static void ResetLocalFlag()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
         // Open the registry key with write permissions.
         using (RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath, true))
@@ -558,7 +556,7 @@ public static class InstallRegistry
                 try
                 {
                     // Set the flag value to 0.
-                    key.SetValue(StringTable.mi(1948860156), (object)0);
+                    key.SetValue(StringTable.mi(1948860156), 0);
 
                     if (key.GetValue(StringTable.mi(1948859192)) != null)
                     {
@@ -577,7 +575,7 @@ public static class InstallRegistry
     // Resets the flag in the current user's registry and removes the marker value.
     internal static void ResetUserFlag()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
         // Open the registry key with write permissions.
         using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath, true))
@@ -587,7 +585,7 @@ public static class InstallRegistry
                 try
                 {
                     // Set the flag value to 0.
-                    key.SetValue(StringTable.mi(1948860156), (object)0);
+                    key.SetValue(StringTable.mi(1948860156), 0);
 
                     if (key.GetValue(StringTable.mi(1948859192)) != null)
                     {
@@ -608,7 +606,7 @@ public static class InstallRegistry
     {
         // Unlike ResetUserFlag, the marker value is left untouched, and nothing happens if the key
         // does not exist.
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
         using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath, true))
         {
@@ -617,7 +615,7 @@ public static class InstallRegistry
                 try
                 {
                     // Set the flag value to 0.
-                    key.SetValue(StringTable.mi(1948860156), (object)0);
+                    key.SetValue(StringTable.mi(1948860156), 0);
                 }
                 catch (ArgumentException)
                 {
@@ -630,7 +628,7 @@ public static class InstallRegistry
     // Sets the machine flag to 1 if unset and ensures the current user marker is false.
     internal static void EnsureLocalMarkers()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
         int flag = 0;
         // The marker defaults to true, so a missing key or value always causes false to be
         // written under the current user, where it is also read.
@@ -668,7 +666,7 @@ public static class InstallRegistry
             // the local machine hive.
             using (RegistryKey machineKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(keyPath))
             {
-                machineKey.SetValue(StringTable.mi(1948860156), (object)flag);
+                machineKey.SetValue(StringTable.mi(1948860156), flag);
             }
         }
 
@@ -678,7 +676,7 @@ public static class InstallRegistry
             marker = false;
             using (RegistryKey userKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(keyPath))
             {
-                userKey.SetValue(StringTable.mi(1948859192), (object)marker);
+                userKey.SetValue(StringTable.mi(1948859192), marker);
             }
         }
     }
@@ -686,7 +684,7 @@ public static class InstallRegistry
     // Sets the user flag to 1 if unset and ensures the current user marker is true.
     internal static void EnsureUserMarkers()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
         int flag = 0;
         // The marker defaults to false, so a missing value always causes true to be written.
         bool marker = false;
@@ -717,7 +715,7 @@ public static class InstallRegistry
             flag = 1;
             using (RegistryKey flagKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(keyPath))
             {
-                flagKey.SetValue(StringTable.mi(1948860156), (object)flag);
+                flagKey.SetValue(StringTable.mi(1948860156), flag);
             }
         }
 
@@ -727,7 +725,7 @@ public static class InstallRegistry
             marker = true;
             using (RegistryKey markerKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(keyPath))
             {
-                markerKey.SetValue(StringTable.mi(1948859192), (object)marker);
+                markerKey.SetValue(StringTable.mi(1948859192), marker);
             }
         }
     }
@@ -758,7 +756,7 @@ public static class InstallRegistry
                 // Open the registry key for writing.
                 using (RegistryKey writeKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(keyPath))
                 {
-                    writeKey?.SetValue(StringTable.mi(1948859932), (object)id);
+                    writeKey?.SetValue(StringTable.mi(1948859932), id);
                 }
             }
         }
@@ -832,7 +830,7 @@ public static class InstallRegistry
             {
                 if (writeKey != null)
                 {
-                    writeKey.SetValue(StringTable.mi(1948859932), (object)id);
+                    writeKey.SetValue(StringTable.mi(1948859932), id);
                 }
             }
         }
@@ -875,14 +873,14 @@ public static class InstallRegistry
     // Sets a value of 1 in the product's machine-wide key.
     internal static void MarkSetupComplete()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
         // The value is written only when the key already exists; a missing key is never created.
         using (RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath, true))
         {
             if (key != null)
             {
-                key.SetValue(StringTable.mi(1948860402), (object)1);
+                key.SetValue(StringTable.mi(1948860402), 1);
             }
         }
     }
@@ -921,7 +919,7 @@ public static class InstallRegistry
 
         // Default values written as DWORD entries.
         Dictionary<string, string> dwordEntries = DwordDefaults;
-        string keyPath = string.Format(StringTable.mi(1948859537), (object)AppConstants.productName, (object)AppConstants.productCode, (object)StringTable.mi(1948859530));
+        string keyPath = string.Format(StringTable.mi(1948859537), AppConstants.productName, AppConstants.productCode, StringTable.mi(1948859530));
 
         try
         {
@@ -931,7 +929,7 @@ public static class InstallRegistry
                 // Write each string entry.
                 foreach (KeyValuePair<string, string> entry in entries)
                 {
-                    configKey.SetValue(entry.Key, (object)entry.Value);
+                    configKey.SetValue(entry.Key, entry.Value);
                 }
 
                 // Write each DWORD entry.
@@ -939,17 +937,17 @@ public static class InstallRegistry
                 {
                     // The default values are strings written with the DWORD kind, so each must
                     // parse as an integer or SetValue throws.
-                    configKey.SetValue(dwordEntry.Key, (object)dwordEntry.Value, RegistryValueKind.DWord);
+                    configKey.SetValue(dwordEntry.Key, dwordEntry.Value, RegistryValueKind.DWord);
                 }
 
                 // Write the given flag as a DWORD.
-                configKey.SetValue(StringTable.mi(1948844120), (object)flag, RegistryValueKind.DWord);
+                configKey.SetValue(StringTable.mi(1948844120), flag, RegistryValueKind.DWord);
             }
         }
         catch (Exception ex)
         {
             // Write the exception to the console and pass it on.
-            Console.Write((object)ex);
+            Console.Write(ex);
             throw;
         }
     }
@@ -1002,7 +1000,7 @@ public static class InstallRegistry
                 installPath = Path.Combine(installPath, StringTable.mi(1948858753));
 
                 // Store the combined path.
-                key.SetValue(StringTable.mi(1948844144), (object)installPath);
+                key.SetValue(StringTable.mi(1948844144), installPath);
             }
         }
     }
@@ -1010,7 +1008,7 @@ public static class InstallRegistry
     // Removes the configuration subkey tree under the local machine.
     internal static void DeleteLocalSubKeyTree()
     {
-        string keyPath = string.Format(StringTable.mi(1948844138), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948844138), AppConstants.productName, AppConstants.productCode);
         Console.WriteLine(StringTable.mi(1948844470) + keyPath);
 
         try
@@ -1121,7 +1119,7 @@ public static class InstallRegistry
     // Removes the product's registry values except the standard ones.
     public static void ClearRegistrations()
     {
-        string keyPath = string.Format(StringTable.mi(1948859067), (object)AppConstants.productName, (object)AppConstants.productCode);
+        string keyPath = string.Format(StringTable.mi(1948859067), AppConstants.productName, AppConstants.productCode);
 
         // Check the configured mode.
         if (AppConfig.Instance().IsUserMode())

@@ -447,10 +447,8 @@ internal sealed partial class Logger
 			StatusReporter.Report(step, StringTable.mi(1948857061), false, null);
 			// Each process gets up to 1 s to exit after Kill. Any exception ends the loop, so
 			// processes later in the list are left running.
-			Process[] processesByName = Process.GetProcessesByName(StringTable.mi(1948856841));
-			for (int i = 0; i < processesByName.Length; i++)
+			foreach (Process process in Process.GetProcessesByName(StringTable.mi(1948856841)))
 			{
-				Process process = processesByName[i];
 				if (!process.HasExited)
 				{
 					process.Kill();

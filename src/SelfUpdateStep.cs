@@ -10,21 +10,19 @@ internal sealed partial class SelfUpdateStep : DownloadStep
     internal string tempDirectory = Path.Combine(Path.GetTempPath(), StringTable.Get(1948870258) + new Random((int)DateTime.Now.Ticks).Next().ToString());
     internal SelfUpdateStep() : base(TimeSpan.FromMinutes(1.0), 2)
     {
-        List<string> arguments;
         SelfUpdateStep.ArgumentMatcher matcher = new SelfUpdateStep.ArgumentMatcher();
-        arguments = new List<string>();
-        int index;
+        List<string> arguments = new List<string>();
         string[] appArguments = AppConfig.Instance().GetArguments();
         if (InstallerSession.Current().Record().miid() != 0)
         {
             arguments.Add(string.Format("{0}={1}", StringTable.Get(1948856062), InstallerSession.Current().Record().miid()));
         }
-        for (index = 1; index < appArguments.Length; index++)
+        for (int index = 1; index < appArguments.Length; index++)
         {
             arguments.Add(appArguments[index]);
         }
         matcher.argumentPrefix = "/prod";
-        int position = arguments.FindIndex(new Predicate<String>(matcher.Matches));
+        int position = arguments.FindIndex(matcher.Matches);
         if (position != -1)
         {
             arguments[position] = AppendNumber(matcher.argumentPrefix + "=", Convert.ToInt32(AppConfig.Instance().ProductID()) + 1);
@@ -77,8 +75,8 @@ internal sealed partial class SelfUpdateStep : DownloadStep
             throw new InstallStepException(ex.Message, GetStepName(), ex);
         }
     }
-    private string AppendNumber(string a, int number) {
-        return a + number.ToString();
+    private string AppendNumber(string prefix, int number) {
+        return prefix + number.ToString();
     }
     private sealed partial class ArgumentMatcher {
         public string argumentPrefix;
