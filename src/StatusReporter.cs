@@ -60,7 +60,7 @@ public sealed partial class StatusReporter
             {
                 if (RuntimeChecks.IsOnline())
                 {
-                    taskFactory.StartNew(new Action(stepEvent.SendWithoutSession));
+                    taskFactory.StartNew(stepEvent.SendWithoutSession);
                 }
                 else
                 {
@@ -69,7 +69,7 @@ public sealed partial class StatusReporter
             }
             else if (RuntimeChecks.IsOnline())
             {
-                taskFactory.StartNew(new Action(stepEvent.SendWithSession));
+                taskFactory.StartNew(stepEvent.SendWithSession);
             }
             else
             {
@@ -103,7 +103,7 @@ public sealed partial class StatusReporter
             {
                 if (RuntimeChecks.IsOnline())
                 {
-                    taskFactory.StartNew(new Action(info.SendWithoutSession));
+                    taskFactory.StartNew(info.SendWithoutSession);
                 }
                 else
                 {
@@ -112,7 +112,7 @@ public sealed partial class StatusReporter
             }
             else if (RuntimeChecks.IsOnline())
             {
-                taskFactory.StartNew(new Action(info.SendWithSession));
+                taskFactory.StartNew(info.SendWithSession);
             }
             else
             {
@@ -182,8 +182,8 @@ public sealed partial class StatusReporter
             {
                 if (RuntimeChecks.IsOnline())
                 {
-                    taskFactory.StartNew(new Action(pageEvent.SendFirstWithoutSession));
-                    taskFactory.StartNew(new Action(pageEvent.SendSecondWithoutSession));
+                    taskFactory.StartNew(pageEvent.SendFirstWithoutSession);
+                    taskFactory.StartNew(pageEvent.SendSecondWithoutSession);
                 }
                 else
                 {
@@ -195,7 +195,7 @@ public sealed partial class StatusReporter
             {
                 if (RuntimeChecks.IsOnline())
                 {
-                    taskFactory.StartNew(new Action(pageEvent.SendMatchedSession));
+                    taskFactory.StartNew(pageEvent.SendMatchedSession);
                 }
                 else
                 {
@@ -204,7 +204,7 @@ public sealed partial class StatusReporter
             }
             else if (RuntimeChecks.IsOnline())
             {
-                taskFactory.StartNew(new Action(pageEvent.SendWithSession));
+                taskFactory.StartNew(pageEvent.SendWithSession);
             }
             else
             {

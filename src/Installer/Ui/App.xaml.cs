@@ -123,11 +123,11 @@ namespace Installer.Ui
                     Environment.Exit(0);
                 }
             }
-            // IsUnInstallationMode() selects the progress-only MainWindow3 instead of MainWindow2.
+            // IsUnInstallationMode() selects the uninstall window MainWindow3 instead of MainWindow2.
             if (AppConfig.Instance().IsUnInstallationMode())
             {
-                MainWindow3 progressWindow = new MainWindow3();
-                progressWindow.Show();
+                MainWindow3 uninstallWindow = new MainWindow3();
+                uninstallWindow.Show();
                 return;
             }
             MainWindow2 mainWindow = new MainWindow2();

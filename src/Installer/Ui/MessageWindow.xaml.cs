@@ -14,7 +14,7 @@ namespace Installer.Ui
             // kept.
             if (viewModel.CloseAction == null)
             {
-                viewModel.CloseAction = new Action(CloseWindow);
+                viewModel.CloseAction = CloseWindow;
             }
         }
 

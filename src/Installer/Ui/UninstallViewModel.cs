@@ -19,11 +19,11 @@ namespace Installer.Ui
         public UninstallViewModel()
         {
             #region Button Click
-            UninstallBtnClick = new DelegateCommand(new Action(UninstallClick), null);
-            EulaLinkMouseDown = new DelegateCommand(new Action(EulaLinkClick), null);
-            PrivacyPolicyLinkMouseDown = new DelegateCommand(new Action(PrivacyPolicyClick), null);
-            KeepMeProtectedBtnClick = new DelegateCommand(new Action(KeepProtectedClick), null);
-            RevertCheckboxCheck = new DelegateCommand(new Action(RevertCheckboxAction), null);
+            UninstallBtnClick = new DelegateCommand(UninstallClick, null);
+            EulaLinkMouseDown = new DelegateCommand(EulaLinkClick, null);
+            PrivacyPolicyLinkMouseDown = new DelegateCommand(PrivacyPolicyClick, null);
+            KeepMeProtectedBtnClick = new DelegateCommand(KeepProtectedClick, null);
+            RevertCheckboxCheck = new DelegateCommand(RevertCheckboxAction, null);
             if (InstallerSession.IsActivated())
             {
                 if (InstallerSession.Current().IsRevertOffered())
@@ -189,7 +189,7 @@ namespace Installer.Ui
             state.Event = reporter.CreateTelemetry(state.Event);
             if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.Send));
+                Task.Run(state.Send);
             }
             else
             {
@@ -207,7 +207,7 @@ namespace Installer.Ui
             state.Event = reporter.CreateTelemetry(state.Event);
             if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.Send));
+                Task.Run(state.Send);
             }
             else
             {
@@ -227,7 +227,7 @@ namespace Installer.Ui
             state.Event = reporter.CreateTelemetry(state.Event);
             if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.Send));
+                Task.Run(state.Send);
             }
             else
             {
@@ -245,7 +245,7 @@ namespace Installer.Ui
             state.Event = reporter.CreateTelemetry(state.Event);
             if (RuntimeChecks.IsOnline())
             {
-                Task.Run(new Action(state.Send));
+                Task.Run(state.Send);
             }
             else
             {

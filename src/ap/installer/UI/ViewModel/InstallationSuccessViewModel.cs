@@ -51,8 +51,8 @@ namespace ap.installer.UI.ViewModel
             tDetails.Placement = "InstallationSuccessPage";
             tDetails.Page = "StartPage";
 
-            StatusReporter tHelper = new StatusReporter();
-            tDetails = tHelper.CreateTelemetry(tDetails);
+            StatusReporter reporter = new StatusReporter();
+            tDetails = reporter.CreateTelemetry(tDetails);
 
             if (RuntimeChecks.IsSysEnv64Bit())
             {
@@ -78,8 +78,8 @@ namespace ap.installer.UI.ViewModel
             tDetails.Placement = "InstallationSuccessPage";
             tDetails.Page = "StartPage";
 
-            StatusReporter tHelper = new StatusReporter();
-            tDetails = tHelper.CreateTelemetry(tDetails);
+            StatusReporter reporter = new StatusReporter();
+            tDetails = reporter.CreateTelemetry(tDetails);
 
             if (RuntimeChecks.IsSysEnv64Bit())
             {

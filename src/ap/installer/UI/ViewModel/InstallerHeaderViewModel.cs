@@ -129,8 +129,8 @@ namespace ap.installer.UI.ViewModel
             tDetails.Placement= (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerHeader" : "InstallerHeader";
             tDetails.Page = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerStartPage" : "InstallerStartPage";
 
-            StatusReporter tHelper = new StatusReporter();
-            tDetails = tHelper.CreateTelemetry(tDetails);
+            StatusReporter reporter = new StatusReporter();
+            tDetails = reporter.CreateTelemetry(tDetails);
 
             // Only the installer flow records minimize activity with the SuccessViewModel handler.
             if (!AppConfig.Instance().IsUnInstallationMode())
@@ -164,8 +164,8 @@ namespace ap.installer.UI.ViewModel
             tDetails.Placement = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerHeader" : "InstallerHeader";
             tDetails.Page = (AppConfig.Instance().IsUnInstallationMode()) ? "UnInstallerStartPage" : "InstallerStartPage";
 
-            StatusReporter tHelper = new StatusReporter();
-            tDetails = tHelper.CreateTelemetry(tDetails);
+            StatusReporter reporter = new StatusReporter();
+            tDetails = reporter.CreateTelemetry(tDetails);
 
 
             if (RuntimeChecks.IsSysEnv64Bit())
@@ -194,8 +194,8 @@ namespace ap.installer.UI.ViewModel
 
         void ShowCloseDialog(object sender, EventArgs e)
         {
-            var downloadFailedWindow = new MessageWindow();
-            downloadFailedWindow.ShowDialog();
+            var confirmWindow = new MessageWindow();
+            confirmWindow.ShowDialog();
         }
         
         void DisableHeaderActionBtn(object sender, EventArgs e)

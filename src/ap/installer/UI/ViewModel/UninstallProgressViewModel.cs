@@ -71,7 +71,7 @@ namespace ap.installer.UI.ViewModel
         void UninstallationWorkerProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             CurrentProgress = e.ProgressPercentage;
-            CurrentProgressMsg = String.Format(CultureInfo.CurrentCulture, "{0}", (string)e.UserState);
+            CurrentProgressMsg = String.Format(CultureInfo.CurrentCulture, "{0}", e.UserState);
         }
         /// <summary>
         /// Called once per step, so progress is completed steps over expected steps. Example: with

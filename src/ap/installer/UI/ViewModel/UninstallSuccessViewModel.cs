@@ -38,8 +38,8 @@ namespace ap.installer.UI.ViewModel
             tDetails.Placement = "UnInstallationSuccessPage";
             tDetails.Page = "UnInstallationPage";
 
-            StatusReporter tHelper = new StatusReporter();
-            tDetails = tHelper.CreateTelemetry(tDetails);
+            StatusReporter reporter = new StatusReporter();
+            tDetails = reporter.CreateTelemetry(tDetails);
 
             if (RuntimeChecks.IsSysEnv64Bit())
             {
@@ -62,8 +62,8 @@ namespace ap.installer.UI.ViewModel
             tDetails.Placement = "UnInstallationSuccessPage";
             tDetails.Page = "UnInstallationPage";
 
-            StatusReporter tHelper = new StatusReporter();
-            tDetails = tHelper.CreateTelemetry(tDetails);
+            StatusReporter reporter = new StatusReporter();
+            tDetails = reporter.CreateTelemetry(tDetails);
 
 
             if (RuntimeChecks.IsSysEnv64Bit())

@@ -14,7 +14,7 @@ namespace Installer.Ui
         /// Loaded can fire again if the page is removed and re-added to the tree, which would
         /// repeat this call.
         /// </summary>
-        private void InitializeComponents_Loaded(object sender, RoutedEventArgs e)
+        private void OnLoaded(object sender, RoutedEventArgs e)
         {
             Navigator.OpenProductPage(AppConstants.productCode);
         }
