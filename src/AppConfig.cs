@@ -73,11 +73,11 @@ internal sealed class AppConfig {
         return commandLine.HasArgument(StringTable.mi(1948856008));
     }
 
-    internal bool HasLanguage() {
+    internal bool HasUniqueId() {
         return commandLine.HasArgument(StringTable.mi(1948856062));
     }
 
-    internal string GetLanguage() {
+    internal string GetUniqueId() {
         return commandLine.GetArgument(StringTable.mi(1948856062));
     }
 
@@ -85,7 +85,7 @@ internal sealed class AppConfig {
         return commandLine.HasArgument(StringTable.mi(1948856043));
     }
 
-    internal bool IsAutoConf() {
+    internal bool HasInstallId() {
         return commandLine.HasArgument(StringTable.mi(1948855836));
     }
 
@@ -105,7 +105,7 @@ internal sealed class AppConfig {
         return commandLine.HasArgument(StringTable.mi(1948855855));
     }
 
-    internal string GetAutoConf() {
+    internal string GetInstallId() {
         return commandLine.GetArgument(StringTable.mi(1948855836));
     }
 

@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 /// </summary>
 internal sealed class InstallRecordHolder
 {
-    private long uniqueId;
+    private long uniqueIdValue;
     private string installIdValue;
     private string machineIdValue;
     private string installDateValue;
@@ -14,20 +14,20 @@ internal sealed class InstallRecordHolder
     private string homepageValue;
     private string searchEngineValue;
 
-    internal long miid()
+    internal long uniqueId()
     {
-        return this.uniqueId;
+        return this.uniqueIdValue;
     }
 
-    internal void miid(long value)
+    internal void uniqueId(long value)
     {
-        this.uniqueId = value;
+        this.uniqueIdValue = value;
     }
 
     /// <summary>The id the session was started with; none gives 0.</summary>
-    internal void miid(string value)
+    internal void uniqueId(string value)
     {
-        this.uniqueId = Convert.ToInt64(value);
+        this.uniqueIdValue = Convert.ToInt64(value);
     }
 
     internal string installId()

@@ -17,8 +17,8 @@ public sealed partial class InstallerSession
 		// The session first gets either the configured value, parsed as a long, or the current
 		// Unix milliseconds. long.Parse throws on text that isn't a number. This value is then
 		// replaced by GetInstallMarker() further down.
-		this.record.miid((AppConfig.Instance().HasLanguage() ? long.Parse(AppConfig.Instance().GetLanguage()) : Logger.GetUnixMilliseconds()));
-		string installId = AppConfig.Instance().IsAutoConf() ? AppConfig.Instance().GetAutoConf() : string.Empty;
+		this.record.uniqueId((AppConfig.Instance().HasUniqueId() ? long.Parse(AppConfig.Instance().GetUniqueId()) : Logger.GetUnixMilliseconds()));
+		string installId = AppConfig.Instance().HasInstallId() ? AppConfig.Instance().GetInstallId() : string.Empty;
 		Logger.Log(StringTable.mi(1948857251));
 		string date = InstallRegistry.ReadRegisteredValue(AppConfig.Instance().IsUserMode() || AppConfig.Instance().IsDevelopment());
 		// Falls back to the current local time, formatted with the table's pattern, when no
@@ -38,7 +38,7 @@ public sealed partial class InstallerSession
 			this.record.machineId(InstallRegistry.GetOrCreateLocalId());
 			this.record.installId(Logger.GetOrCreateInstallIdSafe(installId, this.record.installDate()));
 		}
-		this.record.miid(AppConfig.Instance().GetInstallMarker());
+		this.record.uniqueId(AppConfig.Instance().GetInstallMarker());
 		Logger.Log(StringTable.mi(1948857142));
 		// IsDebugLoader() and IsDevelopment() take precedence over IsUnInstallationMode() when the mode name is chosen.
 		this.SetUserTrigger(AppConfig.Instance().IsDebugLoader() || AppConfig.Instance().IsDevelopment() ? StringTable.mi(1948857191) : (AppConfig.Instance().IsUnInstallationMode() ? StringTable.mi(1948857207) : StringTable.mi(1948857153)));
@@ -130,8 +130,8 @@ public sealed partial class InstallerSession
 	/// <summary>Keeps the install marker, which is the session id, and the display option.</summary>
 	internal void SetSessionOptions(string marker, string displayOption)
 	{
-		settings.SetEntry1(marker);
-		settings.SetEntry2(displayOption);
+		settings.SetSessionId(marker);
+		settings.SetDisplayOption(displayOption);
 	}
 
 	internal void SetActivated(bool value)

@@ -215,7 +215,7 @@ internal sealed partial class Logger
 	/// Returns one of two fixed names, chosen by whether the environment variable checked in
 	/// IsEnvVarSet is non-empty.
 	/// </summary>
-	internal static string GetModeName()
+	internal static string GetOsBit()
 	{
 		if (!Logger.IsEnvVarSet())
 		{

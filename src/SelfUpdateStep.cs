@@ -13,9 +13,9 @@ internal sealed partial class SelfUpdateStep : DownloadStep
         SelfUpdateStep.ArgumentMatcher matcher = new SelfUpdateStep.ArgumentMatcher();
         List<string> arguments = new List<string>();
         string[] appArguments = AppConfig.Instance().GetArguments();
-        if (InstallerSession.Current().Record().miid() != 0)
+        if (InstallerSession.Current().Record().uniqueId() != 0)
         {
-            arguments.Add(string.Format("{0}={1}", StringTable.Get(1948856062), InstallerSession.Current().Record().miid()));
+            arguments.Add(string.Format("{0}={1}", StringTable.Get(1948856062), InstallerSession.Current().Record().uniqueId()));
         }
         for (int index = 1; index < appArguments.Length; index++)
         {

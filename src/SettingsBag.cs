@@ -1,6 +1,6 @@
 internal sealed class SettingsBag {
-    private string entry1;
-    private string entry2;
+    private string sessionId;
+    private string displayOption;
     private string entry3;
     private string entry4;
     private string entry5;
@@ -9,25 +9,26 @@ internal sealed class SettingsBag {
     private string entry8;
     private string entry9;
     private bool flag;
-    private string entry10;
+    private string logMessages;
 
     public SettingsBag() {
     }
 
-    internal string GetEntry1() {
-        return entry1;
+    /// <summary>The session id: the install marker the session was started with.</summary>
+    internal string SessionId() {
+        return sessionId;
     }
 
-    internal void SetEntry1(string value) {
-        entry1 = value;
+    internal void SetSessionId(string value) {
+        sessionId = value;
     }
 
-    internal string GetEntry2() {
-        return entry2;
+    internal string GetDisplayOption() {
+        return displayOption;
     }
 
-    internal void SetEntry2(string value) {
-        entry2 = value;
+    internal void SetDisplayOption(string value) {
+        displayOption = value;
     }
 
     internal string GetEntry3() {
@@ -94,21 +95,12 @@ internal sealed class SettingsBag {
         flag = value;
     }
 
-    internal string GetEntry10() {
-        return entry10;
-    }
-
-    internal void SetEntry10(string value) {
-        entry10 = value;
-    }
-
-    /// <summary>The session id: the install marker the session was started with.</summary>
-    internal string SessionId() {
-        return entry1;
+    internal string GetLogMessages() {
+        return logMessages;
     }
 
     /// <summary>The last failure text the runner handed to the client.</summary>
     internal void SetLogMessages(string value) {
-        entry10 = value;
+        logMessages = value;
     }
 }

@@ -126,7 +126,7 @@ public sealed partial class StatusReporter
     }
     private static TelemetryRecord2 CreateStepRecord(string step, string message, bool flag, String page) {
         InstallRecordHolder record = InstallerSession.Current().Record();
-        TelemetryRecord2 result = new TelemetryRecord2{CampaignId = record.campaignId(), HomepageSet = record.homepage(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), Trigger = InstallerSession.UserTrigger(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), SearchSet = record.searchEngine(), Step = step, Message = message, OsBit = Logger.GetModeName(), OsVersion = EnvironmentChecks.GetOsVersionString(), NanoUniqueId = record.miid(), NanoStepId = Logger.GetUnixMilliseconds(), CreateDate = Logger.GetUnixSeconds()
+        TelemetryRecord2 result = new TelemetryRecord2{CampaignId = record.campaignId(), HomepageSet = record.homepage(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), Trigger = InstallerSession.UserTrigger(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), SearchSet = record.searchEngine(), Step = step, Message = message, OsBit = Logger.GetOsBit(), OsVersion = EnvironmentChecks.GetOsVersionString(), NanoUniqueId = record.uniqueId(), NanoStepId = Logger.GetUnixMilliseconds(), CreateDate = Logger.GetUnixSeconds()
         };
         if (InstallerSession.UserTrigger() == StringTable.Get(1948857207))
         {
@@ -150,7 +150,7 @@ public sealed partial class StatusReporter
         result.ProductVersion = record.productVersion();
         result.PartnerId = record.partnerID();
         result.SearchSet = record.searchEngine();
-        result.OsBit = Logger.GetModeName();
+        result.OsBit = Logger.GetOsBit();
         result.OsVersion = EnvironmentChecks.GetOsVersionString();
         result.CreateDate = Logger.GetUnixSeconds();
         if (InstallerSession.UserTrigger() == StringTable.Get(1948857207) || InstallerSession.UserTrigger() == StringTable.Get(1948852909))
@@ -225,12 +225,12 @@ public sealed partial class StatusReporter
     }
     public TelemetryRecord CreateTelemetry(TelemetryRecord source) {
         InstallRecordHolder record = InstallerSession.Current().Record();
-        return new TelemetryRecord{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetModeName(), Trigger = source.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Button = source.Button, Feature = StringTable.Get(1948863074), Placement = source.Placement, Name = StringTable.Get(1948863074), Page = source.Page, CreateDate = Logger.GetUnixSeconds()
+        return new TelemetryRecord{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetOsBit(), Trigger = source.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Button = source.Button, Feature = StringTable.Get(1948863074), Placement = source.Placement, Name = StringTable.Get(1948863074), Page = source.Page, CreateDate = Logger.GetUnixSeconds()
         };
     }
     public UsageEvent CreateEvent(UsageEvent source) {
         InstallRecordHolder record = InstallerSession.Current().Record();
-        return new UsageEvent{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetModeName(), Trigger = source.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Feature = StringTable.Get(1948863074), Placement = source.Placement, Name = StringTable.Get(1948863074), Page = source.Page, CreateDate = Logger.GetUnixSeconds(), InactivityDuration = source.InactivityDuration
+        return new UsageEvent{CampaignId = record.campaignId(), InstallId = record.installId(), MachineId = record.machineId(), Version = record.productVersion(), ProductVersion = record.productVersion(), PartnerId = record.partnerID(), OsBit = Logger.GetOsBit(), Trigger = source.Trigger, OsVersion = EnvironmentChecks.GetOsVersionString(), Feature = StringTable.Get(1948863074), Placement = source.Placement, Name = StringTable.Get(1948863074), Page = source.Page, CreateDate = Logger.GetUnixSeconds(), InactivityDuration = source.InactivityDuration
         };
     }
     private sealed partial class ProgressInfo {

@@ -18,8 +18,8 @@ public class CoreTests
         {
             AppConfig config = AppConfig.Instance();
             Assert.True(config.IsUserMode());
-            Assert.True(config.HasLanguage());
-            Assert.Equal("42", config.GetLanguage());
+            Assert.True(config.HasUniqueId());
+            Assert.Equal("42", config.GetUniqueId());
             Assert.True(config.isRepair());
             Assert.Equal("7", config.ProductID());
             Assert.False(config.IsStaging());
@@ -66,7 +66,7 @@ public class CoreTests
                 Assert.Equal("registered-date", record.installDate());
                 Assert.Equal("machine-1", record.machineId());
                 Assert.Equal("stored-id", record.installId());
-                Assert.Equal(12345, record.miid());
+                Assert.Equal(12345, record.uniqueId());
                 Assert.Equal("12345", InstallerSession.Settings().SessionId());
                 JObject stored = JObject.Parse(File.ReadAllText(file));
                 Assert.Equal("stored-id", (string)stored["install_id"]);
