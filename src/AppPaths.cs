@@ -126,8 +126,8 @@ internal static class AppPaths {
     }
 
     internal static string GetEnvPlatformPath() {
-        string userkey = Logger.IsEnvVarSet() ? StringTable.mi(1948855304) : StringTable.mi(1948858217);
-        string[] list = new string[] { StringTable.mi(1948858525), userkey };
+        string platformFolder = Logger.IsEnvVarSet() ? StringTable.mi(1948855304) : StringTable.mi(1948858217);
+        string[] list = new string[] { StringTable.mi(1948858525), platformFolder };
 
         return System.IO.Path.Combine(GetEnvProductPath(), string.Join(System.IO.Path.DirectorySeparatorChar.ToString(), list));
     }

@@ -27,7 +27,7 @@ internal sealed partial class Bootstrap2
             {
                 // A value stored under "CmdLine" comes first; the data after the trailing marker
                 // is read only when that is empty.
-                allArgs = defaultHost.GetMultiLanguage(processPath, "CmdLine")?.Trim();
+                allArgs = resourceReader.GetMultiLanguage(processPath, "CmdLine")?.Trim();
                 
 
                 if (String.IsNullOrEmpty(allArgs) && HasTrailingMarker(processPath))

@@ -2,5 +2,5 @@ internal sealed partial class Bootstrap2
 {
     public Bootstrap2() {
     }
-    private static readonly EmbeddedResourceReader defaultHost = new EmbeddedResourceReader(new FileOperations());
+    private static readonly EmbeddedResourceReader resourceReader = new EmbeddedResourceReader(new FileOperations());
 }

@@ -425,12 +425,7 @@ internal sealed partial class Logger
 		}
 		catch (Exception ex)
 		{
-			Console.WriteLine(StringTable.mi(1948857016), new object[]
-			{
-				fileName,
-				arguments,
-				ex.Message
-			});
+			Console.WriteLine(StringTable.mi(1948857016), fileName, arguments, ex.Message);
 		}
 		return false;
 	}
